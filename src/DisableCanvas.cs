@@ -1,0 +1,8 @@
+using UnityEngine;
+
+public class DisableCanvas  : MonoBehaviour {
+
+	private GameObject canvas;
+	private Canvas canvasComponent;
+	
+}

@@ -1,0 +1,16 @@
+using UnityEngine;
+
+/// <summary>
+/// Survives scene loads; target is switched on once, when this object wakes.
+/// </summary>
+public class EnableOnAndroidOnly : MonoBehaviour {
+
+    public GameObject target;
+
+    // Use this for initialization
+    void Awake () {
+        DontDestroyOnLoad(gameObject);
+
+        target.SetActive(true);
+    }
+}

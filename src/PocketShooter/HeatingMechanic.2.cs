@@ -1,0 +1,35 @@
+using UnityEngine;
+
+namespace PocketShooter
+{
+    public class HeatingCooldownFinishEvent : GameEvent
+    {
+    }
+
+    /// <summary>
+    /// ElapsedToTotalRatio is the fraction of cooldown already elapsed, 0 to 1.
+    /// </summary>
+    public class HeatingCooldownStartEvent : GameEvent
+    {
+        public float SecondsToCooldown;
+        public float ElapsedToTotalRatio;
+
+        public HeatingCooldownStartEvent(float secondsToCooldown, float elapsedToTotalRatio)
+        {
+            SecondsToCooldown = secondsToCooldown;
+            ElapsedToTotalRatio = elapsedToTotalRatio;
+        }
+    }
+
+    public class PlayerWeaponHeatChangeEvent : GameEvent
+    {
+        public float CurrentHeat;
+        public float MaxHeat;
+
+        public PlayerWeaponHeatChangeEvent(float currentHeat, float maxHeat)
+        {
+            MaxHeat = maxHeat;
+            CurrentHeat = currentHeat;
+        }
+    }
+}

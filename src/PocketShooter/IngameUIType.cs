@@ -1,0 +1,16 @@
+using SharpConfig;
+
+
+namespace PocketShooter
+{
+    public enum IngameUIType
+    {
+        /// <summary>
+        /// Player is first, so default(IngameUIType) is Player.
+        /// </summary>
+        Player,
+        Objective,
+        WeaponSwitch,
+        Damage
+    }
+}

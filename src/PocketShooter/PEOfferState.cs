@@ -1,0 +1,12 @@
+namespace PocketShooter
+{
+    public enum PEOfferState
+    {
+        /// <summary>
+        /// Open is zero, so a default state reads as Open.
+        /// </summary>
+        Open,
+        Expired,
+        Taken
+    }
+}

@@ -1,0 +1,17 @@
+using UnityEngine;
+
+namespace PocketShooter
+{
+	[System.Serializable]
+	public class PlayerOutRangeMeleeCondition : PlayerNotDetectedCondition
+	{
+		/// <summary>
+		/// Range is set first because base.Awake subscribes by it.
+		/// </summary>
+		public override void Awake()
+		{
+			Range = TrackPlayerRange.Range.Melee;
+			base.Awake();
+		}
+	}
+}

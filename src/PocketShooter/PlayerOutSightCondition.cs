@@ -1,0 +1,17 @@
+using UnityEngine;
+
+namespace PocketShooter
+{
+	[System.Serializable]
+	public class PlayerOutSightCondition : PlayerNotDetectedCondition
+	{
+		/// <summary>
+		/// Range is set first because base.Awake subscribes by it.
+		/// </summary>
+		public override void Awake()
+		{
+			Range = TrackPlayerRange.Range.Sight;
+			base.Awake();
+		}
+	}
+}

@@ -1,0 +1,23 @@
+namespace PocketShooter
+{
+    public static class RoundEndStateExtensions
+    {
+        public static bool RoundWon(this RoundEndState state)
+        {
+            var _switch = state;
+            if (_switch != RoundEndState.Won)
+            {
+                return false;
+            }
+                return true;
+        }
+
+        /// <summary>
+        /// Every state other than Won counts as lost, including any non-win outcome.
+        /// </summary>
+        public static bool RoundLost(this RoundEndState state)
+        {
+            return state.RoundWon() == false;
+        }
+    }
+}

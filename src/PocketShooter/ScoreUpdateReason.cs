@@ -1,0 +1,15 @@
+using SharpConfig;
+
+namespace PocketShooter
+{
+    public enum ScoreUpdateReason
+    {
+        /// <summary>
+        /// none is zero, so a default reason names no score source.
+        /// </summary>
+        none,
+        enemy_kill,
+        health,
+        timer
+    }
+}
