@@ -1,7 +1,5 @@
 using System.Collections.Generic;
 using System.Collections;
-using AlsanorBackendTracking.Attributes;
-using AlsanorBackendTracking;
 
 namespace PocketShooter
 {

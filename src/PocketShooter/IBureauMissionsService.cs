@@ -1,4 +1,3 @@
-using SharpConfig;
 using System;
 using System.Collections.Generic;
 

@@ -1,4 +1,3 @@
-using SharpConfig;
 using UnityEngine;
 
 namespace PocketShooter

@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using SharpConfig;
 
 namespace PocketShooter
 {

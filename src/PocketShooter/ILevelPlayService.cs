@@ -1,6 +1,4 @@
 using System;
-using CodeStage.AntiCheat.ObscuredTypes;
-using SharpConfig;
 
 namespace PocketShooter
 {

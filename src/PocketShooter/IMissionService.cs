@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using System;
-using SharpConfig;
 
 namespace PocketShooter
 {

@@ -1,4 +1,3 @@
-using Alsanor.Logging;
 
 namespace PocketShooter
 {

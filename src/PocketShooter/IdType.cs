@@ -1,4 +1,3 @@
-using SharpConfig;
 #pragma warning disable 661, 660
 
 namespace PocketShooter

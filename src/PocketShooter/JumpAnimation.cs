@@ -2,7 +2,6 @@ using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
 using PocketShooter.Animations;
-using PocketShooter.exceptions;
 
 namespace PocketShooter
 {

@@ -1,4 +1,3 @@
-using SharpConfig;
 
 namespace PocketShooter
 {

@@ -3,7 +3,6 @@ using UnityEngine;
 using Boxit.Editor.StateMachine;
 using Boxit.Editor.AnimatorStateControll;
 using PocketShooter.Animations;
-using PocketShooter.exceptions;
 
 namespace PocketShooter
 {

@@ -1,5 +1,4 @@
 using UnityEngine;
-using Alsanor.Diagnostics;
 
 namespace PocketShooter
 {

@@ -1,6 +1,5 @@
 using PocketShooter;
 using UnityEngine;
-using UnityEngine.Assertions;
 
 namespace PocketShooter
 {

@@ -1,7 +1,6 @@
 using System.Linq;
 using PocketShooter;
 using UnityEngine;
-using UnityEngine.Assertions;
 using UnityEngine.UI;
 
 namespace PocketShooter {

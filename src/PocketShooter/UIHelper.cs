@@ -1,8 +1,6 @@
 using System;
 using System.Collections;
 using System.Text.RegularExpressions;
-using JsonFx.Json;
-using pocketshooter;
 using UnityEngine;
 
 namespace PocketShooter

@@ -1,6 +1,5 @@
 using UnityEngine;
 using System.Security.Cryptography;
-using JsonFx.Json;
 
 namespace Alsanor.InAppPurchase {
 	/// <summary>

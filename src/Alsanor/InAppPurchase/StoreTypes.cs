@@ -59,13 +59,6 @@ namespace Alsanor.InAppPurchase
     /// </summary>
     public delegate Promises.Promise<bool> ShouldFinishTransactionEventEventHandler(Transaction transaction);
 
-    public enum StoreId
-    {
-        UnknownStore = 0,
-        AppleStore = 1,
-        GooglePlayStore = 2,
-    }
-
     public delegate void TransactionCancelledEventHandler(string productId);
 
     public delegate void TransactionDeferredEventHandler(string productId);

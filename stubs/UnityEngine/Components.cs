@@ -1,0 +1,265 @@
+// Stand-in for the Unity engine's rendering, physics, camera, light, particle and device-plugin classes.
+// There is no renderer, device or physics simulation: these hold the values set on them; Physics.OverlapSphere
+// finds the colliders of the scene by distance and layer, and a ray hits nothing.
+using System;
+using System.Collections.Generic;
+using System.Linq;
+
+namespace UnityEngine
+{
+    public class Texture : Object { }
+    public class Texture2D : Texture { }
+    public class Sprite : Object { }
+    public class Shader : Object
+    {
+        static readonly Dictionary<string, int> s_Ids = new Dictionary<string, int>();
+        static readonly Dictionary<int, object> s_Globals = new Dictionary<int, object>();
+
+        public static int PropertyToID(string name)
+        {
+            int id;
+            if (!s_Ids.TryGetValue(name, out id)) s_Ids[name] = id = s_Ids.Count + 1;
+            return id;
+        }
+
+        public static void SetGlobalColor(string propertyName, Color color) { s_Globals[PropertyToID(propertyName)] = color; }
+        public static void SetGlobalFloat(string propertyName, float value) { s_Globals[PropertyToID(propertyName)] = value; }
+        public static void SetGlobalVector(int nameID, Vector4 vector) { s_Globals[nameID] = vector; }
+    }
+
+    public class Material : Object
+    {
+        readonly Dictionary<int, object> m_Values = new Dictionary<int, object>();
+
+        public Material() { }
+        public Material(Material source) { foreach (KeyValuePair<int, object> v in source.m_Values) m_Values[v.Key] = v.Value; name = source.name; }
+
+        public Color color { get { return GetColor("_Color"); } set { SetColor("_Color", value); } }
+        public Vector2 mainTextureOffset { get; set; }
+        public Texture mainTexture { get; set; }
+
+        public void SetFloat(string name, float value) { SetFloat(Shader.PropertyToID(name), value); }
+        public void SetFloat(int nameID, float value) { m_Values[nameID] = value; }
+        public float GetFloat(string name) { object v; return m_Values.TryGetValue(Shader.PropertyToID(name), out v) ? (float)v : 0f; }
+        public void SetColor(string name, Color value) { SetColor(Shader.PropertyToID(name), value); }
+        public void SetColor(int nameID, Color value) { m_Values[nameID] = value; }
+        public Color GetColor(string name) { object v; return m_Values.TryGetValue(Shader.PropertyToID(name), out v) ? (Color)v : Color.white; }
+        public void SetTexture(int nameID, Texture value) { m_Values[nameID] = value; }
+    }
+
+    public class Mesh : Object
+    {
+        public Bounds bounds { get; set; }
+    }
+
+    public class MeshFilter : Component
+    {
+        public Mesh sharedMesh { get; set; }
+        public Mesh mesh { get { return sharedMesh; } set { sharedMesh = value; } }
+    }
+
+    public class Renderer : Component
+    {
+        Material[] m_Materials = { new Material() };
+
+        public bool enabled { get; set; } = true;
+        public Material sharedMaterial { get { return m_Materials.Length > 0 ? m_Materials[0] : null; } set { m_Materials = new[] { value }; } }
+        public Material material { get { return sharedMaterial; } set { sharedMaterial = value; } }
+        public Material[] materials { get { return m_Materials; } set { m_Materials = value; } }
+        public Material[] sharedMaterials { get { return m_Materials; } set { m_Materials = value; } }
+
+        internal override void OnCloned() { m_Materials = m_Materials.Select(m => m == null ? null : new Material(m)).ToArray(); }
+    }
+
+    public class MeshRenderer : Renderer { }
+    public class SkinnedMeshRenderer : Renderer { }
+    public class TrailRenderer : Renderer
+    {
+        public float time { get; set; } = 5f;
+    }
+
+    public class Camera : Behaviour
+    {
+        public float fieldOfView { get; set; } = 60f;
+
+        public static Camera main { get { return (Camera)Object.FindObjectsOfType(typeof(Camera)).FirstOrDefault(); } }
+
+        // A pinhole projection through the camera's transform onto the screen.
+        public Vector3 WorldToScreenPoint(Vector3 position)
+        {
+            Vector3 local = transform.InverseTransformPoint(position);
+            float scale = Screen.height / 2f / Mathf.Tan(fieldOfView * Mathf.Deg2Rad / 2f) / (local.z == 0f ? 1e-5f : local.z);
+            return new Vector3(Screen.width / 2f + local.x * scale, Screen.height / 2f + local.y * scale, local.z);
+        }
+    }
+
+    public enum LightType { Spot, Directional, Point }
+
+    public class Light : Behaviour
+    {
+        public Color color { get; set; } = Color.white;
+        public float intensity { get; set; } = 1f;
+        public float range { get; set; } = 10f;
+    }
+
+    public class ParticleSystem : Component
+    {
+        bool m_Playing;
+
+        public bool isPlaying { get { return m_Playing; } }
+        public bool enableEmission { get; set; } = true;
+        public float startLifetime { get; set; } = 5f;
+
+        public void Play() { m_Playing = true; }
+        public void Stop() { m_Playing = false; }
+        public void Clear() { }
+        public bool IsAlive() { return m_Playing; }
+    }
+
+    [Flags]
+    public enum RigidbodyConstraints { None = 0, FreezePositionX = 2, FreezePositionY = 4, FreezePositionZ = 8, FreezePosition = 14, FreezeRotationX = 16, FreezeRotationY = 32, FreezeRotationZ = 64, FreezeRotation = 112, FreezeAll = 126 }
+
+    public class Rigidbody : Component
+    {
+        public Vector3 velocity { get; set; }
+        public bool useGravity { get; set; } = true;
+        public bool isKinematic { get; set; }
+        public RigidbodyConstraints constraints { get; set; }
+    }
+
+    public class Collider : Component
+    {
+        public bool enabled { get; set; } = true;
+        public bool isTrigger { get; set; }
+
+        public virtual Bounds bounds { get { return new Bounds(transform.position, Vector3.zero); } }
+
+        public Vector3 ClosestPointOnBounds(Vector3 position) { return bounds.ClosestPoint(position); }
+    }
+
+    public class BoxCollider : Collider
+    {
+        public Vector3 center { get; set; }
+        public Vector3 size { get; set; } = Vector3.one;
+        public override Bounds bounds { get { return new Bounds(transform.TransformPoint(center), Vector3.Scale(size, transform.lossyScale)); } }
+    }
+
+    public class SphereCollider : Collider
+    {
+        public Vector3 center { get; set; }
+        public float radius { get; set; } = 0.5f;
+        public override Bounds bounds { get { return new Bounds(transform.TransformPoint(center), Vector3.one * radius * 2f * transform.lossyScale.x); } }
+    }
+
+    public class CapsuleCollider : Collider
+    {
+        public Vector3 center { get; set; }
+        public float radius { get; set; } = 0.5f;
+        public float height { get; set; } = 2f;
+        public override Bounds bounds { get { return new Bounds(transform.TransformPoint(center), Vector3.Scale(new Vector3(radius * 2f, height, radius * 2f), transform.lossyScale)); } }
+    }
+
+    public struct ContactPoint
+    {
+        public Vector3 point { get; internal set; }
+    }
+
+    public class Collision
+    {
+        public Collider collider { get; internal set; }
+        public ContactPoint[] contacts { get; internal set; } = new ContactPoint[0];
+    }
+
+    public struct RaycastHit
+    {
+        public Vector3 point { get; set; }
+        public Collider collider { get; set; }
+        public float distance { get; set; }
+    }
+
+    public static class Physics
+    {
+        public const int AllLayers = -1;
+
+        public static Collider[] OverlapSphere(Vector3 position, float radius) { return OverlapSphere(position, radius, AllLayers); }
+
+        public static Collider[] OverlapSphere(Vector3 position, float radius, int layerMask)
+        {
+            return Object.FindObjectsOfType(typeof(Collider)).Cast<Collider>()
+                .Where(c => c.enabled && (layerMask & (1 << c.gameObject.layer)) != 0 && Vector3.Distance(c.ClosestPointOnBounds(position), position) <= radius)
+                .ToArray();
+        }
+
+        public static bool Raycast(Vector3 origin, Vector3 direction) { return false; }
+
+        public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hitInfo)
+        {
+            hitInfo = default(RaycastHit);
+            return false;
+        }
+    }
+
+    public static class RenderSettings
+    {
+        public static bool fog { get; set; }
+        public static Color fogColor { get; set; } = Color.gray;
+        public static float fogStartDistance { get; set; }
+        public static float fogEndDistance { get; set; } = 300f;
+        public static Material skybox { get; set; }
+    }
+
+    // No editor view: gizmos draw nothing.
+    public static class Gizmos
+    {
+        public static Color color { get; set; } = Color.white;
+        public static Matrix4x4 matrix { get; set; } = Matrix4x4.identity;
+        public static void DrawCube(Vector3 center, Vector3 size) { }
+        public static void DrawSphere(Vector3 center, float radius) { }
+        public static void DrawWireSphere(Vector3 center, float radius) { }
+        public static void DrawIcon(Vector3 center, string name, bool allowScaling) { }
+    }
+
+    // No screen: an immediate-mode button is never pressed.
+    public static class GUI
+    {
+        public static bool Button(Rect position, string text) { return false; }
+    }
+
+    public class AudioListener : Behaviour { }
+    public class Canvas : Behaviour { }
+    public class CanvasRenderer : Component { }
+    public sealed class LightProbes : Object { }
+
+    public interface ICanvasRaycastFilter
+    {
+        bool IsRaycastLocationValid(Vector2 sp, Camera eventCamera);
+    }
+
+    // No Android device: the Java bridge answers with default values.
+    public class AndroidJavaObject : IDisposable
+    {
+        public AndroidJavaObject(string className, params object[] args) { }
+        public T Get<T>(string fieldName) { return default(T); }
+        public T GetStatic<T>(string fieldName) { return default(T); }
+        public T Call<T>(string methodName, params object[] args) { return default(T); }
+        public void Dispose() { }
+    }
+
+    public class AndroidJavaClass : AndroidJavaObject
+    {
+        public AndroidJavaClass(string className) : base(className) { }
+    }
+
+    [AttributeUsage(AttributeTargets.Class, AllowMultiple = true)]
+    public sealed class RequireComponent : Attribute
+    {
+        internal readonly Type m_Type0, m_Type1, m_Type2;
+        public RequireComponent(Type requiredComponent) { m_Type0 = requiredComponent; }
+        public RequireComponent(Type requiredComponent, Type requiredComponent2) : this(requiredComponent) { m_Type1 = requiredComponent2; }
+        public RequireComponent(Type requiredComponent, Type requiredComponent2, Type requiredComponent3) : this(requiredComponent, requiredComponent2) { m_Type2 = requiredComponent3; }
+    }
+
+    public sealed class SerializeField : Attribute { }
+    [AttributeUsage(AttributeTargets.Field)] public sealed class HideInInspector : Attribute { }
+    [AttributeUsage(AttributeTargets.Class)] public sealed class ExecuteInEditMode : Attribute { }
+}

@@ -1,0 +1,95 @@
+// Not an engine API: the frame loop that the Unity player runs itself. A host (host/Program.cs, the tests) drives it
+// here: each Step is one frame (Start, FixedUpdate, Update, coroutines, LateUpdate, end of frame, destroys, level loads).
+using System.Diagnostics;
+using System.Threading;
+
+namespace UnityEngine
+{
+    public static class EngineLoop
+    {
+        public const float DefaultDeltaTime = 1f / 30f;
+
+        public static bool QuitRequested { get; internal set; }
+
+        public static void Step() { Step(DefaultDeltaTime); }
+
+        public static void Step(float deltaTime)
+        {
+            Time.Advance(deltaTime);
+            Scene.RunStarts();
+            Scene.SendToAll("FixedUpdate", null);
+            Coroutines.Resume(Phase.Fixed);
+            Scene.SendToAll("Update", null);
+            Coroutines.Resume(Phase.Update);
+            Scene.SendToAll("LateUpdate", null);
+            Coroutines.Resume(Phase.EndOfFrame);
+            Scene.ProcessDestroys();
+            Scene.ProcessLevelLoad();
+        }
+
+        // Runs frames until Application.Quit is called or maxFrames have run (maxFrames < 0: no limit);
+        // realTime paces the frames to the wall clock. Returns the number of frames run.
+        public static int Run(int maxFrames, float deltaTime, bool realTime)
+        {
+            int frames = 0;
+            var clock = Stopwatch.StartNew();
+            while (!QuitRequested && (maxFrames < 0 || frames < maxFrames))
+            {
+                Step(deltaTime);
+                frames++;
+                if (realTime)
+                {
+                    int wait = (int)(frames * deltaTime * 1000f - clock.ElapsedMilliseconds);
+                    if (wait > 0) Thread.Sleep(wait);
+                }
+            }
+            return frames;
+        }
+
+        public static void SetPaused(bool paused) { Scene.SendToAll("OnApplicationPause", paused); }
+
+        // Ends the session as the player does on quit: OnApplicationQuit, then every object is destroyed;
+        // the loop is then ready for a new session.
+        public static void Shutdown()
+        {
+            Scene.SendToAll("OnApplicationQuit", null);
+            Scene.Clear();
+            Coroutines.Clear();
+            Time.Reset();
+            QuitRequested = false;
+        }
+    }
+
+    public static class Time
+    {
+        static readonly Stopwatch s_Clock = Stopwatch.StartNew();
+        static float s_TimeScale = 1f;
+
+        public static float deltaTime { get; private set; }
+        public static float unscaledDeltaTime { get; private set; }
+        public static float smoothDeltaTime { get; private set; }
+        public static float time { get; private set; }
+        public static float unscaledTime { get; private set; }
+        public static float fixedDeltaTime { get; set; } = 0.02f;
+        public static int frameCount { get; private set; }
+        public static float realtimeSinceStartup { get { return (float)s_Clock.Elapsed.TotalSeconds; } }
+        public static float timeScale { get { return s_TimeScale; } set { s_TimeScale = Mathf.Max(0f, value); } }
+
+        internal static void Advance(float unscaled)
+        {
+            frameCount++;
+            unscaledDeltaTime = unscaled;
+            unscaledTime += unscaled;
+            deltaTime = unscaled * s_TimeScale;
+            time += deltaTime;
+            smoothDeltaTime = frameCount == 1 ? deltaTime : Mathf.Lerp(smoothDeltaTime, deltaTime, 0.2f);
+        }
+
+        internal static void Reset()
+        {
+            frameCount = 0;
+            deltaTime = unscaledDeltaTime = smoothDeltaTime = time = unscaledTime = 0f;
+            s_TimeScale = 1f;
+        }
+    }
+}
