@@ -81,10 +81,12 @@ namespace PocketShooter
                 // The list is sorted, so the first action that is not yet due ends the loop. A
                 // recurring action has already moved its NextExecutionEpoch forward, but it stays
                 // in place until the second pass.
-                for ( ScheduledAction n = this._first; n != null; n = n.NextAction ) {
+                for ( ScheduledAction n = this._first, next; n != null; n = next ) {
                     if ( this._epochTime < n.NextExecutionEpoch ) {
                         break;
                     }
+                    // A one-shot action unlinks itself when it runs, so its successor is taken first.
+                    next = n.NextAction;
                     n.Execute();
                     if ( !n.IsCanceled )
                         lastUnscheduledRecurringAction = n;

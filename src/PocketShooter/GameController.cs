@@ -1,0 +1,64 @@
+using System;
+using UnityEngine;
+
+namespace PocketShooter
+{
+    /// <summary>
+    /// The root object of the first scene: it boots the game, registers the services and keeps
+    /// them running. It lives across level loads.
+    /// </summary>
+    public class GameController : MonoSingleton<GameController>
+    {
+        Scheduler _scheduler;
+
+        public MapViewType RequestedMapView { get; private set; }
+
+        void Awake()
+        {
+            DontDestroyOnLoad(gameObject);
+            PSDebug.Log("GameController: boot");
+
+            _scheduler = new Scheduler();
+            ServiceLocator.Register(_scheduler);
+            ServiceLocator.Register(new RandomNumberGeneratorService());
+            var settingsService = new SettingsService();
+            ServiceLocator.Register(settingsService);
+
+            ServiceLocator.Start();
+            Audio.InitAudio();
+            settingsService.LoadSettings();
+            PSDebug.Log("GameController: services started");
+        }
+
+        void Update()
+        {
+            _scheduler.Update(Time.deltaTime);
+        }
+
+        void OnApplicationPause(bool paused)
+        {
+            ServiceLocator.Pause(paused);
+            Audio.Pause(paused);
+        }
+
+        void OnApplicationQuit()
+        {
+            PSDebug.Log("GameController: quit");
+            ServiceLocator.Clear();
+        }
+
+        public void HandleError(Exception e)
+        {
+            PSDebug.LogError("GameController: {0}", e);
+        }
+
+        /// <summary>
+        /// The map view the menu shows next.
+        /// </summary>
+        public void RequestMapView(MapViewType view)
+        {
+            PSDebug.Log("GameController: map view {0} requested", view);
+            RequestedMapView = view;
+        }
+    }
+}
