@@ -13,14 +13,21 @@ namespace PocketShooter
     /// Parses a tab-separated table whose first line holds column names. Each later line becomes
     /// one T, with fields matched to columns by name.
     /// </summary>
-    public class EditorDefinitionParser<T> : TSVParser where T : new()
+    public class DefinitionParser<T> : TSVParser where T : new()
     {
         public bool DebugMode = false;
 
         private string[] _columns;
 
-        public EditorDefinitionParser()
+        private string _errorLog;
+
+        public DefinitionParser()
         {
+        }
+
+        protected string[] Columns
+        {
+            get { return _columns; }
         }
 
         public override object Parse(string text)
@@ -53,48 +60,6 @@ namespace PocketShooter
         }
 
         /// <summary>
-        /// Registers with the validator every field of T that also appears as a column. Duplicate
-        /// field names keep only the first one.
-        /// </summary>
-        void SaveRelevantFieldInfoForValidation()
-        {
-            var allFields = new Dictionary<string, FieldInfo>();
-            try
-            {
-                FieldInfo[] listOfFieldInfos = GetFieldHelper.GetAllFields(typeof(T));
-                foreach (FieldInfo fieldInfo in listOfFieldInfos)
-                {
-                    if (!allFields.ContainsKey(fieldInfo.Name))
-                    {
-                        allFields.Add(fieldInfo.Name, fieldInfo);
-                    }
-                    else
-                    {
-                        Debug.LogWarning("Duplicate field: "+fieldInfo.Name);
-                    }
-                }
-            }
-            catch (Exception e)
-            {
-                Debug.LogError(e.Message);
-            }
-            foreach (var column in _columns)
-            {
-                if (allFields.ContainsKey(column))
-                {
-                    try
-                    {
-                        ValidatorHelper.Instance.AddRelevantField(typeof(T), allFields[column]);
-                    }
-                    catch (Exception e)
-                    {
-                        Debug.LogError("Error in trying to parse relevant fields for validation: " + e);
-                    }
-                }
-            }
-        }
-
-        /// <summary>
         /// Fills one instance from a row. For nested Params objects, prefix is the parent field
         /// name, so column "cost_id" maps to field id of the Params field cost.
         /// </summary>
@@ -106,7 +71,9 @@ namespace PocketShooter
             // DefinitionsActivator cache.
             var fields = type.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
 
-            string errorLog = string.Empty;
+            // Errors of a nested Params object stay with it, as the row only logs its own.
+            string outerErrorLog = _errorLog;
+            _errorLog = string.Empty;
 
             FieldInfo errorLogField = null;
 
@@ -128,68 +95,77 @@ namespace PocketShooter
                     if (attributes.Length == 0 || !(attributes[0] is ConfigProperty)) continue;
                 }
 
-                if (field.FieldType.IsArray)
-                {
-                    // Array fields ignore the prefix, so arrays inside a Params object read
-                    // unprefixed columns.
-                    errorLog += ParseArray(field, row, parts);
-                }
-                else
-                {
-                    var colName = field.Name;
-                    if (!string.IsNullOrEmpty(prefix))
-                    {
-                        colName = prefix + "_" + colName;
-                    }
-                    var colIndex = FindColumnIndex(colName);
-                    // A Params field is always built from its prefixed columns, even when none of
-                    // them exist. In that case it keeps its defaults.
-                    var isParams = field.FieldType.IsSubclassOf(typeof(Params));
-
-                    if (isParams) {
-                        var parameters = ParseLine(field.FieldType, parts, field.Name);
-                        field.SetValue(row, parameters);
-                        continue;
-                    }
-                    else if (colIndex > -1 && parts[colIndex] != string.Empty)
-                    {
-                        object value;
-                        try
-                        {
-                            value = TypeDescriptor.GetConverter(field.FieldType).ConvertFromString(parts[colIndex]);
-                        }
-                        catch (Exception e)
-                        {
-                            // An int cell such as "12.0" is kept as 12 by cutting at the first
-                            // dot. The row is still flagged. A text like "abc" throws again here
-                            // and stops the parse.
-                            if (field.FieldType == typeof(int))
-                            {
-                                string dottedInt = parts[colIndex].Split(new char[] { '.' })[0];
-                                value = TypeDescriptor.GetConverter(field.FieldType).ConvertFromString(dottedInt);
-                                PSDebug.LogError("There is a decimal point somewhere it doesn't belong, for more info use Data Validator. {0}", e.Message);
-                                errorLog += colName + "value should be an integer not a decimal.";
-                            }
-                            else
-                            {
-                                PSDebug.LogError("Definitions contained unparsable data.  Game will likely be severly unstable.  Please run Data Validator for more information. {0}", e);
-                                errorLog += colName + "value '" + parts[colIndex] + "' could not be parsed. Please ensure it is the correct type.";
-                                // A null value assigned to a value-type field makes SetValue store
-                                // its default.
-                                value = null;
-                            }
-                        }
-                        field.SetValue(row, value);
-                    }
-                }
+                ParseValue(field, row, prefix, parts);
             }
 
-            if (errorLogField != null && !string.IsNullOrEmpty(errorLog))
+            if (errorLogField != null && !string.IsNullOrEmpty(_errorLog))
             {
-                errorLogField.SetValue(row, errorLog);
+                errorLogField.SetValue(row, _errorLog);
             }
+            _errorLog = outerErrorLog;
 
             return row;
+        }
+
+        /// <summary>
+        /// Fills one field of the instance from the row; a subclass may build a field its own way.
+        /// </summary>
+        protected virtual void ParseValue(FieldInfo field, object instance, string prefix, string[] parts)
+        {
+            if (field.FieldType.IsArray)
+            {
+                // Array fields ignore the prefix, so arrays inside a Params object read
+                // unprefixed columns.
+                _errorLog += ParseArray(field, instance, parts);
+            }
+            else
+            {
+                var colName = field.Name;
+                if (!string.IsNullOrEmpty(prefix))
+                {
+                    colName = prefix + "_" + colName;
+                }
+                var colIndex = FindColumnIndex(colName);
+                // A Params field is always built from its prefixed columns, even when none of
+                // them exist. In that case it keeps its defaults.
+                var isParams = field.FieldType.IsSubclassOf(typeof(Params));
+
+                if (isParams) {
+                    var parameters = ParseLine(field.FieldType, parts, field.Name);
+                    field.SetValue(instance, parameters);
+                    return;
+                }
+                else if (colIndex > -1 && parts[colIndex] != string.Empty)
+                {
+                    object value;
+                    try
+                    {
+                        value = TypeDescriptor.GetConverter(field.FieldType).ConvertFromString(parts[colIndex]);
+                    }
+                    catch (Exception e)
+                    {
+                        // An int cell such as "12.0" is kept as 12 by cutting at the first
+                        // dot. The row is still flagged. A text like "abc" throws again here
+                        // and stops the parse.
+                        if (field.FieldType == typeof(int))
+                        {
+                            string dottedInt = parts[colIndex].Split(new char[] { '.' })[0];
+                            value = TypeDescriptor.GetConverter(field.FieldType).ConvertFromString(dottedInt);
+                            PSDebug.LogError("There is a decimal point somewhere it doesn't belong, for more info use Data Validator. {0}", e.Message);
+                            _errorLog += colName + "value should be an integer not a decimal.";
+                        }
+                        else
+                        {
+                            PSDebug.LogError("Definitions contained unparsable data.  Game will likely be severly unstable.  Please run Data Validator for more information. {0}", e);
+                            _errorLog += colName + "value '" + parts[colIndex] + "' could not be parsed. Please ensure it is the correct type.";
+                            // A null value assigned to a value-type field makes SetValue store
+                            // its default.
+                            value = null;
+                        }
+                    }
+                    field.SetValue(instance, value);
+                }
+            }
         }
 
         /// <summary>

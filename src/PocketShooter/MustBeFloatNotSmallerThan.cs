@@ -1,0 +1,21 @@
+using System;
+using System.Diagnostics;
+
+namespace PocketShooter
+{
+    /// <summary>
+    /// Editor-only field check for the data validator; the Conditional attribute drops its use
+    /// outside UNITY_EDITOR builds.
+    /// </summary>
+    [AttributeUsage(AttributeTargets.Field)]
+    [Conditional("UNITY_EDITOR")]
+    public class MustBeFloatNotSmallerThan : Attribute
+    {
+        public readonly float Minimum;
+
+        public MustBeFloatNotSmallerThan(float minimum)
+        {
+            Minimum = minimum;
+        }
+    }
+}
