@@ -411,10 +411,10 @@ namespace PocketShooter
         {
             get
             {
-                // The cached enum is parsed lazily only while it still holds None, so a config
-                // value that itself parses to None is parsed again on every read. The same holds
-                // for Default and Constant in the two getters below.
-                if (_roundingRule == RoundingRule.None)
+                // The cached enum is parsed lazily only while it still holds none, so a config
+                // value that itself parses to none is parsed again on every read. The same holds
+                // for none in the two getters below.
+                if (_roundingRule == RoundingRule.none)
                 {
                     _roundingRule = EnumUtil.ParseEnum<RoundingRule>(rounding_rule);
                 }
@@ -426,7 +426,7 @@ namespace PocketShooter
         {
             get
             {
-                if (_roundingDirection == RoundingDirection.Default)
+                if (_roundingDirection == RoundingDirection.none)
                 {
                     _roundingDirection = EnumUtil.ParseEnum<RoundingDirection>(rounding_direction);
                 }
@@ -438,10 +438,10 @@ namespace PocketShooter
         {
             get
             {
-                // Constant is both the "not yet parsed" marker and a real result, so a constant
-                // equation re-parses equation_type on each access; the result is the same either
-                // way.
-                if (_equationType == EquationType.Constant)
+                // none, the enum's default, is the "not yet parsed" marker, so an equation_type
+                // that parses to none is parsed again on each access; the result is the same
+                // either way.
+                if (_equationType == EquationType.none)
                 {
                     _equationType = EnumUtil.ParseEnum<EquationType>(equation_type);
                 }
@@ -504,6 +504,14 @@ namespace PocketShooter
         /// </summary>
         public string[] item;
         public int[] amount;
+
+        /// <summary>
+        /// The store's product id: itunes_id on iOS, playstore_id on any other platform.
+        /// </summary>
+        public string AppStoreID()
+        {
+            return UnityEngine.Application.platform == UnityEngine.RuntimePlatform.IPhonePlayer ? itunes_id : playstore_id;
+        }
 
         public string GetReferencePrice(string currencyCode)
         {

@@ -19,10 +19,10 @@ namespace PocketShooter
 			{
 				if (definition.ID() != null)
 				{
-					// Ids are parsed into FeatureID, and ids that parse to None are skipped.
+					// Ids are parsed into FeatureID, and ids that parse to undefined are skipped.
 					var id = EnumUtil.ParseEnum<FeatureID>(definition.ID());
 
-					if (id != FeatureID.None && !AllDictionary.ContainsKey(id))
+					if (id != FeatureID.undefined && !AllDictionary.ContainsKey(id))
 					{
 						AllDictionary.Add(id, definition);
 					}

@@ -18,6 +18,10 @@ namespace PocketShooter
             DontDestroyOnLoad(gameObject);
             PSDebug.Log("GameController: boot");
 
+            Definitions.InitializeDefinitions(Paths.Combine(Application.dataPath, "Resources") + "/", null, "default", false);
+            PSDebug.Log("GameController: definitions loaded: {0} continents, {1} areas, {2} missions",
+                Definitions.Continents.All.Count, Definitions.Areas.All.Count, Definitions.Missions.All.Count);
+
             _scheduler = new Scheduler();
             ServiceLocator.Register(_scheduler);
             ServiceLocator.Register(new RandomNumberGeneratorService());

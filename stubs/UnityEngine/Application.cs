@@ -34,6 +34,9 @@ namespace UnityEngine
             }
         }
 
+        // The folder that holds Resources (the project's Assets folder).
+        public static string dataPath { get { return Path.GetDirectoryName(Resources.Root.TrimEnd('/', '\\')); } }
+
         public static RuntimePlatform platform { get { return RuntimePlatform.LinuxPlayer; } }
         public static SystemLanguage systemLanguage { get { return SystemLanguage.English; } }
         public static bool isPlaying { get { return true; } }
