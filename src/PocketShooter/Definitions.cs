@@ -26,6 +26,23 @@ namespace PocketShooter
 		public static Items Items;
 		public static ShopWeapons ShopWeapons;
 		public static DefinitionsRegistry<ShopArmorDefinition> ShopArmors;
+		public static DefinitionsRegistry<ShopEnergyPack> ShopEnergyPacks;
+		public static DefinitionsRegistry<IAPDefinition> IAP;
+		public static DefinitionsRegistry<IAPBundle> IAPBundles;
+		public static DefinitionsRegistry<IAPOffer> IAPOffers;
+
+		public static Enemies Enemies;
+		public static EnemiesModels EnemiesModels;
+		public static EnemiesArmors EnemiesArmors;
+		public static EnemyHealth EnemyHealth;
+		public static EnemiesWeapons EnemiesWeapons;
+		public static DefinitionsRegistry<NPCDefinition> Npcs;
+		public static DefinitionsRegistry<HealthPackDefinition> HealthPack;
+		public static DefinitionsRegistry<AirstrikeDefinition> Airstrike;
+
+		public static RaidRegistry Raid;
+		public static MaterialsPerRaidRegistry MaterialsPerRaid;
+		public static TournamentDivisions TournamentDivisions;
 
 		static string _folder;
 
@@ -67,6 +84,25 @@ namespace PocketShooter
 			Load(Items.Perks, "perks");
 			ShopWeapons = Load(new ShopWeapons(), "shop_weapons");
 			ShopArmors = Load(new DefinitionsRegistry<ShopArmorDefinition>(), "shop_armors");
+			ShopEnergyPacks = Load(new DefinitionsRegistry<ShopEnergyPack>(), "shop_energy_packs");
+			IAP = Load(new DefinitionsRegistry<IAPDefinition>(), "iap");
+			IAPBundles = Load(new DefinitionsRegistry<IAPBundle>(new IAPBundleParser()), "iap_bundles");
+			IAPOffers = Load(new DefinitionsRegistry<IAPOffer>(), "iap_offers");
+
+			Enemies = Load(new Enemies(), "enemies");
+			EnemiesModels = Load(new EnemiesModels(), "enemy_models");
+			EnemiesArmors = Load(new EnemiesArmors(), "enemy_armors");
+			EnemyHealth = Load(new EnemyHealth(), "enemy_health");
+			EnemiesWeapons = Load(new EnemiesWeapons(), "enemy_weapons");
+			Npcs = Load(new DefinitionsRegistry<NPCDefinition>(), "npcs");
+			HealthPack = Load(new DefinitionsRegistry<HealthPackDefinition>(), "health_pack");
+			Airstrike = Load(new DefinitionsRegistry<AirstrikeDefinition>(), "airstrike");
+
+			Raid = new RaidRegistry();
+			Load(Raid.Raids, "raids");
+			Load(Raid.RaidTemplatePools, "raid_template_pools");
+			MaterialsPerRaid = Load(new MaterialsPerRaidRegistry(), "materials_per_raid");
+			TournamentDivisions = Load(new TournamentDivisions(), "tournament_divisions");
 
 			Link();
 		}

@@ -49,9 +49,9 @@ namespace PocketShooter
 				SMEnergyBundle bundle = new SMEnergyBundle();
 				bundle.BundleID = packConfig.ID();
 				bundle.Decoration = ( packConfig.best_deal 
-					                   ? StoreBundleDecoration.Deal
+					                   ? StoreBundleDecoration.BestDeal
 					                   : ( packConfig.most_popular 
-					                                  ? StoreBundleDecoration.Popular
+					                                  ? StoreBundleDecoration.MostPopular
 					                                  : StoreBundleDecoration.None ) );
 				bundle.Name = packConfig.name;
 				bundle.NumEnergy = packConfig.amount;

@@ -1,0 +1,22 @@
+namespace PocketShooter
+{
+    public class PerkItem : LevelableItem
+    {
+        public PerkItem()
+        {
+        }
+
+        public PerkItem(string id) : base(id)
+        {
+        }
+
+        /// <summary>
+        /// Raises the perk to the level; a perk already at or above it stays as it is.
+        /// </summary>
+        public void LevelUpTo(int level)
+        {
+            if (level > Level)
+                Level = level;
+        }
+    }
+}
