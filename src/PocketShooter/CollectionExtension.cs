@@ -16,7 +16,7 @@ namespace PocketShooter
             return !source.Any();
         }
 
-        public static string Join(IEnumerable<string> values, string separator)
+        public static string Join(this IEnumerable<string> values, string separator)
         {
             return string.Join(separator, values.ToArray());
         }

@@ -104,7 +104,7 @@ namespace PocketShooter
 			if( currentEnergy >= _maxEnergy && newEnergy < _maxEnergy )
 			{
 				IScheduler scheduler = ServiceLocator.Get<IScheduler>();
-				player.LastRefill = scheduler.UtcTimeStamp;
+				player.LastRefill = (long)scheduler.UtcTimeStamp;
 				PSAssert.Validate( _timer == null, "Unexpected Energy Timer" );
 				_nextRefill = scheduler.UtcNow + _refillTime;
 				_timer = scheduler.Schedule( UpdateEnergy, _refillTime, false );

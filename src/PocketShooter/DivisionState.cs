@@ -1,0 +1,8 @@
+namespace PocketShooter
+{
+    public enum DivisionState
+    {
+        Promotion,
+        Demotion
+    }
+}
