@@ -22,6 +22,7 @@ namespace PocketShooter
 		public static DefinitionsRegistry<XPDefinition> XPs;
 		public static DefinitionsRegistry<PlayerDefinition> Players;
 		public static MedalSystemDefinitionRegistry MedalSystem;
+		public static ComboDefinitionRegistry Combos;
 		public static DefinitionsRegistry<EquationDefinition> Equations;
 		public static Items Items;
 		public static ShopWeapons ShopWeapons;
@@ -73,6 +74,7 @@ namespace PocketShooter
 			XPs = Load(new DefinitionsRegistry<XPDefinition>(), "xp");
 			Players = Load(new DefinitionsRegistry<PlayerDefinition>(), "players");
 			MedalSystem = Load(new MedalSystemDefinitionRegistry(), "medal_system");
+			Combos = Load(new ComboDefinitionRegistry(), "combos");
 			Equations = Load(new DefinitionsRegistry<EquationDefinition>(), "equations");
 
 			Items = new Items();

@@ -10,6 +10,7 @@ namespace PocketShooter
     public class GameController : MonoSingleton<GameController>
     {
         Scheduler _scheduler;
+        GameStateService _gameStateService;
 
         public MapViewType RequestedMapView { get; private set; }
 
@@ -24,6 +25,11 @@ namespace PocketShooter
 
             _scheduler = new Scheduler();
             ServiceLocator.Register(_scheduler);
+            ServiceLocator.Register(new TrackingService());
+            _gameStateService = GameStateService.LocalGameStateService();
+            ServiceLocator.Register(_gameStateService);
+            ServiceLocator.Register(new PlayerService());
+            ServiceLocator.Register(new EnergyService());
             ServiceLocator.Register(new RandomNumberGeneratorService());
             var settingsService = new SettingsService();
             ServiceLocator.Register(settingsService);
@@ -43,6 +49,8 @@ namespace PocketShooter
         {
             ServiceLocator.Pause(paused);
             Audio.Pause(paused);
+            if (paused)
+                _gameStateService.TryFlush();
         }
 
         void OnApplicationQuit()

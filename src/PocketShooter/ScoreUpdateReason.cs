@@ -9,6 +9,8 @@ namespace PocketShooter
         none,
         enemy_kill,
         health,
-        timer
+        timer,
+        exit_point_reached,
+        exit_point_reached_time_multiplier
     }
 }

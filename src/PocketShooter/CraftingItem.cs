@@ -1,0 +1,9 @@
+namespace PocketShooter
+{
+    /// <summary>
+    /// The item being crafted (ICraftingService.CraftingItem). No caller reads a member yet.
+    /// </summary>
+    public class CraftingItem
+    {
+    }
+}

@@ -1,0 +1,9 @@
+namespace PocketShooter
+{
+    /// <summary>
+    /// The unit the player controls.
+    /// </summary>
+    public class Player : Unit
+    {
+    }
+}

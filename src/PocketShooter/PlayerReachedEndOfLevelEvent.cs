@@ -1,0 +1,9 @@
+namespace PocketShooter
+{
+    /// <summary>
+    /// Sent when the player reaches the exit point of the level.
+    /// </summary>
+    public class PlayerReachedEndOfLevelEvent : GameEvent
+    {
+    }
+}

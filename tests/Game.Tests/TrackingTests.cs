@@ -1,0 +1,83 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Net;
+using System.Net.Sockets;
+using System.Reflection;
+using System.Threading;
+using Alsanor.Tracking;
+using PocketShooter;
+using TrackingStubs;
+using UnityEngine;
+using Xunit;
+
+namespace Game.Tests
+{
+    public class TrackingTests : EngineTest
+    {
+        [Fact]
+        public void AGenericEventReachesTheCollectorWithItsNameAndParameters()
+        {
+            string oldHost = Environment.GetEnvironmentVariable("TRACKING_HOST");
+            string oldData = Environment.GetEnvironmentVariable("PERSISTENT_DATA_PATH");
+            string dataPath = Path.Combine(Path.GetTempPath(), "tracking-test-" + Guid.NewGuid().ToString("N"));
+            int port = FreePort();
+            ResetTrackingLibrary();
+            try
+            {
+                using (var collector = new TrackingCollector(port))
+                {
+                    Environment.SetEnvironmentVariable("TRACKING_HOST", "http://127.0.0.1:" + port + "/w");
+                    Environment.SetEnvironmentVariable("PERSISTENT_DATA_PATH", dataPath);
+
+                    ServiceLocator.Register(new TrackingService());
+                    ServiceLocator.Start();
+                    TrackingService.TrackGenericEvent(new GenericTrackingParam(GenericTrackedEventType.settings, "music", "", 1, 0));
+
+                    var deadline = DateTime.UtcNow.AddSeconds(5);
+                    while (DateTime.UtcNow < deadline && !(collector.Requests.Any(r => r.Contains("name=settings")) && collector.Requests.Any(r => r.StartsWith("/w/pgr?"))))
+                    {
+                        EngineLoop.Step();
+                        Thread.Sleep(20);
+                    }
+
+                    var call = collector.Requests.FirstOrDefault(r => r.Contains("name=settings"));
+                    Assert.NotNull(call);
+                    Assert.StartsWith("/w/event?", call);
+                    Assert.Contains("subtype1=music", call);
+                    Assert.Contains("value1=1", call);
+                    Assert.Contains("language=en", call);
+                    Assert.Contains(collector.Requests, r => r.StartsWith("/w/pgr?"));
+
+                    // Quitting (GameController clears the services) stops the sender's thread and saves its queue.
+                    ServiceLocator.Clear();
+                    EngineLoop.Shutdown();
+                    Assert.True(File.Exists(Path.Combine(dataPath, "trk", RequestQueue.PERSISTENT_DATA_FILENAME)));
+                }
+            }
+            finally
+            {
+                Environment.SetEnvironmentVariable("TRACKING_HOST", oldHost);
+                Environment.SetEnvironmentVariable("PERSISTENT_DATA_PATH", oldData);
+                ResetTrackingLibrary();
+                if (Directory.Exists(dataPath)) Directory.Delete(dataPath, true);
+            }
+        }
+
+        private static int FreePort()
+        {
+            var listener = new TcpListener(IPAddress.Loopback, 0);
+            listener.Start();
+            int port = ((IPEndPoint)listener.LocalEndpoint).Port;
+            listener.Stop();
+            return port;
+        }
+
+        // The library keeps its parts in static fields for the whole process; a test starts from none.
+        private static void ResetTrackingLibrary()
+        {
+            foreach (var field in typeof(Tracking).GetFields(BindingFlags.Static | BindingFlags.NonPublic).Where(f => !f.IsLiteral))
+                field.SetValue(null, null);
+        }
+    }
+}
