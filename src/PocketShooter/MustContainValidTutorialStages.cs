@@ -42,7 +42,7 @@ namespace PocketShooter
         {
             foreach( var condition in conditions )
             {
-                if( condition.Condition == WhatToDo.Undefined )
+                if( condition.Condition == TutorialCondition.undefined )
                 {
                     errors.Append( "contains invalid condition(s)\n" );
                     // Stops at the first bad condition, so the message names the problem kind, not

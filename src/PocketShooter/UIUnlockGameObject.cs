@@ -8,8 +8,8 @@ namespace PocketShooter
   /// </summary>
   public class UIUnlockGameObject : MonoBehaviour
   {
-    public UnlockId UnlockID = UnlockId.None;
-    public UnlockId HideAfterID = UnlockId.None;
+    public UnlockId UnlockID = UnlockId.none;
+    public UnlockId HideAfterID = UnlockId.none;
     public bool SkipAwake;
 
     protected virtual void Start()
@@ -36,7 +36,7 @@ namespace PocketShooter
     public void UpdateView()
     {
       IUnlockService unlockManager = ServiceLocator.Get<IUnlockService>();
-      if (UnlockID != UnlockId.None)
+      if (UnlockID != UnlockId.none)
       {
         bool isUnlocked = unlockManager.IsUnlocked(UnlockID);
         gameObject.SetActive(isUnlocked);
@@ -47,7 +47,7 @@ namespace PocketShooter
       }
 
       // Runs after the UnlockID check so HideAfterID wins when both are unlocked.
-      if (HideAfterID != UnlockId.None)
+      if (HideAfterID != UnlockId.none)
       {
         bool isHidden = unlockManager.IsUnlocked(HideAfterID);
         if(isHidden)
