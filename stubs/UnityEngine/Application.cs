@@ -40,7 +40,6 @@ namespace UnityEngine
         public static RuntimePlatform platform { get { return RuntimePlatform.LinuxPlayer; } }
         public static SystemLanguage systemLanguage { get { return SystemLanguage.English; } }
         public static bool isPlaying { get { return true; } }
-        public static bool isEditor { get { return false; } }
         public static int targetFrameRate { get; set; } = -1;
         public static string unityVersion { get { return "4.6.0f3"; } }
         public static bool isLoadingLevel { get { return Scene.s_PendingLevel != null; } }
@@ -148,15 +147,10 @@ namespace UnityEngine
 
     public static class Debug
     {
-        public static bool isDebugBuild { get { return true; } }
-
         public static void Log(object message) { Console.Out.WriteLine(message); }
         public static void LogWarning(object message) { Console.Out.WriteLine("Warning: " + message); }
         public static void LogError(object message) { Console.Error.WriteLine("Error: " + message); }
         public static void LogException(Exception exception) { Console.Error.WriteLine("Exception: " + exception); }
-        public static void LogFormat(string format, params object[] args) { Log(string.Format(format, args)); }
-        public static void LogWarningFormat(string format, params object[] args) { LogWarning(string.Format(format, args)); }
-        public static void LogErrorFormat(string format, params object[] args) { LogError(string.Format(format, args)); }
 
         // No editor to pause or console to clear.
         public static void Break() { }
@@ -169,7 +163,6 @@ namespace UnityEngine
         public static string operatingSystem { get { return Environment.OSVersion.VersionString; } }
         public static string deviceModel { get { return "Desktop"; } }
         public static string deviceName { get { return Environment.MachineName; } }
-        public static string deviceUniqueIdentifier { get { return Environment.MachineName; } }
         public static int processorCount { get { return Environment.ProcessorCount; } }
         public static string processorType { get { return System.Runtime.InteropServices.RuntimeInformation.ProcessArchitecture.ToString(); } }
         public static int systemMemorySize { get { return (int)(GC.GetGCMemoryInfo().TotalAvailableMemoryBytes / (1024 * 1024)); } }
@@ -192,6 +185,5 @@ namespace UnityEngine
     {
         static int s_Level = 2;
         public static int GetQualityLevel() { return s_Level; }
-        public static void SetQualityLevel(int index) { s_Level = index; }
     }
 }

@@ -55,7 +55,6 @@ namespace UnityEngine
     public class MeshFilter : Component
     {
         public Mesh sharedMesh { get; set; }
-        public Mesh mesh { get { return sharedMesh; } set { sharedMesh = value; } }
     }
 
     public class Renderer : Component
@@ -72,7 +71,6 @@ namespace UnityEngine
     }
 
     public class MeshRenderer : Renderer { }
-    public class SkinnedMeshRenderer : Renderer { }
     public class TrailRenderer : Renderer
     {
         public float time { get; set; } = 5f;
@@ -93,13 +91,9 @@ namespace UnityEngine
         }
     }
 
-    public enum LightType { Spot, Directional, Point }
-
     public class Light : Behaviour
     {
         public Color color { get; set; } = Color.white;
-        public float intensity { get; set; } = 1f;
-        public float range { get; set; } = 10f;
     }
 
     public class ParticleSystem : Component
@@ -130,18 +124,10 @@ namespace UnityEngine
     public class Collider : Component
     {
         public bool enabled { get; set; } = true;
-        public bool isTrigger { get; set; }
 
         public virtual Bounds bounds { get { return new Bounds(transform.position, Vector3.zero); } }
 
         public Vector3 ClosestPointOnBounds(Vector3 position) { return bounds.ClosestPoint(position); }
-    }
-
-    public class BoxCollider : Collider
-    {
-        public Vector3 center { get; set; }
-        public Vector3 size { get; set; } = Vector3.one;
-        public override Bounds bounds { get { return new Bounds(transform.TransformPoint(center), Vector3.Scale(size, transform.lossyScale)); } }
     }
 
     public class SphereCollider : Collider
@@ -173,8 +159,6 @@ namespace UnityEngine
     public struct RaycastHit
     {
         public Vector3 point { get; set; }
-        public Collider collider { get; set; }
-        public float distance { get; set; }
     }
 
     public static class Physics

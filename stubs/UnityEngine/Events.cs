@@ -12,7 +12,6 @@ namespace UnityEngine.Events
 
         public void AddListener(UnityAction call) { m_Listeners.Add(call); }
         public void RemoveListener(UnityAction call) { m_Listeners.Remove(call); }
-        public void RemoveAllListeners() { m_Listeners.Clear(); }
         public void Invoke() { foreach (UnityAction listener in m_Listeners.ToArray()) listener(); }
     }
 
@@ -22,7 +21,6 @@ namespace UnityEngine.Events
 
         public void AddListener(UnityAction<T0> call) { m_Listeners.Add(call); }
         public void RemoveListener(UnityAction<T0> call) { m_Listeners.Remove(call); }
-        public void RemoveAllListeners() { m_Listeners.Clear(); }
         public void Invoke(T0 arg0) { foreach (UnityAction<T0> listener in m_Listeners.ToArray()) listener(arg0); }
     }
 }

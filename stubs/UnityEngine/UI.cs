@@ -10,7 +10,6 @@ namespace UnityEngine.UI
     public class Graphic : UIBehaviour
     {
         public virtual Color color { get; set; } = Color.white;
-        public bool raycastTarget { get; set; } = true;
         public RectTransform rectTransform { get { return transform as RectTransform; } }
     }
 
@@ -24,7 +23,6 @@ namespace UnityEngine.UI
 
     public class Image : MaskableGraphic
     {
-        public Sprite sprite { get; set; }
         public float fillAmount { get { return m_FillAmount; } set { m_FillAmount = Mathf.Clamp01(value); } }
         float m_FillAmount = 1f;
     }
@@ -111,7 +109,6 @@ namespace UnityEngine.UI
             allowSwitchOff = allow;
         }
 
-        public bool AnyTogglesOn() { return m_Toggles.Any(t => t.isOn); }
         public IEnumerable<Toggle> ActiveToggles() { return m_Toggles.Where(t => t.isOn); }
     }
 
@@ -121,10 +118,7 @@ namespace UnityEngine.UI
     }
 
     public class LayoutGroup : UIBehaviour { }
-    public class GridLayoutGroup : LayoutGroup
-    {
-        public Vector2 cellSize { get; set; } = new Vector2(100f, 100f);
-    }
+    public class GridLayoutGroup : LayoutGroup { }
 
     public class ScrollRect : UIBehaviour { }
 }

@@ -61,7 +61,6 @@ namespace UnityEngine
         public float progress { get { return isDone ? 1f : 0f; } }
         public float uploadProgress { get { return isDone ? 1f : 0f; } }
         public string error { get { return isDone ? m_Error : null; } }
-        public byte[] bytes { get { return isDone ? m_Bytes : new byte[0]; } }
         public string text { get { return isDone ? Encoding.UTF8.GetString(m_Bytes) : ""; } }
         public Dictionary<string, string> responseHeaders { get { return isDone ? m_ResponseHeaders : new Dictionary<string, string>(); } }
 

@@ -31,7 +31,7 @@ namespace Game.Tests
 
             RunFor(1f);
 
-            Assert.Equal(90f, go.transform.eulerAngles.y, 1);
+            Assert.Equal(0f, Quaternion.Angle(Quaternion.Euler(0f, 90f, 0f), go.transform.rotation), 1);
         }
 
         [Fact]
@@ -45,7 +45,7 @@ namespace Game.Tests
 
             RunFor(1f);
 
-            Assert.Equal(0f, go.transform.eulerAngles.y, 1);
+            Assert.Equal(Quaternion.identity, go.transform.rotation);
         }
 
         [Fact]
