@@ -8,7 +8,7 @@ namespace PocketShooter
     /// so the model follows changes to the item (perks installed, XP gained). Weapons and armor use
     /// the SMWeapon and SMArmor subclasses; other gear, such as boosts, uses SMGear itself.
     /// </summary>
-    public class SMGear : IGearInfo
+    public class SMGear
     {
         public readonly GearItem _gearItem;
 
@@ -33,20 +33,6 @@ namespace PocketShooter
             get { return _gearItem.Level; }
         }
 
-        /// <summary>
-        /// The XP totals at which the current and the next level start, from the gear's XP curve.
-        /// At the last level of the curve both are the same.
-        /// </summary>
-        public int CurrentLevelXp
-        {
-            get { return Stats.XPDefinition.GetXpForLevel(Level); }
-        }
-
-        public int NextLevelXp
-        {
-            get { return Stats.XPDefinition.GetXpForLevel(Level + 1); }
-        }
-
         public IGearDefinition Stats
         {
             get { return _gearItem.GearDefinition; }
@@ -68,20 +54,6 @@ namespace PocketShooter
         }
 
         /// <summary>
-        /// Every slot of the definition's Slots column can be used; no column locks any of them, so
-        /// MaxSlots and UnlockedSlots are equal.
-        /// </summary>
-        public int MaxSlots
-        {
-            get { return Stats.Slots; }
-        }
-
-        public int UnlockedSlots
-        {
-            get { return MaxSlots; }
-        }
-
-        /// <summary>
         /// One slot per installed perk, whatever the perk's install points.
         /// </summary>
         public int OccupiedSlots
@@ -91,7 +63,7 @@ namespace PocketShooter
 
         public int AvailableSlots
         {
-            get { return UnlockedSlots - OccupiedSlots; }
+            get { return Stats.Slots - OccupiedSlots; }
         }
 
         public int InstalledPoints
