@@ -39,7 +39,7 @@ namespace PocketShooter
         /// <summary>
         /// Writes the text to a temp file and then moves it over the file, so a reader never sees
         /// a half written file; then writes the manifest the same way. With overwrite false an
-        /// existing file makes the move throw an IOException.
+        /// existing file is kept and an IOException thrown.
         /// </summary>
         public static void WriteAllTextAtomicWithManifest(string file, string text, string manifestFile, string hashSeed, bool overwrite)
         {
@@ -49,10 +49,7 @@ namespace PocketShooter
 
         public static void DeleteFile(string file)
         {
-            if (File.Exists(file))
-            {
-                File.Delete(file);
-            }
+            Alsanor.Tracking.Tools.File.SafeDelete(file);
         }
 
         public static void CreateParentDirectoryForFile(string file)
@@ -74,18 +71,12 @@ namespace PocketShooter
 
         private static void WriteAllTextAtomic(string file, string text, bool overwrite)
         {
+            if (!overwrite && File.Exists(file))
+            {
+                throw new IOException("file exists: " + file);
+            }
             CreateParentDirectoryForFile(file);
-            string tempFile = file + TEMP_SUFFIX;
-            File.WriteAllText(tempFile, text);
-            try
-            {
-                File.Move(tempFile, file, overwrite);
-            }
-            catch
-            {
-                DeleteFile(tempFile);
-                throw;
-            }
+            Alsanor.Tracking.Tools.File.SafeWriteAllText(file, text, TEMP_SUFFIX);
         }
 
         private static string Hash(string seed, string text)

@@ -43,8 +43,6 @@ namespace UnityEngine
         public static int targetFrameRate { get; set; } = -1;
         public static string unityVersion { get { return "4.6.0f3"; } }
         public static bool isLoadingLevel { get { return Scene.s_PendingLevel != null; } }
-        public static string loadedLevelName { get { return Scene.s_LoadedLevelName; } }
-        public static int loadedLevel { get { return Scene.s_LoadedLevel; } }
 
         // Scenes are not shipped: a level brings no objects. The switch happens at the end of the frame.
         public static void LoadLevel(string name) { Scene.s_PendingLevel = name; }

@@ -36,7 +36,6 @@ namespace UnityEngine
 
         public Color color { get { return GetColor("_Color"); } set { SetColor("_Color", value); } }
         public Vector2 mainTextureOffset { get; set; }
-        public Texture mainTexture { get; set; }
 
         public void SetFloat(string name, float value) { SetFloat(Shader.PropertyToID(name), value); }
         public void SetFloat(int nameID, float value) { m_Values[nameID] = value; }
@@ -65,7 +64,6 @@ namespace UnityEngine
         public Material sharedMaterial { get { return m_Materials.Length > 0 ? m_Materials[0] : null; } set { m_Materials = new[] { value }; } }
         public Material material { get { return sharedMaterial; } set { sharedMaterial = value; } }
         public Material[] materials { get { return m_Materials; } set { m_Materials = value; } }
-        public Material[] sharedMaterials { get { return m_Materials; } set { m_Materials = value; } }
 
         internal override void OnCloned() { m_Materials = m_Materials.Select(m => m == null ? null : new Material(m)).ToArray(); }
     }

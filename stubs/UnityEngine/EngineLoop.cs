@@ -46,8 +46,6 @@ namespace UnityEngine
             return frames;
         }
 
-        public static void SetPaused(bool paused) { Scene.SendToAll("OnApplicationPause", paused); }
-
         // Ends the session as the player does on quit: OnApplicationQuit, then every object is destroyed;
         // the loop is then ready for a new session.
         public static void Shutdown()
@@ -70,7 +68,6 @@ namespace UnityEngine
         public static float smoothDeltaTime { get; private set; }
         public static float time { get; private set; }
         public static float unscaledTime { get; private set; }
-        public static float fixedDeltaTime { get; set; } = 0.02f;
         public static int frameCount { get; private set; }
         public static float realtimeSinceStartup { get { return (float)s_Clock.Elapsed.TotalSeconds; } }
         public static float timeScale { get { return s_TimeScale; } set { s_TimeScale = Mathf.Max(0f, value); } }

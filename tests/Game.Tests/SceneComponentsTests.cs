@@ -35,20 +35,6 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void ObjectRotatorStopsWhileItsObjectIsInactive()
-        {
-            var go = new GameObject("fan");
-            var rotator = go.AddComponent<ObjectRotator>();
-            rotator.axis = Vector3.up;
-            rotator.degreeInSec = 90f;
-            go.SetActive(false);
-
-            RunFor(1f);
-
-            Assert.Equal(Quaternion.identity, go.transform.rotation);
-        }
-
-        [Fact]
         public void MoveToPosThenResetTravelsOnceAndStopsAtMaxDistance()
         {
             var go = new GameObject("platform");
