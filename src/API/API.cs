@@ -427,7 +427,7 @@ namespace API
                 ServiceLocator.Get<GameStateService>().Write(() =>
                     {
                         ServiceLocator.Get<PlayerService>().Charge(cost);
-                        Persistency.Inventory.PerkPackCount += amount;
+                        ServiceLocator.Get<IPerkPackService>().BuyPerkPack(amount);
 
                         PSDebug.Log("[PerkPack] Perk Pack Count is {0}", Persistency.Inventory.PerkPackCount);
 

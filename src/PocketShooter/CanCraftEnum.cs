@@ -1,9 +1,12 @@
 namespace PocketShooter
 {
     /// <summary>
-    /// Answer of ICraftingService.CanCraft. No caller compares it with a value yet.
+    /// Answer of ICraftingService.CanCraft.
     /// </summary>
     public enum CanCraftEnum
     {
+        Yes,
+        NoBlueprint,
+        AlreadyCrafting
     }
 }

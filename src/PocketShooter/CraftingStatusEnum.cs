@@ -1,10 +1,12 @@
 namespace PocketShooter
 {
     /// <summary>
-    /// Answer of ICraftingService.GetCraftingStatusOfCurrentBlueprint. No caller compares it with a
-    /// value yet.
+    /// Answer of ICraftingService.GetCraftingStatusOfCurrentBlueprint.
     /// </summary>
     public enum CraftingStatusEnum
     {
+        None,
+        Crafting,
+        Done
     }
 }

@@ -25,6 +25,7 @@ namespace PocketShooter
 		public static ComboDefinitionRegistry Combos;
 		public static DefinitionsRegistry<EquationDefinition> Equations;
 		public static Items Items;
+		public static DefinitionsRegistry<PerkPackDefinition> PerkPacks;
 		public static ShopWeapons ShopWeapons;
 		public static DefinitionsRegistry<ShopArmorDefinition> ShopArmors;
 		public static DefinitionsRegistry<ShopEnergyPack> ShopEnergyPacks;
@@ -84,6 +85,7 @@ namespace PocketShooter
 			Load(Items.Materials, "materials");
 			Load(Items.Blueprints, "blueprints");
 			Load(Items.Perks, "perks");
+			PerkPacks = Load(new DefinitionsRegistry<PerkPackDefinition>(), "perk_packs");
 			ShopWeapons = Load(new ShopWeapons(), "shop_weapons");
 			ShopArmors = Load(new DefinitionsRegistry<ShopArmorDefinition>(), "shop_armors");
 			ShopEnergyPacks = Load(new DefinitionsRegistry<ShopEnergyPack>(), "shop_energy_packs");

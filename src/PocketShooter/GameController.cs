@@ -29,12 +29,27 @@ namespace PocketShooter
             _gameStateService = GameStateService.LocalGameStateService();
             ServiceLocator.Register(_gameStateService);
             ServiceLocator.Register(new PlayerService());
+            ServiceLocator.Register(new GearService());
             ServiceLocator.Register(new EnergyService());
             ServiceLocator.Register(new RandomNumberGeneratorService());
             var settingsService = new SettingsService();
             ServiceLocator.Register(settingsService);
+            ServiceLocator.Register(new MissionService(Paths.Combine(Application.dataPath, "Resources")));
+            ServiceLocator.Register(new ScoreService());
+            ServiceLocator.Register(new RaidService());
+            ServiceLocator.Register(new RaidPlayService());
+            ServiceLocator.Register(new ShopService());
+            ServiceLocator.Register(new PerkPackService());
+            ServiceLocator.Register(new CraftingService());
+            ServiceLocator.Register(new UnlockService());
+            ServiceLocator.Register(new StoryTellingService());
+            ServiceLocator.Register(new TournamentService());
+            var appStoreService = new AppStoreService(null);
+            ServiceLocator.Register(appStoreService);
+            ServiceLocator.Register(new OfferService());
 
             ServiceLocator.Start();
+            appStoreService.Setup();
             Audio.InitAudio();
             settingsService.LoadSettings();
             PSDebug.Log("GameController: services started");

@@ -1,6 +1,3 @@
-using Boxit.Utility;
-
-
 namespace PocketShooter
 {
     public interface IStoryTellingService : IService

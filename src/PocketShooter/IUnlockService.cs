@@ -1,4 +1,3 @@
-using Boxit.Utility;
 using System;
 
 

@@ -11,6 +11,14 @@ namespace PocketShooter
         }
 
         /// <summary>
+        /// The shared perk row, at level 0; SMPerk.Stats gives it at the item's level.
+        /// </summary>
+        public PerkDefinition PerkDefinition
+        {
+            get { return (PerkDefinition)Definition; }
+        }
+
+        /// <summary>
         /// Raises the perk to the level; a perk already at or above it stays as it is.
         /// </summary>
         public void LevelUpTo(int level)

@@ -1,7 +1,5 @@
 using System.Collections;
 using UnityEngine;
-using Boxit.Editor.StateMachine;
-using Boxit.Editor.AnimatorStateControll;
 using PocketShooter.Animations;
 
 namespace PocketShooter

@@ -1,8 +1,7 @@
 namespace PocketShooter
 {
     /// <summary>
-    /// The "tournament" object of the backend setup response, built through JSONDict. No code reads
-    /// a value of it yet, so it only keeps the object.
+    /// The "tournament" object of the backend setup response, built through JSONDict.
     /// </summary>
     public class SMTournamentSetup
     {
@@ -11,6 +10,14 @@ namespace PocketShooter
         public SMTournamentSetup(JSONDict json)
         {
             _json = json;
+        }
+
+        /// <summary>
+        /// The "missedMatchesPoints" value: division points from matches missed while away.
+        /// </summary>
+        public int MissedMatchesPoints
+        {
+            get { return _json.Get<int>("missedMatchesPoints"); }
         }
     }
 }

@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using Boxit;
 using UnityEngine;
 using UnityEngine.UI;
 

@@ -1,4 +1,5 @@
 using System;
+using System.IO;
 using PocketShooter;
 using UnityEngine;
 using Xunit;
@@ -25,6 +26,42 @@ namespace Game.Tests
         {
             EngineLoop.Shutdown();
             ServiceLocator.Clear();
+        }
+    }
+
+    /// <summary>The game as the start object boots it, saving under a folder of its own.</summary>
+    public abstract class StartedGameTest : EngineTest
+    {
+        protected readonly string _dataPath = Path.Combine(Path.GetTempPath(), "game-tests-" + Guid.NewGuid().ToString("N"));
+
+        protected StartedGameTest()
+        {
+            Environment.SetEnvironmentVariable("PERSISTENT_DATA_PATH", _dataPath);
+            Boot();
+        }
+
+        /// <summary>A start of the game, as after a restart when one ran before.</summary>
+        protected static void Boot()
+        {
+            new GameObject("GameController").AddComponent<GameController>();
+            EngineLoop.Step();
+        }
+
+        /// <summary>Quits the running game and starts it again on the same save.</summary>
+        protected static void Restart()
+        {
+            EngineLoop.Shutdown();
+            ServiceLocator.Clear();
+            Boot();
+        }
+
+        protected static GameStateService State { get { return ServiceLocator.Get<GameStateService>(); } }
+
+        public override void Dispose()
+        {
+            base.Dispose();
+            Environment.SetEnvironmentVariable("PERSISTENT_DATA_PATH", null);
+            Directory.Delete(_dataPath, true);
         }
     }
 }

@@ -10,31 +10,8 @@ using Xunit;
 namespace Game.Tests
 {
     /// <summary>The game as the start object boots it, saving under a folder of its own.</summary>
-    public class GameStateTests : EngineTest
+    public class GameStateTests : StartedGameTest
     {
-        readonly string _dataPath = Path.Combine(Path.GetTempPath(), "gamestate-tests-" + Guid.NewGuid().ToString("N"));
-
-        public GameStateTests()
-        {
-            Environment.SetEnvironmentVariable("PERSISTENT_DATA_PATH", _dataPath);
-            Boot();
-        }
-
-        public override void Dispose()
-        {
-            base.Dispose();
-            Environment.SetEnvironmentVariable("PERSISTENT_DATA_PATH", null);
-            Directory.Delete(_dataPath, true);
-        }
-
-        static void Boot()
-        {
-            new GameObject("GameController").AddComponent<GameController>();
-            EngineLoop.Step();
-        }
-
-        static GameStateService State { get { return ServiceLocator.Get<GameStateService>(); } }
-
         string SavedFile { get { return Path.Combine(Paths.GetModelsFolder(), "gamestate.json"); } }
 
         [Fact]
@@ -46,9 +23,7 @@ namespace Game.Tests
             Assert.Single(Persistency.Inventory.GetEquippedGear(EquipmentType.Primary).GetInstalledPerks());
 
             State.Write(() => Persistency.PePlayer.Coins = 42);
-            EngineLoop.Shutdown();
-            ServiceLocator.Clear();
-            Boot();
+            Restart();
 
             Assert.Equal(42, Persistency.PePlayer.Coins);
             Assert.Equal("smg_dmg_general_01", Persistency.Inventory.GetEquippedGear(EquipmentType.Primary).GetInstalledPerks()[0].Id);

@@ -4,8 +4,8 @@ using UnityEngine;
 namespace Alsanor.InAppPurchase {
 	/// <summary>
 	/// The store used off the devices (Store.GetStore on any other platform, or when forced). Setup
-	/// loads one product per requested id, with no price (the game shows its own dummy prices for
-	/// this store); a purchase is never paid, so it answers cancelled.
+	/// loads one product per requested id, in euros with no price (the game shows its own dummy
+	/// prices in euros for this store); a purchase is never paid, so it answers cancelled.
 	/// </summary>
 	public class StubStore : IStore {
 
@@ -29,7 +29,7 @@ namespace Alsanor.InAppPurchase {
 
 		public void Setup(StoreInitData data) {
 			products = (data.productIds ?? new string[0])
-				.Select(id => new Product { productId = id, title = id, description = string.Empty, priceText = string.Empty })
+				.Select(id => new Product { productId = id, title = id, description = string.Empty, priceText = string.Empty, currencyCode = "EUR" })
 				.ToArray();
 			queryState = ProductQueryState.Success;
 

@@ -1,0 +1,9 @@
+namespace PocketShooter
+{
+    /// <summary>
+    /// Sent when a story sequence has been marked seen.
+    /// </summary>
+    public class StorySequenceSeenEvent : GameEvent
+    {
+    }
+}

@@ -1,0 +1,115 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using PocketShooter;
+using UnityEngine;
+using Xunit;
+
+namespace Game.Tests
+{
+    /// <summary>
+    /// A new player: submachine1 (smg, 2 slots, level 1) holds smg_dmg_general_01 (1 point), rocket1
+    /// (1 slot) and armor1 (2 slots) are empty; loose perks are two armor_health_01 (3 points) and
+    /// rkt_reload_01 at level 0 (1 point).
+    /// </summary>
+    public class GearServiceTests : StartedGameTest
+    {
+        static void Write(Action<GearService> action)
+        {
+            ServiceLocator.Get<GameStateService>().Write(() => action(ServiceLocator.Get<GearService>()));
+        }
+
+        static SMPerk LoosePerk(GearService service, string id)
+        {
+            return service.FindPerksInInventory(GearCategory.all, true).First(perk => perk.ID == id);
+        }
+
+        static SMPerk AddPerk(string id, int level)
+        {
+            var item = new PerkItem(id);
+            item.LevelUpTo(level);
+            Persistency.Inventory.Add(item);
+            return new SMPerk(item);
+        }
+
+        [Fact]
+        public void APerkInstallsOnlyIntoAFreeSlotOfItsCategoryWithinTheGearsInstallPoints()
+        {
+            Write(service =>
+            {
+                SMGear smg = service.GetEquippedPrimaryWeapon();
+                SMGear rocket = service.GetEquippedSecondaryWeapon();
+                PerkInstallMessage message;
+
+                Assert.False(service.TryInstallPerk(smg, smg.InstalledPerks[0], out message));
+                Assert.Equal(PerkInstallMessage.IsAlreadyAdded, message);
+                Assert.False(service.TryInstallPerk(smg, LoosePerk(service, "rkt_reload_01"), out message));
+                Assert.Equal(PerkInstallMessage.IsDifferentCategory, message);
+                SMGear armor = service.GetEquippedArmor();
+                Assert.False(service.TryInstallPerk(armor, LoosePerk(service, "armor_health_01"), out message));
+                Assert.Equal(PerkInstallMessage.ExceedsInstallPoints, message);
+
+                int changes = 0;
+                service.PerksChanged += gear => changes++;
+                Assert.True(service.TryInstallPerk(rocket, LoosePerk(service, "rkt_reload_01"), out message));
+                Assert.Equal(PerkInstallMessage.CanAdd, message);
+                Assert.Equal(1, changes);
+
+                Assert.False(service.TryInstallPerk(rocket, AddPerk("rkt_reload_01", 0), out message));
+                Assert.Equal(PerkInstallMessage.AllSlotsAreOccupied, message);
+                Assert.Single(rocket.InstalledPerks);
+            });
+        }
+
+        [Fact]
+        public void RemovingFreesThePerksAndAutoFillInstallsLoosePerksThatFit()
+        {
+            Write(service =>
+            {
+                SMGear smg = service.GetEquippedPrimaryWeapon();
+                SMGear rocket = service.GetEquippedSecondaryWeapon();
+
+                service.RemovePerkFromGear(smg, smg.InstalledPerks[0]);
+                Assert.Empty(smg.InstalledPerks);
+                Assert.Equal(4, service.FindPerksInInventory(GearCategory.all, true).Count());
+
+                service.AutoFillPerks(smg);
+                Assert.Equal(new[] { "smg_dmg_general_01" }, smg.InstalledPerks.Select(perk => perk.ID));
+
+                AddPerk("rkt_reload_01", 2);
+                service.AutoFillPerks(rocket);
+                Assert.Equal(new[] { 1 }, rocket.InstalledPerks.Select(perk => perk.InstallPoints));
+                Assert.False(service.CanInstallAnyPerkInGear(rocket));
+
+                service.RemoveAllPerks(smg);
+                Assert.Empty(smg.InstalledPerks);
+                Assert.True(service.CanInstallAnyPerkInGear(smg));
+            });
+        }
+
+        [Fact]
+        public void FusionAddsEachConsumedPerksNextLevelXpChargesItAsCoinsAndConsumesThePerks()
+        {
+            Write(service =>
+            {
+                SMPerk basePerk = LoosePerk(service, "rkt_reload_01");
+                var consumed = new List<SMPerk> { AddPerk("rkt_reload_01", 0), AddPerk("rkt_reload_01", 0) };
+                bool fused = false;
+                service.FusionHappened += () => fused = true;
+
+                Assert.Equal(Currency.Coins(200), service.GetFusionCost(basePerk, consumed));
+                service.Fuse(basePerk, consumed);
+
+                Assert.Equal(200, basePerk.XP);
+                Assert.Equal(1, basePerk.Level);
+                Assert.True(fused);
+                Assert.Equal(new[] { basePerk }, service.FindPerksInInventory(GearCategory.rkt));
+
+                var armorPerks = service.FindPerksInInventory(GearCategory.armor).ToList();
+                service.Fuse(armorPerks[0], armorPerks.Skip(1).ToList());
+                Assert.Equal(2, armorPerks[0].Level);
+            });
+        }
+    }
+}

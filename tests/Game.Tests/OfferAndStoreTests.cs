@@ -1,0 +1,82 @@
+using System;
+using System.IO;
+using PocketShooter;
+using UnityEngine;
+using Xunit;
+
+namespace Game.Tests
+{
+    /// <summary>Offers and tournament costs in the booted game.</summary>
+    public class OfferAndStoreTests : StartedGameTest
+    {
+        const string StarterMission = "north_america_a0_s2";
+        const string LoyaltyMission = "north_america_a1_s1";
+
+        static SMAppstoreOfferTeaser Trigger(IAPOfferTriggerType trigger, string arg)
+        {
+            return State.Write(() => ServiceLocator.Get<OfferService>().TryCreateNewOffer(trigger, arg));
+        }
+
+        static SMAppstoreOfferTeaser Update()
+        {
+            return State.Write(() => ServiceLocator.Get<OfferService>().UpdateCurrentOffer());
+        }
+
+        [Fact]
+        public void AnOfferIsCreatedOnlyByItsTriggerAndArgument()
+        {
+            Assert.Null(Trigger(IAPOfferTriggerType.None, StarterMission));
+            Assert.Null(Trigger(IAPOfferTriggerType.MissionCompleted, "north_america_a0_s1"));
+
+            var offer = Trigger(IAPOfferTriggerType.MissionCompleted, StarterMission);
+
+            Assert.Equal("starter_offer", offer.OfferID);
+            Assert.Equal("starter_bundle", offer.BundleID);
+            Assert.Equal(offer.CreatedAt + Definitions.IAPOffers.GetByID("starter_offer").duration, offer.ExpiresAt);
+            Assert.Equal("starter_offer", Update().OfferID);
+        }
+
+        [Fact]
+        public void ABuyerOfferNeedsAPurchaseAndAGroupIsOfferedOnce()
+        {
+            Assert.Null(Trigger(IAPOfferTriggerType.MissionCompleted, LoyaltyMission));
+
+            State.Write(() => Persistency.PeTransactions.AddTransaction(new PETransaction { ID = "t1", BundleID = "gems_small" }));
+
+            Assert.Equal("loyalty_offer", Trigger(IAPOfferTriggerType.MissionCompleted, LoyaltyMission).OfferID);
+            Assert.Null(Trigger(IAPOfferTriggerType.MissionCompleted, LoyaltyMission));
+        }
+
+        [Fact]
+        public void AnOfferExpiresAfterItsDurationAndItsGroupStaysUsed()
+        {
+            var offer = Trigger(IAPOfferTriggerType.MissionCompleted, StarterMission);
+            int duration = offer.ExpiresAt - offer.CreatedAt;
+
+            EngineLoop.Step(duration - 60);
+            Assert.NotNull(Update());
+            Assert.True(ServiceLocator.Get<OfferService>().HasActiveOffer());
+
+            EngineLoop.Step(60);
+            Assert.Null(Update());
+            Assert.False(ServiceLocator.Get<OfferService>().HasActiveOffer());
+            Assert.Equal(PEOfferState.Expired, Persistency.PeOffers.Offers[0].State);
+            Assert.Null(Trigger(IAPOfferTriggerType.MissionCompleted, StarterMission));
+        }
+
+        [Fact]
+        public void TheTournamentCostsTokensByPlayerLevel()
+        {
+            var tournament = ServiceLocator.Get<TournamentService>();
+            Currency atLevelOne = tournament.Cost;
+
+            State.Write(() => Persistency.PePlayer.AddXp(250));
+
+            Assert.Equal(3, Persistency.PePlayer.Level);
+            Assert.Equal(CurrencyType.Tokens, tournament.Cost.Type);
+            Assert.Equal(Definitions.XPs.GetByID("tournament_cost").GetXpForLevel(3), tournament.Cost.Amount);
+            Assert.Equal(Definitions.XPs.GetByID("tournament_skip_cost").GetXpForLevel(3), tournament.CostSkip.Amount);
+            Assert.True(tournament.Cost.Amount > atLevelOne.Amount);
+        }
+    }
+}
