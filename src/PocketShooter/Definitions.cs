@@ -45,6 +45,11 @@ namespace PocketShooter
 		public static RaidRegistry Raid;
 		public static MaterialsPerRaidRegistry MaterialsPerRaid;
 		public static TournamentDivisions TournamentDivisions;
+		public static LootBundleSelectorDefinitionRegistry LootBundleSelector;
+		public static DefinitionsRegistry<DropBundleDefinition> DropBundles;
+		public static DefinitionsRegistry<DropPackDefinition> DropPacks;
+		public static DefinitionsRegistry<DropGroupDefinition> DropGroups;
+		public static DefinitionsRegistry<BureauMissionDefinition> BureauMissions;
 
 		static string _folder;
 
@@ -107,6 +112,11 @@ namespace PocketShooter
 			Load(Raid.RaidTemplatePools, "raid_template_pools");
 			MaterialsPerRaid = Load(new MaterialsPerRaidRegistry(), "materials_per_raid");
 			TournamentDivisions = Load(new TournamentDivisions(), "tournament_divisions");
+			LootBundleSelector = Load(new LootBundleSelectorDefinitionRegistry(), "loot_bundle_selector");
+			DropBundles = Load(new DefinitionsRegistry<DropBundleDefinition>(), "drop_bundles");
+			DropPacks = Load(new DefinitionsRegistry<DropPackDefinition>(), "drop_packs");
+			DropGroups = Load(new DefinitionsRegistry<DropGroupDefinition>(), "drop_groups");
+			BureauMissions = Load(new DefinitionsRegistry<BureauMissionDefinition>(), "bureau_missions");
 
 			Link();
 		}

@@ -38,6 +38,9 @@ namespace PocketShooter
             ServiceLocator.Register(new ScoreService());
             ServiceLocator.Register(new RaidService());
             ServiceLocator.Register(new RaidPlayService());
+            ServiceLocator.Register(new LevelPlayService());
+            ServiceLocator.Register(new MissionPlayService());
+            ServiceLocator.Register(new BureauMissionsService());
             ServiceLocator.Register(new ShopService());
             ServiceLocator.Register(new PerkPackService());
             ServiceLocator.Register(new CraftingService());

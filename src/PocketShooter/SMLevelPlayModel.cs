@@ -12,7 +12,15 @@ namespace PocketShooter
 
         public MissionDefinitionBase MissionDefinition { get; private set; }
 
+        /// <summary>
+        /// The enemies killed in the level so far.
+        /// </summary>
         public int TotalEnemies { get; set; }
+
+        /// <summary>
+        /// The coins of the enemies killed (coin_per_kill), paid as the level's reward on a win.
+        /// </summary>
+        public int CoinsEarned { get; set; }
 
         public int CurrentKillStreak { get; set; }
 

@@ -7,5 +7,12 @@ namespace PocketShooter
     public class SMMissionPlayModel
     {
         public DifficultyModifier Difficulty { get; set; }
+
+        public int TimesDied { get; set; }
+
+        /// <summary>
+        /// The coin_mod of the highest combo reached, 0 without a combo.
+        /// </summary>
+        public float HighestComboCoinModifier { get; set; }
     }
 }
