@@ -51,13 +51,14 @@ namespace PocketShooter
 					yield return null;
 				}
 				// Claimed inside the try so the finally always frees the slot, even if the
-				// coroutine is stopped early.
+				// coroutine is stopped early; a task stopped while still waiting leaves it alone.
 				_currentTask = this;
 
 				// Get the HTTP connection shared in this envionment or create one for our purpose if none exists... this might be null in offline cache mode, so don't throw an exception (null means offline mode)
 				var connection = ServiceLocator.Get<IBackendService>().GetConnection(context, false);
 
-				System.Collections.IEnumerator enumerator = DoExecuteCoroutine(context, connection);
+				// Flattened, so a failed request inside a nested routine reaches the catch below.
+				System.Collections.IEnumerator enumerator = TaskExecutor.Flatten(DoExecuteCoroutine(context, connection));
 				while (true)
 				{
 					try
@@ -85,7 +86,10 @@ namespace PocketShooter
 			}
 			finally
 			{
-				_currentTask = null;
+				if (_currentTask == this)
+				{
+					_currentTask = null;
+				}
 			}
         }
 

@@ -441,6 +441,21 @@ namespace PocketShooter
 
 				if (bundle != null)
 				{
+					// The bundle is granted before the server has checked the receipt, with flushing
+					// stopped meanwhile; unless the server accepts it, the state from before the grant
+					// comes back (its generation going on) and flushing starts again.
+					var gameStateService = ServiceLocator.Get<GameStateService>();
+					string stateBeforeGrant = gameStateService.Read(state =>
+					{
+						var json = state.AsJson();
+						json[GameState.GENERATION_KEY] = state.Generation;
+						return Json.Serialize(json);
+					});
+					Action takeBackGrant = () =>
+					{
+						API.Shop.EndInAppPurchaseTransation();
+						gameStateService.ImportGameState((Dictionary<string, object>)Json.Deserialize(stateBeforeGrant));
+					};
 					PSDebug.Log("StartInAppPurchaseTransaction");
 					API.Shop.StartInAppPurchaseTransaction(bundle, transaction);
 					TrackingService.TrackPaymentAction(TrackPaymentActionVOFactory.ProductBuyConfirmed(transaction.transactionId, bundle.ShortBundleID));
@@ -449,7 +464,7 @@ namespace PocketShooter
 					{
 						PSDebug.Log("Start server verification");
 						// The promise resolves true whatever the server answers; only an "ok"
-						// message ends the shop transaction.
+						// message keeps the grant.
 						var task = new BackendVerifyReceiptTask(CreateReceipt(transaction, bundle));
 						var executionContext = new TaskExecutionContext { Data = _backend.NewContextDict() };
 						executionContext.OnSuccess = context =>
@@ -466,7 +481,13 @@ namespace PocketShooter
 							{
 								TrackingService.TrackPaymentAction(TrackPaymentActionVOFactory.ServerValidationFailed(value, transaction.transactionId, bundle.ShortBundleID));
 								PSDebug.Log("Verfify not Ok: {0}", value);
+								takeBackGrant();
 							}
+						};
+						executionContext.OnError = e =>
+						{
+							GameController.Instance.HandleError(e);
+							takeBackGrant();
 						};
 
 						return TaskExecutor.ToPromise(task, executionContext, _ => true);

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using UnityEngine;
 
 namespace PocketShooter
@@ -9,6 +10,12 @@ namespace PocketShooter
     /// </summary>
     public class GameController : MonoSingleton<GameController>
     {
+        /// <summary>
+        /// The setting that points the game at its backend (e.g. http://127.0.0.1:8082); without it
+        /// the game keeps its state in the local store.
+        /// </summary>
+        const string BACKEND_HOST_VARIABLE = "BACKEND_HOST";
+
         Scheduler _scheduler;
         GameStateService _gameStateService;
 
@@ -19,14 +26,65 @@ namespace PocketShooter
             DontDestroyOnLoad(gameObject);
             PSDebug.Log("GameController: boot");
 
-            Definitions.InitializeDefinitions(Paths.Combine(Application.dataPath, "Resources") + "/", null, "default", false);
-            PSDebug.Log("GameController: definitions loaded: {0} continents, {1} areas, {2} missions",
-                Definitions.Continents.All.Count, Definitions.Areas.All.Count, Definitions.Missions.All.Count);
-
             _scheduler = new Scheduler();
             ServiceLocator.Register(_scheduler);
             ServiceLocator.Register(new TrackingService());
-            _gameStateService = GameStateService.LocalGameStateService();
+
+            string backendHost = Environment.GetEnvironmentVariable(BACKEND_HOST_VARIABLE);
+            if (string.IsNullOrEmpty(backendHost))
+            {
+                StartServices(null, null);
+                return;
+            }
+            SignIn(new BackendConnection(backendHost));
+        }
+
+        /// <summary>
+        /// Signs in on the backend: without a saved login a user is made first (Init, then Create,
+        /// in the one context that carries the token), then Setup answers the user's state. The rest
+        /// of the boot runs when the last task ends; after a failure it runs on the local store.
+        /// </summary>
+        void SignIn(BackendConnection connection)
+        {
+            ServiceLocator.Register(new BackendService(connection));
+            var tasks = new Queue<AbstractBackendTask>();
+            if (!BackendAuth.Exists())
+            {
+                tasks.Enqueue(new BackendInitTask());
+                tasks.Enqueue(new BackendCreateTask());
+            }
+            tasks.Enqueue(new BackendSetupTask());
+
+            var context = new TaskExecutionContext { Data = connection.NewContextDict() };
+            context.OnSuccess = signIn =>
+            {
+                if (tasks.Count > 0)
+                    TaskExecutor.Execute(tasks.Dequeue(), signIn);
+                else
+                    StartServices(connection, signIn);
+            };
+            context.OnError = e =>
+            {
+                HandleError(e);
+                StartServices(null, null);
+            };
+            TaskExecutor.Execute(tasks.Dequeue(), context);
+        }
+
+        /// <summary>
+        /// Loads the definitions with the backend's AB tests, makes the game state from the signed-in
+        /// user's (or from the local store when signIn is null) and starts every service.
+        /// </summary>
+        void StartServices(BackendConnection connection, TaskExecutionContext signIn)
+        {
+            ABTests abTests = signIn == null ? null : signIn.Get<ABTests>(AbstractBackendTask.AB_TEST_KEY);
+            Definitions.InitializeDefinitions(Paths.Combine(Application.dataPath, "Resources") + "/", abTests, "default", false);
+            PSDebug.Log("GameController: definitions loaded: {0} continents, {1} areas, {2} missions",
+                Definitions.Continents.All.Count, Definitions.Areas.All.Count, Definitions.Missions.All.Count);
+
+            _gameStateService = signIn == null
+                ? GameStateService.LocalGameStateService()
+                : GameStateService.RemoteGameStateService(connection, signIn.Get<Dictionary<string, object>>(AbstractBackendTask.GAME_STATE_KEY));
             ServiceLocator.Register(_gameStateService);
             ServiceLocator.Register(new PlayerService());
             ServiceLocator.Register(new GearService());
@@ -46,8 +104,11 @@ namespace PocketShooter
             ServiceLocator.Register(new CraftingService());
             ServiceLocator.Register(new UnlockService());
             ServiceLocator.Register(new StoryTellingService());
-            ServiceLocator.Register(new TournamentService());
-            var appStoreService = new AppStoreService(null);
+            var tournamentService = new TournamentService();
+            if (signIn != null)
+                tournamentService.Setup(signIn.Get<SMTournamentSetup>(BackendSetupTask.TOURNAMENT_SETUP_KEY), signIn.Get<bool>(BackendSetupTask.TOURNAMENT_MAINTENANCE_KEY));
+            ServiceLocator.Register(tournamentService);
+            var appStoreService = new AppStoreService(connection);
             ServiceLocator.Register(appStoreService);
             ServiceLocator.Register(new OfferService());
 

@@ -40,8 +40,9 @@ namespace PocketShooter
 		{
 			// get shallow values
 			JSONDict jsonDict = JSONDict.Wrap( dict );
-			// The generation decides which of local and server state is newer on start-up.
-			Generation = jsonDict.Get<long>( GENERATION_KEY );
+			// The generation decides which of local and server state is newer on start-up. A stored
+			// "gen" was used by the save that wrote it, so the state goes on with the next one.
+			Generation = ( jsonDict.Get<long?>( GENERATION_KEY ) + 1 ) ?? 0;
 			GameStateType = jsonDict.Get<string>( TYPE_KEY );
 			Cheater = jsonDict.Get<bool>( CHEATER_KEY );
 			UtcMinutesOffset = jsonDict.Get<int?>( UTC_KEY );

@@ -85,29 +85,62 @@ namespace PocketShooter
         }
 
         /// <summary>
-        /// Steps the task and every IEnumerator it yields itself (one stack of them), so an
-        /// exception thrown by a nested one ends the task. Everything else yielded goes to the
-        /// engine.
+        /// Steps the routine and every IEnumerator it yields itself (one stack of them), giving
+        /// only what they yield to the engine. An exception thrown by a nested one comes out of
+        /// this enumerator's MoveNext, so a routine that steps its part through here can catch it.
+        /// </summary>
+        public static IEnumerator Flatten(IEnumerator routine)
+        {
+            var stack = new Stack<IEnumerator>();
+            stack.Push(routine);
+            try
+            {
+                while (stack.Count > 0)
+                {
+                    IEnumerator current = stack.Peek();
+                    if (!current.MoveNext())
+                    {
+                        Dispose(stack.Pop());
+                        continue;
+                    }
+
+                    var nested = current.Current as IEnumerator;
+                    if (nested != null)
+                    {
+                        stack.Push(nested);
+                        continue;
+                    }
+
+                    yield return current.Current;
+                }
+            }
+            finally
+            {
+                // Disposing runs the finally blocks of the enumerators still suspended.
+                DisposeAll(stack);
+            }
+        }
+
+        /// <summary>
+        /// Steps the task flattened, so an exception thrown at any nesting depth ends the task.
         /// </summary>
         private static IEnumerator Run(CoroutineTask task, TaskExecutionContext context)
         {
-            var stack = new Stack<IEnumerator>();
-            stack.Push(task.ExecuteCoroutine(context));
+            IEnumerator steps = Flatten(task.ExecuteCoroutine(context));
             Exception exception = null;
 
-            while (stack.Count > 0)
+            while (true)
             {
                 if (context.CancellationToken.IsCanceled)
                 {
-                    DisposeAll(stack);
+                    Dispose(steps);
                     yield break;
                 }
 
-                IEnumerator current = stack.Peek();
                 bool moved;
                 try
                 {
-                    moved = current.MoveNext();
+                    moved = steps.MoveNext();
                 }
                 catch (Exception e)
                 {
@@ -117,24 +150,14 @@ namespace PocketShooter
 
                 if (!moved)
                 {
-                    Dispose(stack.Pop());
-                    continue;
+                    break;
                 }
 
-                var nested = current.Current as IEnumerator;
-                if (nested != null)
-                {
-                    stack.Push(nested);
-                    continue;
-                }
-
-                yield return current.Current;
+                yield return steps.Current;
             }
 
             if (exception != null)
             {
-                // Disposing runs the finally blocks of the enumerators still suspended.
-                DisposeAll(stack);
                 task.LastExecutionException = exception;
                 context.SetException(exception);
             }
