@@ -111,12 +111,29 @@ namespace PocketShooter
             var appStoreService = new AppStoreService(connection);
             ServiceLocator.Register(appStoreService);
             ServiceLocator.Register(new OfferService());
+            ServiceLocator.Register(new PopupPriorityQueueService());
 
             ServiceLocator.Start();
             appStoreService.Setup();
             Audio.InitAudio();
             settingsService.LoadSettings();
+            gameObject.AddComponent<AndroidBackButton>();
             PSDebug.Log("GameController: services started");
+
+            // The first screen: the first mission as soon as possible until it is done, else the menu.
+            if (!ServiceLocator.Get<MissionService>().IsMissionComplete(MissionService.FirstMissionId))
+                ScreenManager.StartFirstMissionASAP();
+            else
+                ScreenManager.LoadScene(Scenes.Metagame);
+        }
+
+        /// <summary>
+        /// The MetaGameUI scene brings up its UI context; scenes are not shipped, so this stands in for it.
+        /// </summary>
+        void OnLevelWasLoaded(int level)
+        {
+            if (Application.loadedLevelName == Scenes.Metagame)
+                UICanvasController.Init(new MetaContext());
         }
 
         void Update()

@@ -1,5 +1,6 @@
 using UnityEngine;
 using System.Collections.Generic;
+using System.Linq;
 
 namespace PocketShooter
 {
@@ -35,10 +36,7 @@ namespace PocketShooter
 		}
 
 		public bool RemoveElement(QueueElement element){
-			// The result of List.Remove is ignored, so this returns true even when the element was
-			// not in the queue.
-			PriorityQueue.Remove (element);
-			return true;
+			return PriorityQueue.Remove (element);
 		}
 
 		private void ScheduleThings(){
@@ -66,13 +64,12 @@ namespace PocketShooter
 				this.ShowTournamentReport ((_activeElement as TournamentReportElement).PointsChange);
 			}
 
-			// A queue killer drops every other pending element after it is shown, and nothing
-			// further is shown from this run.
+			// A queue killer drops every other pending element after it is shown; the run stays
+			// active, so an element inserted while it is up waits until it is dismissed.
 			if(_activeElement.IsQueueKiller) {
 				// Must run before Clear so a discarded offer can still be found and tracked.
 				CheckTimeLimitedOfferInQueue();
 				PriorityQueue.Clear ();
-				_isActive = false;
 			}
 		}
 
@@ -144,12 +141,11 @@ namespace PocketShooter
 
 		private void ShowStorytelling(){
 			UICanvasController.ShowElement (UIElement.Storytelling, true);
-			// This handler is never unhooked, so every later canvas dismissal also advances the
-			// queue.
 			UICanvasController.Instance.OnElementDismissed += UIElementHandleDismissed;
 		}
 
 		private void UIElementHandleDismissed(UIElement uiElement){
+			UICanvasController.Instance.OnElementDismissed -= UIElementHandleDismissed;
 			ShowNextElementInQueue ();
 		}
 

@@ -32,12 +32,16 @@ namespace PocketShooter
             }
             PSDebug.LogInfo("ScreenManager loading first story sequence");
             bool haveStorySequences = ServiceLocator.Get<IStoryTellingService>().SetupSequenceToShow("step00_intro");
-            // Without story sequences no listener is added, so the first mission never starts from
-            // here.
+            // Without a story sequence to show (the intro was seen already), the first mission
+            // starts at once.
             if (haveStorySequences)
             {
                 EventMessenger.AddListener<StorySequenceSeenEvent>(OnStorySeen);
                 UICanvasController.ShowElement(UIElement.Storytelling, true, null);
+            }
+            else
+            {
+                OnStorySeen(null);
             }
         }
 

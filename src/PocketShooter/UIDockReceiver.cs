@@ -34,6 +34,7 @@ public class UIDockReceiver : MonoBehaviour
 
     private float _width;
     private bool _isDocked;
+    private bool _isCounted;
 
     /// <summary>
     /// Shared by all receivers, so the main menu comes back only once every panel is docked.
@@ -161,6 +162,7 @@ public class UIDockReceiver : MonoBehaviour
         _isDocked = false;
         // Paired with the decrement in Dock, so each panel counts once.
         _shownPanelCount++;
+        _isCounted = true;
 
         if (UIDockHider != null)
         {
@@ -191,10 +193,11 @@ public class UIDockReceiver : MonoBehaviour
 
         _isDocked = true;
 
-        // Guarded so the count never goes negative, for example after a Dock call that did not
-        // follow a Show.
-        if (_shownPanelCount > 0)
+        // Only a panel that Show counted is taken off the count; the first Dock from OnEnable
+        // of a panel never shown is not.
+        if (_isCounted)
         {
+            _isCounted = false;
             _shownPanelCount--;
         }
         if (ShouldShowMainMenu)

@@ -9,18 +9,28 @@ namespace PocketShooter
         public Text TimerLabel;
         IDisposable _timer;
 
+        // Listens from Awake to OnDestroy, so a timer that hid itself comes back when energy is
+        // used.
+        void Awake()
+        {
+            ServiceLocator.Get<EnergyService>().EnergyChanged += CheckStartTimer;
+        }
+
+        void OnDestroy()
+        {
+            var energyService = ServiceLocator.TryGet<EnergyService>();
+            if (energyService != null)
+                energyService.EnergyChanged -= CheckStartTimer;
+        }
+
         void OnEnable()
         {
-            var energyService = ServiceLocator.Get<EnergyService>();
-            energyService.EnergyChanged += CheckStartTimer;
             CheckStartTimer();
         }
 
         void OnDisable()
         {
             StopTimer();
-            var energyService = ServiceLocator.Get<EnergyService>();
-            energyService.EnergyChanged -= CheckStartTimer;
         }
 
         void StopTimer()
@@ -41,7 +51,12 @@ namespace PocketShooter
             var energyService = ServiceLocator.Get<EnergyService>();
             if (energyService.GetNextRefill().HasValue)
             {
-                gameObject.SetActive(true);
+                if (!gameObject.activeSelf)
+                {
+                    // Coming back runs OnEnable, which starts the countdown.
+                    gameObject.SetActive(true);
+                    return;
+                }
                 // Filling the label now means it is never blank before the first tick.
                 SetRemaingTime();
                 _timer = scheduler.ScheduleTick(SetRemaingTime, default(TimeSpan));

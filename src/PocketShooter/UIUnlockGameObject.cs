@@ -28,7 +28,7 @@ namespace PocketShooter
     /// </summary>
     protected virtual void OnDestroy()
     {
-      IUnlockService service = ServiceLocator.Get<IUnlockService>();
+      IUnlockService service = ServiceLocator.TryGet<IUnlockService>();
       if (service != null)
         service.UnlockUpdating -= UpdateView;
     }

@@ -13,8 +13,8 @@ namespace PocketShooter
     public UIUnlockGameObject UnlockGameobject;
     public Text Label;
     public string LocalizationID;
-    public UITooltipSize UITooltipSize = UITooltipSize.Auto;
-    public UITooltipOffset UITooltipOffset = UITooltipOffset.Auto;
+    public UITooltipSize UITooltipSize = UITooltipSize.Small;
+    public UITooltipOffset UITooltipOffset = UITooltipOffset.Up;
     private RectTransform _rect;
     private Button _button;
     private void OnValidate ()

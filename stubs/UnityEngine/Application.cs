@@ -48,12 +48,24 @@ namespace UnityEngine
         public static void LoadLevel(string name) { Scene.s_PendingLevel = name; }
         public static void LoadLevel(int index) { LoadLevel(index.ToString()); }
 
-        public static AsyncOperation LoadLevelAsync(int index)
+        public static AsyncOperation LoadLevelAsync(int index) { return LoadLevelAsync(index.ToString()); }
+
+        public static AsyncOperation LoadLevelAsync(string name)
         {
-            Scene.s_PendingLevel = index.ToString();
+            Scene.s_PendingLevel = name;
             Scene.s_PendingLoad = new AsyncOperation();
             return Scene.s_PendingLoad;
         }
+
+        // Adds a level to the loaded one at the end of the frame: nothing is dropped (and the level brings nothing).
+        public static AsyncOperation LoadLevelAdditiveAsync(string name)
+        {
+            var operation = new AsyncOperation();
+            Scene.s_PendingAdditive.Add(operation);
+            return operation;
+        }
+
+        public static string loadedLevelName { get { return Scene.s_LoadedLevelName; } }
 
         public static void Quit() { EngineLoop.QuitRequested = true; }
 

@@ -16,6 +16,7 @@ namespace UnityEngine
         public static void Step(float deltaTime)
         {
             Time.Advance(deltaTime);
+            Input.NextFrame();
             Scene.RunStarts();
             Scene.SendToAll("FixedUpdate", null);
             Coroutines.Resume(Phase.Fixed);
@@ -26,6 +27,9 @@ namespace UnityEngine
             Scene.ProcessDestroys();
             Scene.ProcessLevelLoad();
         }
+
+        // A key press (the back button is Escape): the key is down during the next frame.
+        public static void PressKey(KeyCode key) { Input.s_Pressed.Add(key); }
 
         // Runs frames until Application.Quit is called or maxFrames have run (maxFrames < 0: no limit);
         // realTime paces the frames to the wall clock. Returns the number of frames run.
@@ -54,6 +58,8 @@ namespace UnityEngine
             Scene.Clear();
             Coroutines.Clear();
             Time.Reset();
+            Input.s_Pressed.Clear();
+            Input.s_Down.Clear();
             QuitRequested = false;
         }
     }

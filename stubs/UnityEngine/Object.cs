@@ -171,6 +171,12 @@ namespace UnityEngine
             return go;
         }
 
+        // The first active object of the scene with this name, or null.
+        public static GameObject Find(string name)
+        {
+            return Scene.Objects.FirstOrDefault(o => o.name == name && o.activeInHierarchy);
+        }
+
         public Transform transform { get { return (Transform)m_Components[0]; } }
         public GameObject gameObject { get { return this; } }
         public int layer { get; set; }

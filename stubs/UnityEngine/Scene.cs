@@ -12,6 +12,7 @@ namespace UnityEngine
         static readonly List<KeyValuePair<Object, float>> s_PendingDestroy = new List<KeyValuePair<Object, float>>();
         internal static string s_PendingLevel;
         internal static AsyncOperation s_PendingLoad;
+        internal static readonly List<AsyncOperation> s_PendingAdditive = new List<AsyncOperation>();
         internal static string s_LoadedLevelName = "";
         internal static int s_LoadedLevel;
 
@@ -132,6 +133,11 @@ namespace UnityEngine
 
         internal static void ProcessLevelLoad()
         {
+            foreach (AsyncOperation additive in s_PendingAdditive.Where(o => o.allowSceneActivation).ToList())
+            {
+                s_PendingAdditive.Remove(additive);
+                additive.m_IsDone = true;
+            }
             string level = s_PendingLevel;
             AsyncOperation operation = s_PendingLoad;
             if (level == null || (operation != null && !operation.allowSceneActivation)) return;
@@ -153,6 +159,7 @@ namespace UnityEngine
             s_PendingDestroy.Clear();
             s_PendingLevel = null;
             s_PendingLoad = null;
+            s_PendingAdditive.Clear();
             s_LoadedLevelName = "";
             s_LoadedLevel = 0;
         }

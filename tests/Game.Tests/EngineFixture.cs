@@ -1,5 +1,7 @@
 using System;
+using System.Collections;
 using System.IO;
+using System.Reflection;
 using PocketShooter;
 using UnityEngine;
 using Xunit;
@@ -15,6 +17,14 @@ namespace Game.Tests
         {
             EngineLoop.Shutdown();
             ServiceLocator.Clear();
+            ClearEventListeners();
+        }
+
+        /// <summary>A new session starts with no listener left by the last one, as a new process would
+        /// (ScreenManager's static first-mission listeners wait for events a short session never sends).</summary>
+        protected static void ClearEventListeners()
+        {
+            ((IDictionary)typeof(EventMessenger).GetField("_listeners", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null)).Clear();
         }
 
         protected static void RunFor(float seconds)
@@ -52,6 +62,7 @@ namespace Game.Tests
         {
             EngineLoop.Shutdown();
             ServiceLocator.Clear();
+            ClearEventListeners();
             Boot();
         }
 
