@@ -87,7 +87,10 @@ namespace PocketShooter
 
 		private static GameObject CreateIndicator(Component target)
 		{
-			return null;
+			GameObject indicator = new GameObject("AirStrikeIndicator");
+			indicator.transform.position = target.transform.position;
+			indicator.AddComponent<AirStrikeIndicator>();
+			return indicator;
 		}
 
 		/// <summary>

@@ -75,6 +75,8 @@ namespace PocketShooter {
 					PSAssert.Validate(false, "trying to damage a unit without health data");
 					continue;
 				}
+
+				healthData.TakeDamage(damage, new ShotInfo() { BurstID = ShotInfo.DEFAULT_BURST_ID, HitLocation = transform.position });
 			}
 		}
 	}

@@ -78,7 +78,7 @@ namespace PocketShooter
             if (!_collider.enabled || collision == null)
                 return;
 
-            PSAssert.IntGreaterThanZero(_weaponDefinition.AOERange, "rocket range must be greater than 0");
+            PSAssert.Validate(_weaponDefinition.AOERange > 0, "rocket range must be greater than 0");
 
             // With an AOERange of zero or less the rocket deals no damage and shows no effect; it
             // is only disabled.
@@ -149,7 +149,7 @@ namespace PocketShooter
             }
 
             Audio.PlaySFX(_weaponDefinition.IsPlayerWeapon ? "sfx_plr_gl_hit_2" : "sfx_enm_rl_hit_1",
-                          volume:1.0f, relativeTo:Camera.main.transform);
+                          volume:1.0f, transform:Camera.main.transform);
         }
 
         protected override void BulletIsOutOfRange()

@@ -11,6 +11,11 @@ namespace PocketShooter
             return component.gameObject.AddComponent<T>();
         }
 
+        public static Component AddComponent(this Component component, System.Type componentType)
+        {
+            return component.gameObject.AddComponent(componentType);
+        }
+
         /// <summary>
         /// The first transform with this name below the given one, depth first, or null.
         /// </summary>

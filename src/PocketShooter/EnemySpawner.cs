@@ -315,7 +315,7 @@ namespace PocketShooter {
 				yield return new WaitForSeconds(delay / 1000.0f);
 			}
 
-			if (EnemyDefinition.spawn_vfx != default(GameObject)) {
+			if (!string.IsNullOrEmpty(EnemyDefinition.spawn_vfx)) {
 				Vector3 location = transform.position;
 				location.y += EnemyDefinition.spawn_vfx_y_offset;
 				EffectFactory.SpawnEffect(EnemyDefinition.spawn_vfx, location, Quaternion.AngleAxis(90, Vector3.right), true, 5f);

@@ -33,7 +33,7 @@ namespace PocketShooter
 			PSAssert.Validate(_melee != null, "could not get melee component");
 					
 			// A weapon that is firing or reloading makes the melee step finish without attacking.
-			if (_weapon.State != Weapon.States.Idle)
+			if (_weapon.State != Weapon.States.None)
 			{
 				OnFinish();
 				return;

@@ -5,10 +5,11 @@ namespace PocketShooter
 {
     /// <summary>
     /// One row of the shop armors table: a player armor with fixed stats (one column each, named
-    /// as in GearModifier) plus its shop and gear columns.
+    /// as in GearModifier) plus its shop and gear columns. Its Health is the health of the player
+    /// who wears it.
     /// </summary>
     [Serializable]
-    public class ShopArmorDefinition : ArmorDefinition, IGearDefinition
+    public class ShopArmorDefinition : ArmorDefinition, IGearDefinition, IHealthDefinition
     {
         protected string model;
         /// <summary>

@@ -12,5 +12,29 @@ namespace PocketShooter
         {
             get { return GetComponent<HealthData>(); }
         }
+
+        /// <summary>
+        /// While true the unit takes no damage.
+        /// </summary>
+        public bool Invulnerable { get; set; }
+
+        public ModelDefinition ModelDefinition { get; private set; }
+
+        /// <summary>
+        /// Puts the unit on the named layer and gives it its armor and health, on the HealthData the
+        /// object holds or on a new one.
+        /// </summary>
+        public void Init(IArmorDefinition armorDefinition, IHealthDefinition healthDefinition, ModelDefinition modelDefinition, string layer)
+        {
+            ModelDefinition = modelDefinition;
+            gameObject.layer = LayerMask.NameToLayer(layer);
+
+            HealthData healthData = HealthData;
+            if (healthData == null)
+            {
+                healthData = gameObject.AddComponent<HealthData>();
+            }
+            healthData.Init(armorDefinition, healthDefinition);
+        }
     }
 }

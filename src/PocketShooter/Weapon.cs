@@ -442,13 +442,19 @@ namespace PocketShooter
 
         private void OnSwitchIntro()
         {
-            _unsheateAnimation.OnIntro -= OnSwitchIntro;
+            if (_unsheateAnimation != null)
+            {
+                _unsheateAnimation.OnIntro -= OnSwitchIntro;
+            }
             OnUnsheateStart();
         }
 
         private void OnSwitchOutro()
         {
-            _unsheateAnimation.OnOutro -= OnSwitchOutro;
+            if (_unsheateAnimation != null)
+            {
+                _unsheateAnimation.OnOutro -= OnSwitchOutro;
+            }
             OnUnsheateFinish();
             // The attacker ID is not passed again, so it resets to the default empty string after
             // a switch.

@@ -74,11 +74,9 @@ namespace PocketShooter
             get { return _ammoLoaded; }
             set
             {
-                // This result is overwritten on the next line, so the effective bound is
-                // 0..AmmoTotal. For example, total 50 and value 60 gives 50, even above
-                // BulletsPerClip.
-                _ammoLoaded = Mathf.Clamp(value, 0, Definition.BulletsPerClip);
-                _ammoLoaded = Mathf.Clamp(value, 0, _ammoTotal);
+                // Bounded by both the clip and the total; for example, total 50, clip 30 and value
+                // 60 gives 30.
+                _ammoLoaded = Mathf.Clamp(value, 0, Mathf.Min(Definition.BulletsPerClip, _ammoTotal));
                 OnAmmoChange();
             }
         }

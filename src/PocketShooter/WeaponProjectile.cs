@@ -54,7 +54,7 @@ namespace PocketShooter
             // Squared, so distance checks can compare against sqrMagnitude without a square root.
             _rangeSqr = _weaponDefinition.Range*_weaponDefinition.Range;
 
-            _halo = GetComponentInChildren("Halo") as Behaviour;
+            _halo = GetComponent("Halo") as Behaviour;
             _particleSystem = GetComponentInChildren<ParticleSystem>();
             _trailRenderer = GetComponentInChildren<TrailRenderer>();
 

@@ -1,6 +1,8 @@
-// Stand-in for the Unity engine's rendering, physics, camera, light, particle and device-plugin classes.
-// There is no renderer, device or physics simulation: these hold the values set on them; Physics.OverlapSphere
-// finds the colliders of the scene by distance and layer, and a ray hits nothing.
+// Stand-in for the Unity engine's rendering, physics, camera, light, animator, particle and device-plugin classes.
+// There is no renderer or device: these hold the values set on them. Physics is the plain part the game relies on:
+// bodies move by their velocity and gravity each frame and report OnCollisionEnter when they sweep into a collider
+// (colliders are taken as their bounds); Physics.OverlapSphere finds the colliders of the scene by distance and
+// layer; a ray hits nothing.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -61,6 +63,7 @@ namespace UnityEngine
         Material[] m_Materials = { new Material() };
 
         public bool enabled { get; set; } = true;
+        public bool useLightProbes { get; set; }
         public Material sharedMaterial { get { return m_Materials.Length > 0 ? m_Materials[0] : null; } set { m_Materials = new[] { value }; } }
         public Material material { get { return sharedMaterial; } set { sharedMaterial = value; } }
         public Material[] materials { get { return m_Materials; } set { m_Materials = value; } }
@@ -77,6 +80,7 @@ namespace UnityEngine
     public class Camera : Behaviour
     {
         public float fieldOfView { get; set; } = 60f;
+        public float nearClipPlane { get; set; } = 0.3f;
 
         public static Camera main { get { return (Camera)Object.FindObjectsOfType(typeof(Camera)).FirstOrDefault(); } }
 
@@ -162,6 +166,8 @@ namespace UnityEngine
     public static class Physics
     {
         public const int AllLayers = -1;
+        static readonly Vector3 s_Gravity = new Vector3(0f, -9.81f, 0f);
+        static readonly HashSet<KeyValuePair<Collider, Collider>> s_Contacts = new HashSet<KeyValuePair<Collider, Collider>>();
 
         public static Collider[] OverlapSphere(Vector3 position, float radius) { return OverlapSphere(position, radius, AllLayers); }
 
@@ -178,6 +184,61 @@ namespace UnityEngine
         {
             hitInfo = default(RaycastHit);
             return false;
+        }
+
+        public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hitInfo, float maxDistance, int layerMask)
+        {
+            return Raycast(origin, direction, out hitInfo);
+        }
+
+        // One physics step (run by the frame loop after FixedUpdate): each non-kinematic body moves by its velocity,
+        // and when its collider sweeps into another enabled collider both objects get OnCollisionEnter, once per
+        // contact.
+        internal static void Simulate(float deltaTime)
+        {
+            s_Contacts.RemoveWhere(p => !p.Key || !p.Key.enabled || !p.Key.gameObject.activeInHierarchy);
+            List<Collider> colliders = Object.FindObjectsOfType(typeof(Collider)).Cast<Collider>().ToList();
+            foreach (Rigidbody body in Object.FindObjectsOfType(typeof(Rigidbody)).Cast<Rigidbody>().ToList())
+            {
+                if (body.isKinematic || !body.gameObject.activeInHierarchy) continue;
+                if (body.useGravity) body.velocity += s_Gravity * deltaTime;
+                Vector3 move = body.velocity * deltaTime;
+                Collider own = body.GetComponent<Collider>();
+                Bounds start = own != null ? own.bounds : default(Bounds);
+                body.transform.position += move;
+                foreach (Collider other in colliders)
+                {
+                    if (own == null || !own.enabled || !other || !other.enabled || other.gameObject == body.gameObject) continue;
+                    var pair = new KeyValuePair<Collider, Collider>(own, other);
+                    float t;
+                    if (!Sweep(start, move, other.bounds, out t)) { s_Contacts.Remove(pair); continue; }
+                    if (!s_Contacts.Add(pair)) continue;
+                    var contact = new[] { new ContactPoint { point = other.ClosestPointOnBounds(start.center + move * t) } };
+                    body.gameObject.SendMessage("OnCollisionEnter", new Collision { collider = other, contacts = contact });
+                    other.gameObject.SendMessage("OnCollisionEnter", new Collision { collider = own, contacts = contact });
+                }
+            }
+        }
+
+        // The first fraction of the move at which box a touches box b (b grown by a's extents, slab by slab).
+        static bool Sweep(Bounds a, Vector3 move, Bounds b, out float t)
+        {
+            Vector3 lo = b.min - a.extents, hi = b.max + a.extents, o = a.center;
+            float enter = 0f, exit = 1f;
+            t = 0f;
+            if (!Slab(o.x, move.x, lo.x, hi.x, ref enter, ref exit) || !Slab(o.y, move.y, lo.y, hi.y, ref enter, ref exit)
+                || !Slab(o.z, move.z, lo.z, hi.z, ref enter, ref exit)) return false;
+            t = enter;
+            return true;
+        }
+
+        static bool Slab(float origin, float delta, float lo, float hi, ref float enter, ref float exit)
+        {
+            if (Mathf.Abs(delta) < 1e-8f) return origin >= lo && origin <= hi;
+            float t1 = (lo - origin) / delta, t2 = (hi - origin) / delta;
+            enter = Mathf.Max(enter, Mathf.Min(t1, t2));
+            exit = Mathf.Min(exit, Mathf.Max(t1, t2));
+            return enter <= exit;
         }
     }
 
@@ -205,6 +266,37 @@ namespace UnityEngine
     public static class GUI
     {
         public static bool Button(Rect position, string text) { return false; }
+    }
+
+    // An animator without an animator controller asset (the project ships none): it keeps the parameters set on
+    // it, plays no state and never transitions, as the engine's animator does without a controller.
+    public class Animator : Behaviour
+    {
+        Dictionary<string, object> m_Parameters = new Dictionary<string, object>();
+
+        public void SetTrigger(string name) { m_Parameters[name] = true; }
+        public void SetBool(string name, bool value) { m_Parameters[name] = value; }
+        public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layerIndex) { return default(AnimatorStateInfo); }
+        public bool IsInTransition(int layerIndex) { return false; }
+
+        public static int StringToHash(string name)
+        {
+            uint hash = 2166136261;
+            foreach (char c in name) hash = (hash ^ c) * 16777619;
+            return (int)hash;
+        }
+
+        internal override void OnCloned()
+        {
+            base.OnCloned();
+            m_Parameters = new Dictionary<string, object>(m_Parameters);
+        }
+    }
+
+    public struct AnimatorStateInfo
+    {
+        public int nameHash { get; internal set; }
+        public float normalizedTime { get; internal set; }
     }
 
     public class AudioListener : Behaviour { }

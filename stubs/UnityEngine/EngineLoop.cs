@@ -1,5 +1,6 @@
 // Not an engine API: the frame loop that the Unity player runs itself. A host (host/Program.cs, the tests) drives it
-// here: each Step is one frame (Start, FixedUpdate, Update, coroutines, LateUpdate, end of frame, destroys, level loads).
+// here: each Step is one frame (Start, FixedUpdate, physics, Update, coroutines, LateUpdate, end of frame, destroys,
+// level loads).
 using System.Diagnostics;
 using System.Threading;
 
@@ -19,6 +20,7 @@ namespace UnityEngine
             Input.NextFrame();
             Scene.RunStarts();
             Scene.SendToAll("FixedUpdate", null);
+            Physics.Simulate(Time.deltaTime);
             Coroutines.Resume(Phase.Fixed);
             Scene.SendToAll("Update", null);
             Coroutines.Resume(Phase.Update);

@@ -411,7 +411,11 @@ namespace UnityEngine
 
     public struct LayerMask
     {
-        static readonly string[] s_Names = { "Default", "TransparentFX", "Ignore Raycast", "", "Water", "UI" };
+        // The engine's built-in layers, then the project's own (its tag manager settings), from layer 8 on as
+        // PocketShooter.Layers names them.
+        static readonly string[] s_Names = { "Default", "TransparentFX", "Ignore Raycast", "", "Water", "UI", "", "",
+            "Terrain", "Building", "WaypointPlayer", "WaypointEnemy", "Player", "Perimeters", "Enemy", "BulletEnemy", "BulletPlayer",
+            "Decoration", "Road", "Obstacle", "Exit", "WaypointNPC", "AirStrike", "BuildingTop", "PlayerTrigger" };
         int m_Mask;
 
         public int value { get { return m_Mask; } set { m_Mask = value; } }

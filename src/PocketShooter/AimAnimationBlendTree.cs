@@ -1,0 +1,9 @@
+namespace PocketShooter
+{
+	/// <summary>
+	/// The aim of the blend-tree character animator.
+	/// </summary>
+	public class AimAnimationBlendTree : AimAnimation
+	{
+	}
+}

@@ -1,0 +1,9 @@
+namespace PocketShooter
+{
+    /// <summary>
+    /// Sent when the player's unit has died, after PlayerDying.
+    /// </summary>
+    public class PlayerDied : GameEvent
+    {
+    }
+}
