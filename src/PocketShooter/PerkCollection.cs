@@ -139,8 +139,8 @@ public class PerkCollection
 
     public int ThumbnailCountInCategories(List<GearCategory> categories)
     {
-        // With "all" every group counts once; otherwise duplicates are added on top of the
-        // per-category counts.
+        // With "all" every group counts once; otherwise the duplicates shown outside these
+        // categories are added to the per-category counts.
         if (categories.Contains(GearCategory.all)) return _groupedPerks.Count;
 
         int counter = 0;
@@ -150,7 +150,7 @@ public class PerkCollection
             _thumbnailCount.TryGetValue(category, out categoryCount);
             counter += categoryCount;
         }
-        counter += ShownDuplicates;
+        counter += _groupedPerks.Keys.Count(key => IsDuplicate(key) && !categories.Contains(_groupedPerks[key][0].Category));
         return counter;
     }
 

@@ -1,7 +1,9 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
+using System.Linq;
 using UnityEngine;
+using UnityEngine.EventSystems;
 
 namespace PocketShooter
 {
@@ -67,6 +69,16 @@ namespace PocketShooter
                 Instance.Hide(element);
             else
                 Instance.Show(element, true, null);
+        }
+
+        /// <summary>
+        /// A scene loaded on top brings an event system of its own; all but the first are
+        /// destroyed, so that one event system handles the input.
+        /// </summary>
+        public static void DeleteEventSystem()
+        {
+            foreach (EventSystem eventSystem in FindObjectsOfType(typeof(EventSystem)).Skip(1))
+                Destroy(eventSystem.gameObject);
         }
 
         private void Show(UIElement element, bool additive, Action onShown)

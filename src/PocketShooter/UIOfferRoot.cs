@@ -136,9 +136,9 @@ namespace PocketShooter
 
 		public void HandleCloseButtonClicked()
 		{
-			// _offer is null until the offer loads, so closing with the back button during loading
-			// reaches a null offer here.
-			TrackingService.TrackGenericEvent(new GenericTrackingParam(GenericTrackedEventType.tlo, "close", _offer.OfferID));
+			// _offer is null until the offer loads; a screen closed before that tracks no offer.
+			if (_offer != null)
+				TrackingService.TrackGenericEvent(new GenericTrackingParam(GenericTrackedEventType.tlo, "close", _offer.OfferID));
 			
 			Close();
 		}

@@ -60,10 +60,9 @@ namespace PocketShooter
 
 
             // All level marks are switched off first and then the first Level of them are switched
-            // on. A perk whose Level is greater than the number of LevelMarks runs past the end of
-            // the list.
+            // on, as many as there are.
             LevelMarks.ForEach(go => { go.SetActive(false); });
-            for (int i = 0; i < perk.Level; i++)
+            for (int i = 0; i < perk.Level && i < LevelMarks.Count; i++)
             {
                 LevelMarks[i].SetActive(true);
             }

@@ -150,12 +150,10 @@ namespace PocketShooter
             if (allTabIndex != -1)
             {
                 _collection.LoadPerks(_perksInFuse);
-                // The tab index 4 is passed directly here, not the looked-up allTabIndex; the
-                // lookup only decides whether the switch happens at all.
-                ImitateButtonClickOnTabButton(4);
+                ImitateButtonClickOnTabButton(allTabIndex);
                 // Setting the toggle does not by itself change the open tab, so the click handler
-                // is also called here; it returns early if tab 4 is already open.
-                HandleTabClicked(4);
+                // is also called here; it returns early if the "all" tab is already open.
+                HandleTabClicked(allTabIndex);
             }
         }
 

@@ -65,8 +65,8 @@ namespace PocketShooter
       // mission.
       var isUnlockedViaMission = unlockDefinition.MissionFinished != null && unlockDefinition.MissionFinished != string.Empty;
 
-      var missionDefinition = Definitions.Missions.GetByID (unlockDefinition.MissionFinished);
-      var areaDefinition = Definitions.Areas.Get (missionDefinition.continent, missionDefinition.area);
+      var missionDefinition = isUnlockedViaMission ? Definitions.Missions.GetByID (unlockDefinition.MissionFinished) : null;
+      var areaDefinition = isUnlockedViaMission ? Definitions.Areas.Get (missionDefinition.continent, missionDefinition.area) : null;
             
       var message = isUnlockedViaMission ? string.Format ("Complete \n{0} - {1}\n to unlock this.", areaDefinition.locale_title, missionDefinition.temp_head) : string.Format ("Reach player level {0} to unlock this.", unlockDefinition.PlayerLevel);
       UITooltipDispatcher.ShowTooltip (message, _rect, UITooltipSize, UITooltipOffset, 70);

@@ -49,8 +49,8 @@ namespace PocketShooter
 
             CategoryLabel.text = string.Empty;
 
-            // Each Setup adds one listener, and only OnDisable removes it, so repeated Setup calls
-            // while enabled fire UnveilPerk more than once per tap.
+            // The listener of an earlier Setup is taken off first, so a tap unveils once.
+            UnveilButton.onClick.RemoveListener(UnveilPerk);
             UnveilButton.onClick.AddListener(UnveilPerk);
         }
 

@@ -300,6 +300,7 @@ namespace UnityEngine
     }
 
     public class AudioListener : Behaviour { }
+    [RequireComponent(typeof(RectTransform))]
     public class Canvas : Behaviour { }
     public class CanvasRenderer : Component { }
     public sealed class LightProbes : Object { }

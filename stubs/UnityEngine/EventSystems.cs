@@ -1,4 +1,4 @@
-// Stand-in for the Unity engine's UnityEngine.EventSystems: the pointer handler interfaces and their event data.
+// Stand-in for the Unity engine's UnityEngine.EventSystems: the pointer and drop handler interfaces and their event data.
 namespace UnityEngine.EventSystems
 {
     public interface IEventSystemHandler { }
@@ -6,6 +6,7 @@ namespace UnityEngine.EventSystems
     public interface IPointerUpHandler : IEventSystemHandler { void OnPointerUp(PointerEventData eventData); }
     public interface IPointerClickHandler : IEventSystemHandler { void OnPointerClick(PointerEventData eventData); }
     public interface IDragHandler : IEventSystemHandler { void OnDrag(PointerEventData eventData); }
+    public interface IDropHandler : IEventSystemHandler { void OnDrop(PointerEventData eventData); }
 
     public class UIBehaviour : MonoBehaviour { }
 
@@ -26,5 +27,6 @@ namespace UnityEngine.EventSystems
         public Vector2 delta { get; set; }
         public Vector2 pressPosition { get; set; }
         public Camera pressEventCamera { get; set; }
+        public GameObject pointerDrag { get; set; }
     }
 }

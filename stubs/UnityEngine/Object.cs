@@ -199,6 +199,11 @@ namespace UnityEngine
 
         public Component AddComponent(Type componentType)
         {
+            if (componentType == typeof(RectTransform))
+            {
+                if (!(transform is RectTransform)) m_Components[0] = transform.ToRectTransform();
+                return transform;
+            }
             foreach (RequireComponent require in componentType.GetCustomAttributes(typeof(RequireComponent), true))
                 foreach (Type required in new[] { require.m_Type0, require.m_Type1, require.m_Type2 })
                     if (required != null && GetComponent(required) == null) AddComponent(required);

@@ -1,4 +1,5 @@
-// Stand-in for the Unity engine's Transform and RectTransform: parent/child hierarchy with real local/world math.
+// Stand-in for the Unity engine's Transform and RectTransform: parent/child hierarchy with real local/world math; a
+// RectTransform added to an object (also by a UI graphic or canvas that requires one) takes the place of its Transform.
 using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
@@ -116,6 +117,20 @@ namespace UnityEngine
 
         public void Rotate(Vector3 axis, float angle) { m_LocalRotation = m_LocalRotation * Quaternion.AngleAxis(angle, axis); }
 
+        // A RectTransform added to an object takes the place of its Transform, keeping its place in the hierarchy.
+        internal RectTransform ToRectTransform()
+        {
+            Transform rect = new RectTransform();
+            rect.m_GameObject = m_GameObject;
+            rect.m_Parent = m_Parent;
+            rect.m_Children = m_Children;
+            rect.m_LocalPosition = m_LocalPosition;
+            rect.m_LocalRotation = m_LocalRotation;
+            rect.m_LocalScale = m_LocalScale;
+            if (m_Parent != null) m_Parent.m_Children[m_Parent.m_Children.IndexOf(this)] = rect;
+            foreach (Transform child in m_Children) child.m_Parent = rect;
+            return (RectTransform)rect;
+        }
     }
 
     public class RectTransform : Transform
