@@ -9,5 +9,17 @@ namespace PocketShooter
 		/// </summary>
 		public AccomplishedAnimation () : base(States.Base.Accomplished, "Accomplished", true)
 		{}
+
+		/// <summary>
+		/// Like the unsheathe, it waits until its state has played through and stops itself, so
+		/// the exit goes on with OnStop.
+		/// </summary>
+		override internal System.Collections.IEnumerator Awake ()
+		{
+			OnIntro ();
+			yield return new UnityEngine.WaitForSeconds(.0000001f);
+			yield return WaitWhileState(1f, -1);
+			Stop ();
+		}
 	}
 }

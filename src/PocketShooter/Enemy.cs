@@ -75,7 +75,7 @@ namespace PocketShooter
             collider.enabled = false;
             GetComponent<Weapon>().Stop();
             EventMessenger.Dispatch(new EnemyDeathEvent(ID, EnemyDefinition, _armorDefinition as EnemyArmorDefinition,
-                                                        DamageSource.DamageSourceType.Player,
+                                                        SourceType,
                                                         GetXpGained(EnemyDefinition.base_xp, _level), HealthData.KillInfo));
             OnEnemyDeath(this);
         }

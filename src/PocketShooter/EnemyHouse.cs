@@ -106,7 +106,7 @@ namespace PocketShooter {
 			                                        Enemy.SourceTypes.Spawner, 
 			                                        Enemy.GetXpGained(_enemyHouseDefinition.base_xp, _level), 
 			                                        _healthData.KillInfo);
-			API.GamePlay.EnemyKilled(e);
+			EventMessenger.Dispatch(e);
 
 			// Deactivate unhooks live enemies and stops the spawn coroutine before the splash, so
 			// no new enemy appears during it.

@@ -45,6 +45,7 @@ namespace PocketShooter
                 
                 var animation = unitController.Get(AnimationType.Accomplished);
                 animation.OnStop += OnAccomplishedAnimationsStopped;
+                animation.Play();
                 // Disabled at once so the exit triggers only a single time.
                 collider.enabled = false;
 

@@ -118,6 +118,7 @@ namespace PocketShooter
             Audio.InitAudio();
             settingsService.LoadSettings();
             gameObject.AddComponent<AndroidBackButton>();
+            gameObject.AddComponent<LevelStarter>();
             PSDebug.Log("GameController: services started");
 
             // The first screen: the first mission as soon as possible until it is done, else the menu.

@@ -9,7 +9,7 @@ namespace PocketShooter
         private float _currentHealth;
         private float _coinsPerHP;
 
-        void Start()
+        void Awake()
         {
             _currentHealth = 0;
         }

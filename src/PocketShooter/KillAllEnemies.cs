@@ -39,7 +39,7 @@ namespace PocketShooter
         {
             // With spawner-only set, only enemies from a normal spawn source count toward the
             // total and the kills.
-            if (e.SourceType == EnemyEventArgs.SpawnSource.Normal || !_onlySpawnerKills)
+            if (e.SourceType == Enemy.SourceTypes.Spawner || !_onlySpawnerKills)
             {
                 Total++;
                 EventMessenger.Dispatch(new KillAllEnemiesChangedEvent(Killed, Total));
@@ -48,7 +48,7 @@ namespace PocketShooter
 
         private void OnEnemyDeath(EnemyDeathEvent e)
         {
-            if (e.SourceType == EnemyEventArgs.SpawnSource.Normal || !_onlySpawnerKills)
+            if (e.SourceType == Enemy.SourceTypes.Spawner || !_onlySpawnerKills)
             {
                 Killed++;
                 EventMessenger.Dispatch(new KillAllEnemiesChangedEvent(Killed, Total));

@@ -26,7 +26,7 @@ namespace PocketShooter
 
         public System.Action EnemyGotKilled = delegate { };
 
-        void Start()
+        void Awake()
         {
             _killList = new Dictionary<string, KillInfo>();
         }

@@ -21,6 +21,7 @@ namespace PocketShooter
         private int _objectivesRequired;
         private int _secondsPassed;
         private float _startTime;
+        private Coroutine _tick;
         private HealthRemainingRewardTracker _healthRemainingRewardTracker;
         private readonly List<AbstractObjectiveCondition> _allCheckers = new List<AbstractObjectiveCondition>();
         /// <summary>
@@ -424,7 +425,12 @@ namespace PocketShooter
         private void StartTimer()
         {
             _startTime = Time.time;
-            StartCoroutine(TickSecond());
+            // One tick runs at a time: a revive while the clock runs must not add a second one.
+            if (_tick != null)
+            {
+                StopCoroutine(_tick);
+            }
+            _tick = StartCoroutine(TickSecond());
         }
 
         private IEnumerator TickSecond()

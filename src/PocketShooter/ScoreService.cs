@@ -192,8 +192,8 @@ namespace PocketShooter
 
         private void OnEnemyDeath( EnemyDeathEvent e )
         {
-            // Only kills made by the player score points.
-            if ( e.SourceType != DamageSource.DamageSourceType.Player )
+            // Only the kills of spawner enemies score points, not those a house spawns.
+            if ( e.SourceType != Enemy.SourceTypes.Spawner )
                 return;
 
             CalculateScores();

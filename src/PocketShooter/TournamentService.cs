@@ -129,7 +129,7 @@ namespace PocketShooter
         /// Each pack of the bundle drops with its chance in percent; a dropped pack gives one item,
         /// picked at random, of each of its groups.
         /// </summary>
-        private static List<Item> RollDropBundle(string dropBundleID)
+        public static List<Item> RollDropBundle(string dropBundleID)
         {
             var random = ServiceLocator.Get<IRandomNumberGeneratorService>();
             var items = new List<Item>();

@@ -43,7 +43,7 @@ namespace PocketShooter
       var sb = new StringBuilder();
       sb.AppendFormat("mission: {0}", missionDef.ID());
       // Strips a leading "production_" from the level name, e.g. "production_dock" becomes "dock".
-      sb.AppendFormat(" // {0}-{1}-{2}-{3}", Regex.Replace(missionDef.level, "^production\\_", string.Empty), missionDef.Atlas, missionDef.Lightmap, missionDef.Mood);
+      sb.AppendFormat(" // {0}-{1}-{2}-{3}", Regex.Replace(missionDef.level, "^production_", string.Empty), missionDef.Atlas, missionDef.Lightmap, missionDef.Mood);
 
       if (missionDef.IsBureauMission)
       {

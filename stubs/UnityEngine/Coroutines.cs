@@ -30,8 +30,10 @@ namespace UnityEngine
     public class AsyncOperation : YieldInstruction
     {
         internal bool m_IsDone;
+        internal bool m_Loaded;
         public bool isDone { get { return m_IsDone; } }
-        public float progress { get { return m_IsDone ? 1f : (allowSceneActivation ? 0.5f : 0.9f); } }
+        // A level is read in by the end of the frame its load was asked in; held back from activation it then waits at 0.9.
+        public float progress { get { return m_IsDone ? 1f : (m_Loaded ? 0.9f : 0f); } }
         public bool allowSceneActivation { get; set; } = true;
     }
 

@@ -140,7 +140,12 @@ namespace UnityEngine
             }
             string level = s_PendingLevel;
             AsyncOperation operation = s_PendingLoad;
-            if (level == null || (operation != null && !operation.allowSceneActivation)) return;
+            if (level == null) return;
+            if (operation != null && !operation.allowSceneActivation)
+            {
+                operation.m_Loaded = true;
+                return;
+            }
             s_PendingLevel = null;
             s_PendingLoad = null;
             foreach (GameObject go in Objects.Where(o => o.transform.m_Parent == null && !o.m_KeepOnLoad).ToList())

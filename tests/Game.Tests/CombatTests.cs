@@ -229,7 +229,7 @@ namespace Game.Tests
             Assert.True(grunt.TakeDamage(rifle, ShotInfo.GetDefault(), 0f, 100f).TotalDmg > 0f);
         }
 
-        static void Prefab(string path, Action<GameObject> build)
+        internal static void Prefab(string path, Action<GameObject> build)
         {
             GameObject prefab = Resources.Load<GameObject>(path);
             if (prefab.GetComponent<MonoBehaviour>() == null && prefab.GetComponent<Collider>() == null) build(prefab);
@@ -238,7 +238,7 @@ namespace Game.Tests
         static void Body(GameObject prefab) { prefab.AddComponent<Rigidbody>(); prefab.AddComponent<SphereCollider>().radius = 0.1f; }
 
         // A character model: its capsule, its health, and where its weapon and bullets go.
-        static void Model(GameObject model)
+        internal static void Model(GameObject model)
         {
             model.AddComponent<CapsuleCollider>().center = new Vector3(0f, 1f, 0f);
             model.AddComponent<HealthData>();

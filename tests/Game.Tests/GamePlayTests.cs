@@ -31,7 +31,7 @@ namespace Game.Tests
             {
                 if (i > 0) Clock.Update(secondsBetween);
                 EventMessenger.Dispatch(new EnemyDeathEvent("grunt" + i, grunt, Definitions.EnemiesArmors.Get(grunt.armor, 1),
-                    DamageSource.DamageSourceType.Player, 20, ShotInfo.GetDefault()));
+                    Enemy.SourceTypes.Spawner, 20, ShotInfo.GetDefault()));
             }
         }
 

@@ -322,7 +322,7 @@ namespace Game.Tests
             API.GamePlay.LevelStarted();
             EnemyDefinition grunt = Definitions.Enemies.GetByIDAndLevel("grunt", 1);
             for (int i = 0; i < 3; i++)
-                EventMessenger.Dispatch(new EnemyDeathEvent("grunt" + i, grunt, Definitions.EnemiesArmors.Get(grunt.armor, 1), DamageSource.DamageSourceType.Player, 20, ShotInfo.GetDefault()));
+                EventMessenger.Dispatch(new EnemyDeathEvent("grunt" + i, grunt, Definitions.EnemiesArmors.Get(grunt.armor, 1), Enemy.SourceTypes.Spawner, 20, ShotInfo.GetDefault()));
             API.GamePlay.LevelFinished(RoundEndState.Won, 100f, 40);
             var score = ServiceLocator.Get<ScoreService>();
 

@@ -1,0 +1,9 @@
+namespace PocketShooter
+{
+    /// <summary>
+    /// The friendly unit a scientist mission escorts; the scientist goal fails when it dies.
+    /// </summary>
+    public class Scientist : Unit
+    {
+    }
+}
