@@ -20,7 +20,6 @@ namespace PocketShooter
         Unsheathe,
         Accomplished,
         AirStrike,
-        Enraged,
-        Teleport
+        Enraged
     }
 }

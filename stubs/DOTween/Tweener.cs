@@ -25,8 +25,6 @@ namespace DG.Tweening
             m_Duration = duration;
         }
 
-        public bool IsComplete { get; private set; }
-
         // Returns false once the tween is over.
         internal bool Update(float deltaTime)
         {
@@ -40,8 +38,7 @@ namespace DG.Tweening
             m_Elapsed += deltaTime;
             float t = m_Duration <= 0f ? 1f : Mathf.Clamp01(m_Elapsed / m_Duration);
             m_Setter(Vector3.Lerp(m_StartValue, m_EndValue, t));
-            IsComplete = t >= 1f;
-            return !IsComplete;
+            return t < 1f;
         }
     }
 }

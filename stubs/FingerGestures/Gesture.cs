@@ -10,8 +10,6 @@ public class Gesture
 public enum ContinuousGesturePhase
 {
     None = 0,
-    Started,
-    Updated,
     Ended,
 }
 

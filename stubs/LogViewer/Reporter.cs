@@ -1,12 +1,9 @@
-// Stand-in for the in-game log viewer: there is no screen to draw it on, so opening it only sets its shown flag.
+// Stand-in for the in-game log viewer: there is no screen to draw it on, so opening it does nothing.
 using UnityEngine;
 
 public class Reporter : MonoBehaviour
 {
-    public bool show { get; private set; }
-
     public void RequestOpen()
     {
-        show = true;
     }
 }

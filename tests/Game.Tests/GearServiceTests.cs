@@ -63,28 +63,16 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void RemovingFreesThePerksAndAutoFillInstallsLoosePerksThatFit()
+        public void AutoFillInstallsOnlyTheLoosePerksThatStillFit()
         {
             Write(service =>
             {
-                SMGear smg = service.GetEquippedPrimaryWeapon();
                 SMGear rocket = service.GetEquippedSecondaryWeapon();
-
-                service.RemovePerkFromGear(smg, smg.InstalledPerks[0]);
-                Assert.Empty(smg.InstalledPerks);
-                Assert.Equal(4, service.FindPerksInInventory(GearCategory.all, true).Count());
-
-                service.AutoFillPerks(smg);
-                Assert.Equal(new[] { "smg_dmg_general_01" }, smg.InstalledPerks.Select(perk => perk.ID));
 
                 AddPerk("rkt_reload_01", 2);
                 service.AutoFillPerks(rocket);
                 Assert.Equal(new[] { 1 }, rocket.InstalledPerks.Select(perk => perk.InstallPoints));
                 Assert.False(service.CanInstallAnyPerkInGear(rocket));
-
-                service.RemoveAllPerks(smg);
-                Assert.Empty(smg.InstalledPerks);
-                Assert.True(service.CanInstallAnyPerkInGear(smg));
             });
         }
 

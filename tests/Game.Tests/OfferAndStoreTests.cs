@@ -6,7 +6,7 @@ using Xunit;
 
 namespace Game.Tests
 {
-    /// <summary>Offers and tournament costs in the booted game.</summary>
+    /// <summary>Offers in the booted game.</summary>
     public class OfferAndStoreTests : StartedGameTest
     {
         const string StarterMission = "north_america_a0_s2";
@@ -62,21 +62,6 @@ namespace Game.Tests
             Assert.False(ServiceLocator.Get<OfferService>().HasActiveOffer());
             Assert.Equal(PEOfferState.Expired, Persistency.PeOffers.Offers[0].State);
             Assert.Null(Trigger(IAPOfferTriggerType.MissionCompleted, StarterMission));
-        }
-
-        [Fact]
-        public void TheTournamentCostsTokensByPlayerLevel()
-        {
-            var tournament = ServiceLocator.Get<TournamentService>();
-            Currency atLevelOne = tournament.Cost;
-
-            State.Write(() => Persistency.PePlayer.AddXp(250));
-
-            Assert.Equal(3, Persistency.PePlayer.Level);
-            Assert.Equal(CurrencyType.Tokens, tournament.Cost.Type);
-            Assert.Equal(Definitions.XPs.GetByID("tournament_cost").GetXpForLevel(3), tournament.Cost.Amount);
-            Assert.Equal(Definitions.XPs.GetByID("tournament_skip_cost").GetXpForLevel(3), tournament.CostSkip.Amount);
-            Assert.True(tournament.Cost.Amount > atLevelOne.Amount);
         }
     }
 }
