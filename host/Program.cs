@@ -1,5 +1,5 @@
 // The engine's part, which the Unity player does itself: it creates the first scene's root object and runs
-// frames until the game quits, or for the number of frames given on the command line (30 frames a second).
+// frames, for ever or for the number of frames given on the command line (30 frames a second).
 using PocketShooter;
 using UnityEngine;
 
@@ -9,7 +9,7 @@ public static class Program
     {
         int frames = args.Length > 0 ? int.Parse(args[0]) : -1;
         new GameObject("GameController").AddComponent<GameController>();
-        EngineLoop.Run(frames, EngineLoop.DefaultDeltaTime, true);
+        EngineLoop.Run(frames);
         EngineLoop.Shutdown();
     }
 }

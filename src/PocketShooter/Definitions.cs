@@ -38,7 +38,6 @@ namespace PocketShooter
 		public static EnemiesArmors EnemiesArmors;
 		public static EnemyHealth EnemyHealth;
 		public static EnemiesWeapons EnemiesWeapons;
-		public static DefinitionsRegistry<NPCDefinition> Npcs;
 		public static DefinitionsRegistry<HealthPackDefinition> HealthPack;
 		public static DefinitionsRegistry<AirstrikeDefinition> Airstrike;
 
@@ -103,7 +102,6 @@ namespace PocketShooter
 			EnemiesArmors = Load(new EnemiesArmors(), "enemy_armors");
 			EnemyHealth = Load(new EnemyHealth(), "enemy_health");
 			EnemiesWeapons = Load(new EnemiesWeapons(), "enemy_weapons");
-			Npcs = Load(new DefinitionsRegistry<NPCDefinition>(), "npcs");
 			HealthPack = Load(new DefinitionsRegistry<HealthPackDefinition>(), "health_pack");
 			Airstrike = Load(new DefinitionsRegistry<AirstrikeDefinition>(), "airstrike");
 

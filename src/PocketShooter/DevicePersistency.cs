@@ -41,7 +41,6 @@ namespace PocketShooter
             public string ABTestPinningHeader { get; set; }
         }
 
-        private static readonly object _lock = new object();
         private static StoredData _data;
 
         public static SettingsData Settings
@@ -64,11 +63,8 @@ namespace PocketShooter
 
         public static void Save()
         {
-            lock (_lock)
-            {
-                string json = JsonSerializer.Serialize(Data, new JsonSerializerOptions { WriteIndented = true });
-                File.WriteAllText(StoragePath, json);
-            }
+            string json = JsonSerializer.Serialize(Data, new JsonSerializerOptions { WriteIndented = true });
+            File.WriteAllText(StoragePath, json);
         }
 
         private static string StoragePath
@@ -80,14 +76,11 @@ namespace PocketShooter
         {
             get
             {
-                lock (_lock)
+                if (_data == null)
                 {
-                    if (_data == null)
-                    {
-                        _data = Load();
-                    }
-                    return _data;
+                    _data = Load();
                 }
+                return _data;
             }
         }
 

@@ -61,14 +61,6 @@ namespace PocketShooter
             }
         }
 
-        /// <summary>
-        /// True when a file or a directory exists at the path.
-        /// </summary>
-        public static bool PathExists(string path)
-        {
-            return File.Exists(path) || Directory.Exists(path);
-        }
-
         private static void WriteAllTextAtomic(string file, string text, bool overwrite)
         {
             if (!overwrite && File.Exists(file))

@@ -19,8 +19,6 @@ namespace PocketShooter
         Scheduler _scheduler;
         GameStateService _gameStateService;
 
-        public MapViewType RequestedMapView { get; private set; }
-
         void Awake()
         {
             DontDestroyOnLoad(gameObject);
@@ -162,12 +160,11 @@ namespace PocketShooter
         }
 
         /// <summary>
-        /// The map view the menu shows next.
+        /// The map view the menu should show next; no screen in the build reads it, so it is logged.
         /// </summary>
         public void RequestMapView(MapViewType view)
         {
             PSDebug.Log("GameController: map view {0} requested", view);
-            RequestedMapView = view;
         }
     }
 }

@@ -11,17 +11,9 @@ namespace PocketShooter
     {
         [MustExistScene]
         protected string level;
-        protected string lightmap;
 
         public RaidTemplatePoolDefinition() { }
 
         public string Level { get { return level; } }
-
-        public string Lightmap { get { return lightmap; } }
-
-        public override bool IsTest
-        {
-            get { return id.StartsWith("_test_"); }
-        }
     }
 }

@@ -23,11 +23,6 @@ namespace PocketShooter
             get { return _gearItem.Id; }
         }
 
-        public int XP
-        {
-            get { return _gearItem.XP; }
-        }
-
         public int Level
         {
             get { return _gearItem.Level; }

@@ -12,18 +12,12 @@ namespace PocketShooter
     {
         public enum Range
         {
-            Dispatch,
-            Shoot,
-            Melee,
-            Sight
+            Dispatch
         }
 
         public readonly Dictionary<Range, Action> OnDetected = new Dictionary<Range, Action>
         {
-            { Range.Dispatch, () => { } },
-            { Range.Shoot, () => { } },
-            { Range.Melee, () => { } },
-            { Range.Sight, () => { } }
+            { Range.Dispatch, () => { } }
         };
 
         private readonly Dictionary<Range, float> _ranges = new Dictionary<Range, float>();

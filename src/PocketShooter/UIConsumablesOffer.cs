@@ -26,13 +26,20 @@ namespace PocketShooter
         {
             Name.text = offer.Name;
             TagLine.text = offer.TagLine;
+            ShowItemRows(ItemRows, offer.Items);
+        }
 
-            for (int i = 0; i < ItemRows.Count; i++)
+        /// <summary>
+        /// A row per item with its amount; rows left over are hidden.
+        /// </summary>
+        public static void ShowItemRows(List<Text> rows, List<Item> items)
+        {
+            for (int i = 0; i < rows.Count; i++)
             {
-                ItemRows[i].gameObject.SetActive(i < offer.Items.Count);
-                if (i < offer.Items.Count)
+                rows[i].gameObject.SetActive(i < items.Count);
+                if (i < items.Count)
                 {
-                    ItemRows[i].text = string.Format("{0} {1}", offer.Items[i].Amount, offer.Items[i].Definition.ItemName());
+                    rows[i].text = string.Format("{0} {1}", items[i].Amount, items[i].Definition.ItemName());
                 }
             }
         }

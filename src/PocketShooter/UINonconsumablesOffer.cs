@@ -37,15 +37,7 @@ namespace PocketShooter
             GearImage.texture = ResourceLoader.GetResource<Texture>("UINEW/gear/" + gear.Id);
             GearName.text = gear.Definition.ItemName();
 
-            var others = offer.Items.Where(item => item != gear).ToList();
-            for (int i = 0; i < ItemRows.Count; i++)
-            {
-                ItemRows[i].gameObject.SetActive(i < others.Count);
-                if (i < others.Count)
-                {
-                    ItemRows[i].text = string.Format("{0} {1}", others[i].Amount, others[i].Definition.ItemName());
-                }
-            }
+            UIConsumablesOffer.ShowItemRows(ItemRows, offer.Items.Where(item => item != gear).ToList());
         }
     }
 }

@@ -92,7 +92,7 @@ namespace PocketShooter
             }
             else
             {
-                GameObject go = (GameObject)Object.Instantiate(Resources.Load(prefab, typeof(GameObject)));
+                GameObject go = GameObjectHelper.InstantiateResource(prefab);
                 go.name = prefab;
                 popup = go.GetComponent<OneButtonPopup>();
                 if (popup == null)
@@ -101,8 +101,6 @@ namespace PocketShooter
             PSDebug.Log("UIPopupController: show {0} popup {1}", def.Type, def.Title);
             popup.Setup(def);
             popup.OnFirstButtonClick = () => Close(popup);
-            popup.OnSecondButtonClick = () => Close(popup);
-            popup.OnMiddleButtonClick = () => Close(popup);
             popup.OnCloseButtonClick = () => Close(popup);
             _visible.Add(popup);
             popup.Activate();

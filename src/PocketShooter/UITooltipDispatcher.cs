@@ -14,7 +14,7 @@ namespace PocketShooter
         public static void ShowTooltip(string text, RectTransform anchor, UITooltipSize size, UITooltipOffset offset, int distance)
         {
             if (_tooltip == null)
-                _tooltip = (GameObject)Object.Instantiate(Resources.Load(ResourcesFiles.PREFABS_UI_PREFAB_UI_TOOLTIP, typeof(GameObject)));
+                _tooltip = GameObjectHelper.InstantiateResource(ResourcesFiles.PREFABS_UI_PREFAB_UI_TOOLTIP);
             Text label = _tooltip.GetComponentInChildren<Text>();
             if (label == null)
                 label = _tooltip.AddComponent<Text>();

@@ -3,88 +3,47 @@ using System;
 namespace Promises
 {
     /// <summary>
-    /// A value that arrives later. The producer calls Resolve or Reject once; consumers attach
-    /// callbacks with Then, which run at once when the promise is already settled.
+    /// A value that arrives later. The producer calls Resolve or Reject once; a consumer attaches
+    /// a callback with Then, which runs at once when the promise is already fulfilled and never
+    /// when it failed.
     /// </summary>
     public class Promise<T>
     {
-        private readonly object _lock = new object();
         private T _value;
-        private Exception _error;
         private Action<T> _onFulfilled;
-        private Action<Exception> _onFailed;
 
         public PromiseState State { get; private set; }
 
         public void Resolve(T value)
         {
-            Action<T> callbacks;
-            lock (_lock)
-            {
-                EnsureUnfulfilled();
-                _value = value;
-                State = PromiseState.Fulfilled;
-                callbacks = _onFulfilled;
-                _onFulfilled = null;
-                _onFailed = null;
-            }
+            _value = value;
+            State = PromiseState.Fulfilled;
+            Action<T> callbacks = _onFulfilled;
+            _onFulfilled = null;
             if (callbacks != null)
             {
                 callbacks(value);
             }
         }
 
+        /// <summary>
+        /// The error itself goes to the producer's own error handling; the callbacks are dropped.
+        /// </summary>
         public void Reject(Exception error)
         {
-            Action<Exception> callbacks;
-            lock (_lock)
-            {
-                EnsureUnfulfilled();
-                _error = error;
-                State = PromiseState.Failed;
-                callbacks = _onFailed;
-                _onFulfilled = null;
-                _onFailed = null;
-            }
-            if (callbacks != null)
-            {
-                callbacks(error);
-            }
+            State = PromiseState.Failed;
+            _onFulfilled = null;
         }
 
-        /// <summary>
-        /// Either callback may be null. Returns this promise, so calls can be chained.
-        /// </summary>
-        public Promise<T> Then(Action<T> onFulfilled, Action<Exception> onFailed = null)
+        public void Then(Action<T> onFulfilled)
         {
-            PromiseState state;
-            lock (_lock)
+            if (State == PromiseState.Unfulfilled)
             {
-                state = State;
-                if (state == PromiseState.Unfulfilled)
-                {
-                    _onFulfilled += onFulfilled;
-                    _onFailed += onFailed;
-                    return this;
-                }
+                _onFulfilled += onFulfilled;
             }
-
-            if (state == PromiseState.Fulfilled && onFulfilled != null)
+            else if (State == PromiseState.Fulfilled)
             {
                 onFulfilled(_value);
-            }
-            else if (state == PromiseState.Failed && onFailed != null)
-            {
-                onFailed(_error);
-            }
-            return this;
-        }
-
-        private void EnsureUnfulfilled()
-        {
-            if (State != PromiseState.Unfulfilled)
-            {
-                throw new InvalidOperationException("Promise is already " + State);
             }
         }
     }

@@ -10,7 +10,7 @@ namespace UnityEngine
 {
     public enum RuntimePlatform
     {
-        OSXEditor = 0, OSXPlayer = 1, WindowsPlayer = 2, WindowsEditor = 7, IPhonePlayer = 8, Android = 11, LinuxPlayer = 13, LinuxEditor = 16
+        OSXEditor = 0, WindowsEditor = 7, IPhonePlayer = 8, Android = 11, LinuxPlayer = 13
     }
 
     public enum SystemLanguage
@@ -18,7 +18,7 @@ namespace UnityEngine
         Afrikaans, Arabic, Basque, Belarusian, Bulgarian, Catalan, Chinese, Czech, Danish, Dutch, English, Estonian, Faroese,
         Finnish, French, German, Greek, Hebrew, Icelandic, Indonesian, Italian, Japanese, Korean, Latvian, Lithuanian, Norwegian,
         Polish, Portuguese, Romanian, Russian, SerboCroatian, Slovak, Slovenian, Spanish, Swedish, Thai, Turkish, Ukrainian,
-        Vietnamese, ChineseSimplified, ChineseTraditional, Unknown, Hungarian
+        Vietnamese, Hungarian
     }
 
     public static class Application
@@ -46,9 +46,6 @@ namespace UnityEngine
 
         // Scenes are not shipped: a level brings no objects. The switch happens at the end of the frame.
         public static void LoadLevel(string name) { Scene.s_PendingLevel = name; }
-        public static void LoadLevel(int index) { LoadLevel(index.ToString()); }
-
-        public static AsyncOperation LoadLevelAsync(int index) { return LoadLevelAsync(index.ToString()); }
 
         public static AsyncOperation LoadLevelAsync(string name)
         {
@@ -67,8 +64,6 @@ namespace UnityEngine
 
         public static string loadedLevelName { get { return Scene.s_LoadedLevelName; } }
 
-        public static void Quit() { EngineLoop.QuitRequested = true; }
-
         // No renderer: the screenshot is an empty file.
         public static void CaptureScreenshot(string filename, int superSize)
         {
@@ -79,7 +74,6 @@ namespace UnityEngine
     public class TextAsset : Object
     {
         public string text { get; internal set; }
-        public byte[] bytes { get; internal set; }
     }
 
     public static class Resources
@@ -102,7 +96,6 @@ namespace UnityEngine
             }
         }
 
-        public static Object Load(string path) { return Load(path, typeof(Object)); }
         public static T Load<T>(string path) where T : Object { return (T)Load(path, typeof(T)); }
 
         // Text files come from Assets/Resources (path without its extension, as the engine names them); any other
@@ -114,7 +107,7 @@ namespace UnityEngine
             if (s_Loaded.TryGetValue(key, out loaded) && loaded) return loaded;
             string file = FindFile(path);
             if (file != null && systemTypeInstance.IsAssignableFrom(typeof(TextAsset)))
-                loaded = new TextAsset { name = Path.GetFileName(path), bytes = File.ReadAllBytes(file), text = File.ReadAllText(file) };
+                loaded = new TextAsset { name = Path.GetFileName(path), text = File.ReadAllText(file) };
             else if (systemTypeInstance == typeof(GameObject))
                 loaded = GameObject.CreateAsset(Path.GetFileName(path));
             else if (typeof(Object).IsAssignableFrom(systemTypeInstance) && !systemTypeInstance.IsAbstract && systemTypeInstance != typeof(Object)

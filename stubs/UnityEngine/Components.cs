@@ -11,7 +11,6 @@ namespace UnityEngine
 {
     public class Texture : Object { }
     public class Texture2D : Texture { }
-    public class Sprite : Object { }
     public class Shader : Object
     {
         static readonly Dictionary<string, int> s_Ids = new Dictionary<string, int>();
@@ -36,7 +35,6 @@ namespace UnityEngine
         public Material() { }
         public Material(Material source) { foreach (KeyValuePair<int, object> v in source.m_Values) m_Values[v.Key] = v.Value; name = source.name; }
 
-        public Color color { get { return GetColor("_Color"); } set { SetColor("_Color", value); } }
         public Vector2 mainTextureOffset { get; set; }
 
         public void SetFloat(string name, float value) { SetFloat(Shader.PropertyToID(name), value); }
@@ -44,7 +42,6 @@ namespace UnityEngine
         public float GetFloat(string name) { object v; return m_Values.TryGetValue(Shader.PropertyToID(name), out v) ? (float)v : 0f; }
         public void SetColor(string name, Color value) { SetColor(Shader.PropertyToID(name), value); }
         public void SetColor(int nameID, Color value) { m_Values[nameID] = value; }
-        public Color GetColor(string name) { object v; return m_Values.TryGetValue(Shader.PropertyToID(name), out v) ? (Color)v : Color.white; }
         public void SetTexture(int nameID, Texture value) { m_Values[nameID] = value; }
     }
 
@@ -113,7 +110,7 @@ namespace UnityEngine
     }
 
     [Flags]
-    public enum RigidbodyConstraints { None = 0, FreezePositionX = 2, FreezePositionY = 4, FreezePositionZ = 8, FreezePosition = 14, FreezeRotationX = 16, FreezeRotationY = 32, FreezeRotationZ = 64, FreezeRotation = 112, FreezeAll = 126 }
+    public enum RigidbodyConstraints { FreezeAll = 126 }
 
     public class Rigidbody : Component
     {
@@ -165,11 +162,8 @@ namespace UnityEngine
 
     public static class Physics
     {
-        public const int AllLayers = -1;
         static readonly Vector3 s_Gravity = new Vector3(0f, -9.81f, 0f);
         static readonly HashSet<KeyValuePair<Collider, Collider>> s_Contacts = new HashSet<KeyValuePair<Collider, Collider>>();
-
-        public static Collider[] OverlapSphere(Vector3 position, float radius) { return OverlapSphere(position, radius, AllLayers); }
 
         public static Collider[] OverlapSphere(Vector3 position, float radius, int layerMask)
         {
@@ -177,8 +171,6 @@ namespace UnityEngine
                 .Where(c => c.enabled && (layerMask & (1 << c.gameObject.layer)) != 0 && Vector3.Distance(c.ClosestPointOnBounds(position), position) <= radius)
                 .ToArray();
         }
-
-        public static bool Raycast(Vector3 origin, Vector3 direction) { return false; }
 
         public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hitInfo)
         {
@@ -303,7 +295,6 @@ namespace UnityEngine
     [RequireComponent(typeof(RectTransform))]
     public class Canvas : Behaviour { }
     public class CanvasRenderer : Component { }
-    public sealed class LightProbes : Object { }
 
     public interface ICanvasRaycastFilter
     {
@@ -311,13 +302,12 @@ namespace UnityEngine
     }
 
     // No Android device: the Java bridge answers with default values.
-    public class AndroidJavaObject : IDisposable
+    public class AndroidJavaObject
     {
         public AndroidJavaObject(string className, params object[] args) { }
         public T Get<T>(string fieldName) { return default(T); }
         public T GetStatic<T>(string fieldName) { return default(T); }
         public T Call<T>(string methodName, params object[] args) { return default(T); }
-        public void Dispose() { }
     }
 
     public class AndroidJavaClass : AndroidJavaObject
@@ -328,10 +318,8 @@ namespace UnityEngine
     [AttributeUsage(AttributeTargets.Class, AllowMultiple = true)]
     public sealed class RequireComponent : Attribute
     {
-        internal readonly Type m_Type0, m_Type1, m_Type2;
+        internal readonly Type m_Type0;
         public RequireComponent(Type requiredComponent) { m_Type0 = requiredComponent; }
-        public RequireComponent(Type requiredComponent, Type requiredComponent2) : this(requiredComponent) { m_Type1 = requiredComponent2; }
-        public RequireComponent(Type requiredComponent, Type requiredComponent2, Type requiredComponent3) : this(requiredComponent, requiredComponent2) { m_Type2 = requiredComponent3; }
     }
 
     public sealed class SerializeField : Attribute { }

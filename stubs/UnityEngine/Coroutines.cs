@@ -9,14 +9,6 @@ namespace UnityEngine
 {
     public class YieldInstruction { }
 
-    public abstract class CustomYieldInstruction : IEnumerator
-    {
-        public abstract bool keepWaiting { get; }
-        public object Current { get { return null; } }
-        public bool MoveNext() { return keepWaiting; }
-        public void Reset() { }
-    }
-
     public sealed class WaitForSeconds : YieldInstruction
     {
         internal readonly float m_Seconds;
@@ -41,7 +33,6 @@ namespace UnityEngine
     {
         internal IEnumerator m_Routine;
         internal MonoBehaviour m_Owner;
-        internal string m_MethodName;
         internal object m_Wait;
         internal float m_ResumeTime;
         internal int m_WaitFrame;
@@ -54,9 +45,9 @@ namespace UnityEngine
     {
         static readonly List<Coroutine> s_Running = new List<Coroutine>();
 
-        internal static Coroutine Start(MonoBehaviour owner, IEnumerator routine, string methodName)
+        internal static Coroutine Start(MonoBehaviour owner, IEnumerator routine)
         {
-            var coroutine = new Coroutine { m_Routine = routine, m_Owner = owner, m_MethodName = methodName };
+            var coroutine = new Coroutine { m_Routine = routine, m_Owner = owner };
             if (routine == null) { coroutine.m_Done = true; return coroutine; }
             s_Running.Add(coroutine);
             Advance(coroutine);
@@ -80,7 +71,7 @@ namespace UnityEngine
                 return;
             }
             object wait = coroutine.m_Routine.Current;
-            if (wait is IEnumerator && !(wait is CustomYieldInstruction)) wait = coroutine.m_Owner.StartCoroutine((IEnumerator)wait);
+            if (wait is IEnumerator) wait = coroutine.m_Owner.StartCoroutine((IEnumerator)wait);
             coroutine.m_Wait = wait;
             coroutine.m_WaitFrame = Time.frameCount;
             var seconds = wait as WaitForSeconds;
@@ -103,7 +94,6 @@ namespace UnityEngine
             if (wait is Coroutine) return ((Coroutine)wait).m_Done;
             if (wait is AsyncOperation) return ((AsyncOperation)wait).isDone;
             if (wait is WWW) return ((WWW)wait).isDone;
-            if (wait is CustomYieldInstruction) return !((CustomYieldInstruction)wait).keepWaiting;
             return Time.frameCount > coroutine.m_WaitFrame;
         }
 

@@ -10,8 +10,6 @@ namespace UnityEngine
     {
         public const float DefaultDeltaTime = 1f / 30f;
 
-        public static bool QuitRequested { get; internal set; }
-
         public static void Step() { Step(DefaultDeltaTime); }
 
         public static void Step(float deltaTime)
@@ -33,23 +31,16 @@ namespace UnityEngine
         // A key press (the back button is Escape): the key is down during the next frame.
         public static void PressKey(KeyCode key) { Input.s_Pressed.Add(key); }
 
-        // Runs frames until Application.Quit is called or maxFrames have run (maxFrames < 0: no limit);
-        // realTime paces the frames to the wall clock. Returns the number of frames run.
-        public static int Run(int maxFrames, float deltaTime, bool realTime)
+        // Runs maxFrames frames (maxFrames < 0: no limit), paced to the wall clock.
+        public static void Run(int maxFrames)
         {
-            int frames = 0;
             var clock = Stopwatch.StartNew();
-            while (!QuitRequested && (maxFrames < 0 || frames < maxFrames))
+            for (int frames = 1; maxFrames < 0 || frames <= maxFrames; frames++)
             {
-                Step(deltaTime);
-                frames++;
-                if (realTime)
-                {
-                    int wait = (int)(frames * deltaTime * 1000f - clock.ElapsedMilliseconds);
-                    if (wait > 0) Thread.Sleep(wait);
-                }
+                Step();
+                int wait = (int)(frames * DefaultDeltaTime * 1000f - clock.ElapsedMilliseconds);
+                if (wait > 0) Thread.Sleep(wait);
             }
-            return frames;
         }
 
         // Ends the session as the player does on quit: OnApplicationQuit, then every object is destroyed;
@@ -62,7 +53,6 @@ namespace UnityEngine
             Time.Reset();
             Input.s_Pressed.Clear();
             Input.s_Down.Clear();
-            QuitRequested = false;
         }
     }
 

@@ -9,7 +9,7 @@ using System.Reflection;
 namespace UnityEngine
 {
     [Flags]
-    public enum HideFlags { None = 0, HideInHierarchy = 1, HideInInspector = 2, DontSaveInEditor = 4, NotEditable = 8, DontSave = 52, HideAndDontSave = 61 }
+    public enum HideFlags { HideAndDontSave = 61 }
 
     public class Object
     {
@@ -142,8 +142,6 @@ namespace UnityEngine
         internal bool m_KeepOnLoad;
         internal bool m_IsAsset;
 
-        public GameObject() : this("New Game Object") { }
-
         public GameObject(string name)
         {
             this.name = name;
@@ -205,8 +203,7 @@ namespace UnityEngine
                 return transform;
             }
             foreach (RequireComponent require in componentType.GetCustomAttributes(typeof(RequireComponent), true))
-                foreach (Type required in new[] { require.m_Type0, require.m_Type1, require.m_Type2 })
-                    if (required != null && GetComponent(required) == null) AddComponent(required);
+                if (GetComponent(require.m_Type0) == null) AddComponent(require.m_Type0);
             var component = (Component)Activator.CreateInstance(componentType, true);
             component.m_GameObject = this;
             m_Components.Add(component);
@@ -251,7 +248,6 @@ namespace UnityEngine
                     yield return go;
         }
 
-        public void SendMessage(string methodName) { SendMessage(methodName, null); }
 
         public void SendMessage(string methodName, object value)
         {
@@ -285,16 +281,11 @@ namespace UnityEngine
         public Component GetComponent(Type type) { return m_GameObject.GetComponent(type); }
         public T GetComponent<T>() { return m_GameObject.GetComponent<T>(); }
         public Component GetComponent(string type) { return m_GameObject.GetComponent(type); }
-        public T[] GetComponents<T>() { return m_GameObject.GetComponents<T>(); }
-        public Component GetComponentInChildren(Type type) { return m_GameObject.GetComponentInChildren(type); }
         public T GetComponentInChildren<T>() { return m_GameObject.GetComponentInChildren<T>(); }
         public T[] GetComponentsInChildren<T>() { return m_GameObject.GetComponentsInChildren<T>(); }
         public T[] GetComponentsInChildren<T>(bool includeInactive) { return m_GameObject.GetComponentsInChildren<T>(includeInactive); }
         public T GetComponentInParent<T>() { return m_GameObject.GetComponentInParent<T>(); }
-        public void SendMessage(string methodName) { m_GameObject.SendMessage(methodName); }
         public void SendMessage(string methodName, object value) { m_GameObject.SendMessage(methodName, value); }
-        public void BroadcastMessage(string methodName) { m_GameObject.BroadcastMessage(methodName); }
-        public void BroadcastMessage(string methodName, object value) { m_GameObject.BroadcastMessage(methodName, value); }
     }
 
     public class Behaviour : Component
@@ -328,21 +319,16 @@ namespace UnityEngine
             m_Started = false;
         }
 
-        public Coroutine StartCoroutine(IEnumerator routine) { return Coroutines.Start(this, routine, null); }
+        public Coroutine StartCoroutine(IEnumerator routine) { return Coroutines.Start(this, routine); }
 
-        public Coroutine StartCoroutine(string methodName) { return StartCoroutine(methodName, null); }
-
-        public Coroutine StartCoroutine(string methodName, object value)
+        public Coroutine StartCoroutine(string methodName)
         {
             MethodInfo method = Messages.Find(GetType(), methodName);
             if (method == null) throw new MissingMethodException(GetType().Name, methodName);
-            var routine = (IEnumerator)method.Invoke(this, method.GetParameters().Length == 0 ? null : new[] { value });
-            return Coroutines.Start(this, routine, methodName);
+            return Coroutines.Start(this, (IEnumerator)method.Invoke(this, new object[method.GetParameters().Length]));
         }
 
         public void StopCoroutine(Coroutine routine) { Coroutines.Stop(this, c => c == routine); }
-        public void StopCoroutine(IEnumerator routine) { Coroutines.Stop(this, c => c.m_Routine == routine); }
-        public void StopCoroutine(string methodName) { Coroutines.Stop(this, c => c.m_MethodName == methodName); }
         public void StopAllCoroutines() { Coroutines.Stop(this, c => true); }
 
     }
@@ -364,8 +350,6 @@ namespace UnityEngine
             s_Cache[key] = method;
             return method;
         }
-
-        public static bool Has(Component target, string name) { return Find(target.GetType(), name) != null; }
 
         public static void Send(Component target, string name, object value)
         {

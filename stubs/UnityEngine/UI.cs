@@ -11,7 +11,6 @@ namespace UnityEngine.UI
     public class Graphic : UIBehaviour
     {
         public virtual Color color { get; set; } = Color.white;
-        public RectTransform rectTransform { get { return transform as RectTransform; } }
     }
 
     public class MaskableGraphic : Graphic { }
@@ -19,7 +18,6 @@ namespace UnityEngine.UI
     public class Text : MaskableGraphic
     {
         public virtual string text { get; set; } = "";
-        public int fontSize { get; set; } = 14;
     }
 
     public class Image : MaskableGraphic

@@ -10,17 +10,13 @@ using System.Threading.Tasks;
 
 namespace UnityEngine
 {
-    public class WWW : IDisposable
+    public class WWW
     {
         static readonly HttpClient s_Client = new HttpClient { Timeout = TimeSpan.FromSeconds(60) };
         readonly Task m_Request;
         byte[] m_Bytes = new byte[0];
         string m_Error;
         Dictionary<string, string> m_ResponseHeaders = new Dictionary<string, string>();
-
-        public WWW(string url) : this(url, null, null) { }
-
-        public WWW(string url, WWWForm form) : this(url, form.data, form.headers.Cast<DictionaryEntry>().ToDictionary(e => e.Key.ToString(), e => e.Value.ToString())) { }
 
         public WWW(string url, byte[] postData, Dictionary<string, string> headers)
         {
@@ -63,8 +59,6 @@ namespace UnityEngine
         public string error { get { return isDone ? m_Error : null; } }
         public string text { get { return isDone ? Encoding.UTF8.GetString(m_Bytes) : ""; } }
         public Dictionary<string, string> responseHeaders { get { return isDone ? m_ResponseHeaders : new Dictionary<string, string>(); } }
-
-        public void Dispose() { }
     }
 
     public class WWWForm
@@ -72,7 +66,6 @@ namespace UnityEngine
         readonly List<KeyValuePair<string, string>> m_Fields = new List<KeyValuePair<string, string>>();
 
         public void AddField(string fieldName, string value) { m_Fields.Add(new KeyValuePair<string, string>(fieldName, value)); }
-        public void AddField(string fieldName, int i) { AddField(fieldName, i.ToString()); }
 
         public Hashtable headers
         {

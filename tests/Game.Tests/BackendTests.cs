@@ -1,7 +1,6 @@
 using System;
 using System.Collections;
 using System.IO;
-using System.Threading;
 using Alsanor.InAppPurchase;
 using BackendStubs;
 using PocketShooter;
@@ -28,22 +27,9 @@ namespace Game.Tests
             return server;
         }
 
-        static string SavedState { get { return Path.Combine(Paths.GetModelsFolder(), "gamestate.json"); } }
-
         static BackendConnection Connection
         {
             get { return ServiceLocator.Get<IBackendService>().GetConnection(new TaskExecutionContext(), true); }
-        }
-
-        static void WaitUntil(Func<bool> done)
-        {
-            DateTime deadline = DateTime.UtcNow.AddSeconds(10);
-            while (!done())
-            {
-                Assert.True(DateTime.UtcNow < deadline, "timed out");
-                EngineLoop.Step();
-                Thread.Sleep(5);
-            }
         }
 
         static void WaitUntilStarted()

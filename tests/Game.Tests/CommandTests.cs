@@ -73,7 +73,7 @@ namespace Game.Tests
             var shop = ServiceLocator.Get<ShopService>();
             Assert.Equal(new[] { "rocket1_blueprint", "submachine2_blueprint" }, shop.GetAllItemsForSale().Select(item => item.ID).OrderBy(id => id));
 
-            State.Write(() => ServiceLocator.Get<MissionService>().FinishMission(Definitions.Missions.GetByID("north_america_a0_s1")));
+            Finish("north_america_a0_s1");
 
             Assert.Contains("shotgun1_blueprint", shop.GetAllItemsForSale().Select(item => item.ID));
             Assert.DoesNotContain("armor2_blueprint", shop.GetAllItemsForSale().Select(item => item.ID));

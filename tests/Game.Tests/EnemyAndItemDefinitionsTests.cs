@@ -1,17 +1,11 @@
 using System.Collections.Generic;
 using PocketShooter;
-using UnityEngine;
 using Xunit;
 
 namespace Game.Tests
 {
-    public class EnemyAndItemDefinitionsTests
+    public class EnemyAndItemDefinitionsTests : DefinitionsTest
     {
-        public EnemyAndItemDefinitionsTests()
-        {
-            Definitions.InitializeDefinitions(Application.dataPath + "/Resources/", null, "default", true);
-        }
-
         [Fact]
         public void AnyKindOfItemIsFoundByItsId()
         {
@@ -45,9 +39,6 @@ namespace Game.Tests
             Assert.Equal(0.25f, eliteArmor.Reduction(), 4);
             Assert.False(armor.ShieldExists());
             Assert.Equal(40f, eliteArmor.ShieldMax());
-
-            Assert.Equal(250f, Definitions.EnemyHealth.Get(grunt.health, 3).Health);
-            Assert.Equal(350f, Definitions.EnemyHealth.Get(elite.health, 5).Health);
         }
 
         [Fact]

@@ -2,6 +2,7 @@ using System;
 using System.Collections;
 using System.IO;
 using System.Reflection;
+using System.Threading;
 using PocketShooter;
 using UnityEngine;
 using Xunit;
@@ -30,6 +31,23 @@ namespace Game.Tests
         protected static void RunFor(float seconds)
         {
             for (float t = 0f; t < seconds - 1e-4f; t += EngineLoop.DefaultDeltaTime) EngineLoop.Step();
+        }
+
+        protected static void Frames(int count)
+        {
+            for (int i = 0; i < count; i++) EngineLoop.Step();
+        }
+
+        /// <summary>Runs frames until the condition holds (an answer from a server on another thread), 10 seconds at most.</summary>
+        protected static void WaitUntil(Func<bool> done)
+        {
+            DateTime deadline = DateTime.UtcNow.AddSeconds(10);
+            while (!done())
+            {
+                Assert.True(DateTime.UtcNow < deadline, "timed out");
+                EngineLoop.Step();
+                Thread.Sleep(5);
+            }
         }
 
         public virtual void Dispose()
@@ -68,11 +86,52 @@ namespace Game.Tests
 
         protected static GameStateService State { get { return ServiceLocator.Get<GameStateService>(); } }
 
+        protected static string SavedState { get { return Path.Combine(Paths.GetModelsFolder(), "gamestate.json"); } }
+
+        protected static void Finish(string mission)
+        {
+            State.Write(() => ServiceLocator.Get<MissionService>().FinishMission(Definitions.Missions.GetByID(mission)));
+        }
+
+        protected static SMPerk AddPerk(string id, int level, int xp = 0)
+        {
+            var item = new PerkItem(id) { XP = xp };
+            item.LevelUpTo(level);
+            State.Write(() => Persistency.Inventory.Add(item));
+            return new SMPerk(item);
+        }
+
+        /// <summary>Plays the mission to the end as the level code reports it: grunts of level 1 (10 coins) killed by the
+        /// player for 20 XP each, the given seconds apart. Returns the medals of the round.</summary>
+        protected static int Play(MissionDefinition mission, int kills, RoundEndState end, double secondsBetweenKills = 0)
+        {
+            Assert.True(API.GamePlay.StartStoryMission(mission));
+            API.GamePlay.LevelStarted();
+            EnemyDefinition grunt = Definitions.Enemies.GetByIDAndLevel("grunt", 1);
+            for (int i = 0; i < kills; i++)
+            {
+                if (i > 0) ServiceLocator.Get<Scheduler>().Update(secondsBetweenKills);
+                EventMessenger.Dispatch(new EnemyDeathEvent("grunt" + i, grunt, Definitions.EnemiesArmors.Get(grunt.armor, 1),
+                    Enemy.SourceTypes.Spawner, 20, ShotInfo.GetDefault()));
+            }
+            API.GamePlay.LevelFinished(end, 100f, 40);
+            return ServiceLocator.Get<ScoreService>().CurrentRoundMedalScore;
+        }
+
         public override void Dispose()
         {
             base.Dispose();
             Environment.SetEnvironmentVariable("PERSISTENT_DATA_PATH", null);
             Directory.Delete(_dataPath, true);
+        }
+    }
+
+    /// <summary>The definition tables the game ships, loaded as the start loads them.</summary>
+    public abstract class DefinitionsTest
+    {
+        protected DefinitionsTest()
+        {
+            Definitions.InitializeDefinitions(Application.dataPath + "/Resources/", null, "default", true);
         }
     }
 }

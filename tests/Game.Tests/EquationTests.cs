@@ -1,17 +1,11 @@
 using System.Collections.Generic;
 using PocketShooter;
-using UnityEngine;
 using Xunit;
 
 namespace Game.Tests
 {
-    public class EquationTests
+    public class EquationTests : DefinitionsTest
     {
-        public EquationTests()
-        {
-            Definitions.InitializeDefinitions(Application.dataPath + "/Resources/", null, "default", true);
-        }
-
         [Fact]
         public void AStatFollowsItsEquationWithinTheRowsLevelRange()
         {

@@ -23,28 +23,6 @@ namespace Game.Tests
         static Scheduler Clock => ServiceLocator.Get<Scheduler>();
         static PEPlayer PlayerState => Persistency.PePlayer;
 
-        /// <summary>Grunts of level 1 (10 coins) killed by the player for 20 XP each.</summary>
-        static void Kill(int count, double secondsBetween)
-        {
-            EnemyDefinition grunt = Definitions.Enemies.GetByIDAndLevel("grunt", 1);
-            for (int i = 0; i < count; i++)
-            {
-                if (i > 0) Clock.Update(secondsBetween);
-                EventMessenger.Dispatch(new EnemyDeathEvent("grunt" + i, grunt, Definitions.EnemiesArmors.Get(grunt.armor, 1),
-                    Enemy.SourceTypes.Spawner, 20, ShotInfo.GetDefault()));
-            }
-        }
-
-        /// <summary>Plays the mission to the end and returns the medals of the round.</summary>
-        static int Play(MissionDefinition mission, int kills, RoundEndState end, double secondsBetweenKills = 0)
-        {
-            Assert.True(GamePlay.StartStoryMission(mission));
-            GamePlay.LevelStarted();
-            Kill(kills, secondsBetweenKills);
-            GamePlay.LevelFinished(end, 100f, 40);
-            return ServiceLocator.Get<ScoreService>().CurrentRoundMedalScore;
-        }
-
         [Fact]
         public void AWonStoryMissionIsCompletedScoredAndPaidAndStaysSoAfterARestart()
         {

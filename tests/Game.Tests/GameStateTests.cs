@@ -4,7 +4,6 @@ using System.IO;
 using System.Linq;
 using MiniJSON;
 using PocketShooter;
-using UnityEngine;
 using Xunit;
 
 namespace Game.Tests
@@ -12,12 +11,10 @@ namespace Game.Tests
     /// <summary>The game as the start object boots it, saving under a folder of its own.</summary>
     public class GameStateTests : StartedGameTest
     {
-        string SavedFile { get { return Path.Combine(Paths.GetModelsFolder(), "gamestate.json"); } }
-
         [Fact]
         public void TheFirstStartSavesTheNewPlayerAndTheNextStartLoadsIt()
         {
-            string saved = File.ReadAllText(SavedFile);
+            string saved = File.ReadAllText(SavedState);
             Assert.StartsWith("{\"gen\":0,", saved);
             Assert.Equal(500, Persistency.PePlayer.Coins);
             Assert.Single(Persistency.Inventory.GetEquippedGear(EquipmentType.Primary).GetInstalledPerks());
@@ -39,7 +36,7 @@ namespace Game.Tests
 
             State.Write(() => Persistency.PePlayer.Tokens += 5);
             Assert.Equal(generation + 1, State.GameState.Generation);
-            Assert.StartsWith("{\"gen\":" + generation + ",", File.ReadAllText(SavedFile));
+            Assert.StartsWith("{\"gen\":" + generation + ",", File.ReadAllText(SavedState));
         }
 
         [Fact]

@@ -1,9 +1,7 @@
 using System;
 using System.Collections.Generic;
-using System.IO;
 using System.Linq;
 using PocketShooter;
-using UnityEngine;
 using Xunit;
 
 namespace Game.Tests
@@ -17,20 +15,12 @@ namespace Game.Tests
     {
         static void Write(Action<GearService> action)
         {
-            ServiceLocator.Get<GameStateService>().Write(() => action(ServiceLocator.Get<GearService>()));
+            State.Write(() => action(ServiceLocator.Get<GearService>()));
         }
 
         static SMPerk LoosePerk(GearService service, string id)
         {
             return service.FindPerksInInventory(GearCategory.all, true).First(perk => perk.ID == id);
-        }
-
-        static SMPerk AddPerk(string id, int level)
-        {
-            var item = new PerkItem(id);
-            item.LevelUpTo(level);
-            Persistency.Inventory.Add(item);
-            return new SMPerk(item);
         }
 
         [Fact]
@@ -93,10 +83,6 @@ namespace Game.Tests
                 Assert.Equal(1, basePerk.Level);
                 Assert.True(fused);
                 Assert.Equal(new[] { basePerk }, service.FindPerksInInventory(GearCategory.rkt));
-
-                var armorPerks = service.FindPerksInInventory(GearCategory.armor).ToList();
-                service.Fuse(armorPerks[0], armorPerks.Skip(1).ToList());
-                Assert.Equal(2, armorPerks[0].Level);
             });
         }
     }

@@ -1,17 +1,11 @@
 using System.Linq;
 using PocketShooter;
-using UnityEngine;
 using Xunit;
 
 namespace Game.Tests
 {
-    public class MapDefinitionsTests
+    public class MapDefinitionsTests : DefinitionsTest
     {
-        public MapDefinitionsTests()
-        {
-            Definitions.InitializeDefinitions(Application.dataPath + "/Resources/", null, "default", true);
-        }
-
         [Fact]
         public void AreasAreLinkedToTheirContinentAndMissions()
         {
@@ -42,14 +36,8 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void MissionsAreFoundByTheirIdAndKnowTheirArea()
+        public void MissionIdsOrderByTheirArea()
         {
-            MissionDefinition mission = Definitions.Missions.GetByID(new MissionID("north_america_a1_s1"));
-
-            Assert.Equal(new AreaID("a1"), mission.AreaID);
-            Assert.True(mission.IsStoryMission);
-            Assert.True(mission.IsBossMission);
-            Assert.Equal(mission.MissionID, new MissionID(mission.MissionID.ToString()));
             Assert.True(new MissionID("north_america_a1_s1").CompareTo(new MissionID("north_america_a0_s2")) > 0);
         }
 

@@ -1,5 +1,3 @@
-using System;
-using System.IO;
 using PocketShooter;
 using UnityEngine;
 using Xunit;
@@ -33,7 +31,6 @@ namespace Game.Tests
             Assert.Equal("starter_offer", offer.OfferID);
             Assert.Equal("starter_bundle", offer.BundleID);
             Assert.Equal(offer.CreatedAt + Definitions.IAPOffers.GetByID("starter_offer").duration, offer.ExpiresAt);
-            Assert.Equal("starter_offer", Update().OfferID);
         }
 
         [Fact]

@@ -1,9 +1,6 @@
-using System;
 using System.Collections.Generic;
-using System.IO;
 using System.Linq;
 using PocketShooter;
-using UnityEngine;
 using Xunit;
 
 namespace Game.Tests
@@ -11,11 +8,6 @@ namespace Game.Tests
     /// <summary>Perk packs, unlocks, story sequences and blueprints on a new player, saved in a folder of its own.</summary>
     public class ProgressServicesTests : StartedGameTest
     {
-        static void Write(Action change)
-        {
-            ServiceLocator.Get<GameStateService>().Write(change);
-        }
-
         [Fact]
         public void APackGivesOnePerkPerEntryFromItsPerksOrRaritiesAtLevelsWithinItsRange()
         {
@@ -39,8 +31,8 @@ namespace Game.Tests
             service.PerkPackBought += reported.Add;
             service.PerkPackOpened += reported.Add;
 
-            Write(() => service.BuyPerkPack(2));
-            Write(() =>
+            State.Write(() => service.BuyPerkPack(2));
+            State.Write(() =>
             {
                 Persistency.Inventory.PerkPackCount--;
                 service.OpenPerkPack();
@@ -62,16 +54,16 @@ namespace Game.Tests
             Assert.Equal(2, unlocks.GetAmountOfUnlockedBureauSlots());
             Assert.Empty(unlocks.UnlockDefinitionsForCelebrations);
 
-            Write(() => ServiceLocator.Get<MissionService>().FinishMission(Definitions.Missions.GetByID("north_america_a0_s1")));
+            Finish("north_america_a0_s1");
 
             Assert.True(unlocks.IsUnlocked(UnlockId.shop_enabled));
             Assert.True(unlocks.IsUnlockedForPlayer("north_america_a0_s1"));
             Assert.False(unlocks.IsUnlockedForPlayer("north_america_a0_s2"));
             Assert.Equal(new[] { "shop_enabled" }, unlocks.UnlockDefinitionsForCelebrations.Select(u => u.id));
-            Write(() => Persistency.PeUnlockCelebrations.SetCelebrationSeen("shop_enabled"));
+            State.Write(() => Persistency.PeUnlockCelebrations.SetCelebrationSeen("shop_enabled"));
             Assert.Empty(unlocks.UnlockDefinitionsForCelebrations);
 
-            Write(() =>
+            State.Write(() =>
             {
                 Persistency.PePlayer.AddXp(Persistency.PePlayer.PlayerDefinition.XPDefinition.GetXpForLevel(3));
                 ServiceLocator.Get<PlayerService>().Update();
@@ -96,7 +88,7 @@ namespace Game.Tests
             Assert.Equal("step00_intro", story.ActiveDialogue.id);
             Assert.True(story.NeedToShowDialogueAfter(UIElement.Storytelling));
 
-            Write(() => story.SetSequenceSeen(story.ActiveDialogue, false));
+            State.Write(() => story.SetSequenceSeen(story.ActiveDialogue, false));
             EventMessenger.RemoveListener(listener);
 
             Assert.Equal(1, seen);
@@ -113,7 +105,7 @@ namespace Game.Tests
             BlueprintDefinition shotgun = Definitions.Items.Blueprints.GetByID("shotgun1_blueprint");
             Assert.False(crafting.PlayerHasBlueprint(shotgun));
 
-            Write(() => Persistency.Inventory.Add(new Item("shotgun1_blueprint", 1)));
+            State.Write(() => Persistency.Inventory.Add(new Item("shotgun1_blueprint", 1)));
 
             Assert.True(crafting.PlayerHasBlueprint(shotgun));
             Assert.False(crafting.PlayerHasBlueprint(Definitions.Items.Blueprints.GetByID("rocket1_blueprint")));

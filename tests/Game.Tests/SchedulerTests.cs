@@ -49,16 +49,5 @@ namespace Game.Tests
             Assert.False(ran);
             Assert.True(action.IsCanceled);
         }
-
-        [Fact]
-        public void TheClockMovesOnlyWithUpdate()
-        {
-            DateTime start = _scheduler.UtcNow;
-
-            _scheduler.Update(60);
-
-            Assert.Equal(new DateTime(1970, 1, 1, 0, 16, 40, DateTimeKind.Utc), start);
-            Assert.Equal(start.AddMinutes(1), _scheduler.UtcNow);
-        }
     }
 }

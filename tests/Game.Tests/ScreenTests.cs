@@ -17,7 +17,6 @@ namespace Game.Tests
         public ScreenTests() { Frames(4); }
 
         static IGearService Gear => ServiceLocator.Get<IGearService>();
-        static void Frames(int count) { for (int i = 0; i < count; i++) EngineLoop.Step(); }
         static List<T> Many<T>(Func<T> make, int count) { return Enumerable.Range(0, count).Select(i => make()).ToList(); }
         static void Click(Button button) { button.OnPointerClick(new PointerEventData(null)); }
 
@@ -49,7 +48,6 @@ namespace Game.Tests
             return widget;
         }
 
-        static SMPerk AddPerk(string id, int level, int xp = 0) { var item = new PerkItem(id) { XP = xp }; item.LevelUpTo(level); State.Write(() => Persistency.Inventory.Add(item)); return new SMPerk(item); }
         class PerkInstall { public UIPerkInstallRoot Root; public UIPerkInstallPages Pages; public UIPerkInstallDropAreas Areas; public UIRemoveAllPerks Remove; public UIPerkThumb Slot; public List<UIPerkThumb> Thumbs; }
 
         static PerkInstall ShowPerkInstall(SMGear gear)
@@ -318,12 +316,7 @@ namespace Game.Tests
         public void TheEndGameDisplayShowsTheScoreAndMedalsOfTheFinishedLevel()
         {
             var mission = Definitions.Missions.GetByID("north_america_a0_s1");
-            Assert.True(API.GamePlay.StartStoryMission(mission));
-            API.GamePlay.LevelStarted();
-            EnemyDefinition grunt = Definitions.Enemies.GetByIDAndLevel("grunt", 1);
-            for (int i = 0; i < 3; i++)
-                EventMessenger.Dispatch(new EnemyDeathEvent("grunt" + i, grunt, Definitions.EnemiesArmors.Get(grunt.armor, 1), Enemy.SourceTypes.Spawner, 20, ShotInfo.GetDefault()));
-            API.GamePlay.LevelFinished(RoundEndState.Won, 100f, 40);
+            Play(mission, 3, RoundEndState.Won);
             var score = ServiceLocator.Get<ScoreService>();
 
             var root = Root(Scenes.EndGame);

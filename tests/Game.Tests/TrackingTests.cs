@@ -4,7 +4,6 @@ using System.Linq;
 using System.Net;
 using System.Net.Sockets;
 using System.Reflection;
-using System.Threading;
 using Alsanor.Tracking;
 using PocketShooter;
 using TrackingStubs;
@@ -34,20 +33,13 @@ namespace Game.Tests
                     ServiceLocator.Start();
                     TrackingService.TrackGenericEvent(new GenericTrackingParam(GenericTrackedEventType.settings, "music", "", 1, 0));
 
-                    var deadline = DateTime.UtcNow.AddSeconds(5);
-                    while (DateTime.UtcNow < deadline && !(collector.Requests.Any(r => r.Contains("name=settings")) && collector.Requests.Any(r => r.StartsWith("/w/pgr?"))))
-                    {
-                        EngineLoop.Step();
-                        Thread.Sleep(20);
-                    }
+                    WaitUntil(() => collector.Requests.Any(r => r.Contains("name=settings")) && collector.Requests.Any(r => r.StartsWith("/w/pgr?")));
 
-                    var call = collector.Requests.FirstOrDefault(r => r.Contains("name=settings"));
-                    Assert.NotNull(call);
+                    var call = collector.Requests.First(r => r.Contains("name=settings"));
                     Assert.StartsWith("/w/event?", call);
                     Assert.Contains("subtype1=music", call);
                     Assert.Contains("value1=1", call);
                     Assert.Contains("language=en", call);
-                    Assert.Contains(collector.Requests, r => r.StartsWith("/w/pgr?"));
 
                     // Quitting (GameController clears the services) stops the sender's thread and saves its queue.
                     ServiceLocator.Clear();

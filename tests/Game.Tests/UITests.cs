@@ -19,10 +19,6 @@ namespace Game.Tests
     {
         readonly List<string> _events = new List<string>();
 
-        static void Write(Action change) { State.Write(change); }
-        static void Frames(int count) { for (int i = 0; i < count; i++) EngineLoop.Step(); }
-        static void Finish(string mission) { Write(() => ServiceLocator.Get<MissionService>().FinishMission(Definitions.Missions.GetByID(mission))); }
-
         void Record()
         {
             UICanvasController.Instance.OnElementShown += e => _events.Add("+" + e);
@@ -51,7 +47,7 @@ namespace Game.Tests
         [Fact]
         public void WithTheIntroSeenTheFirstMissionLoadsAtOnceAndOnceItIsDoneOnlyTheMenuComes()
         {
-            Write(() => Persistency.PeStorySequences.SetSequenceSeen("step00_intro"));
+            State.Write(() => Persistency.PeStorySequences.SetSequenceSeen("step00_intro"));
             Restart();
             var loading = new List<LevelLoadingEvent>();
             EventMessenger.AddListener<LevelLoadingEvent>(loading.Add);
@@ -132,7 +128,7 @@ namespace Game.Tests
         {
             Finish("north_america_a0_s1");
             Finish("north_america_a0_s2");
-            Write(API.Updates.ShowUnlockCelebrationIfNeeded);
+            State.Write(API.Updates.ShowUnlockCelebrationIfNeeded);
             var shown = new List<string>();
 
             for (Frames(1); UIPopupController.IsPopupVisible; Frames(1))
@@ -142,7 +138,7 @@ namespace Game.Tests
             }
 
             Assert.Equal(new[] { "shop_enabled", "shotgun1_blueprint", "gear_shop_enabled", "armor2_blueprint" }, shown);
-            Write(API.Updates.ShowUnlockCelebrationIfNeeded);
+            State.Write(API.Updates.ShowUnlockCelebrationIfNeeded);
             Frames(1);
             Assert.False(UIPopupController.IsPopupVisible);
         }
