@@ -26,7 +26,10 @@ namespace PocketShooter
 
             _scheduler = new Scheduler();
             ServiceLocator.Register(_scheduler);
-            ServiceLocator.Register(new TrackingService());
+            // Tracking is set up before the sign-in, whose tasks track the wakeup and network errors.
+            var trackingService = new TrackingService();
+            ServiceLocator.Register(trackingService);
+            trackingService.Start();
 
             string backendHost = Environment.GetEnvironmentVariable(BACKEND_HOST_VARIABLE);
             if (string.IsNullOrEmpty(backendHost))
@@ -34,19 +37,22 @@ namespace PocketShooter
                 StartServices(null, null);
                 return;
             }
-            SignIn(new BackendConnection(backendHost));
+            SignIn(backendHost);
         }
 
         /// <summary>
         /// Signs in on the backend: without a saved login a user is made first (Init, then Create,
         /// in the one context that carries the token), then Setup answers the user's state. The rest
-        /// of the boot runs when the last task ends; after a failure it runs on the local store.
+        /// of the boot runs when the last task ends; after a failure it runs on the local store, but a
+        /// saved login that the server does not know is dropped and a new user is made.
         /// </summary>
-        void SignIn(BackendConnection connection)
+        void SignIn(string backendHost)
         {
+            var connection = new BackendConnection(backendHost);
             ServiceLocator.Register(new BackendService(connection));
+            bool savedLogin = BackendAuth.Exists();
             var tasks = new Queue<AbstractBackendTask>();
-            if (!BackendAuth.Exists())
+            if (!savedLogin)
             {
                 tasks.Enqueue(new BackendInitTask());
                 tasks.Enqueue(new BackendCreateTask());
@@ -64,7 +70,13 @@ namespace PocketShooter
             context.OnError = e =>
             {
                 HandleError(e);
-                StartServices(null, null);
+                if (savedLogin && e is UserNotFoundException)
+                {
+                    BackendAuth.Reset();
+                    SignIn(backendHost);
+                }
+                else
+                    StartServices(null, null);
             };
             TaskExecutor.Execute(tasks.Dequeue(), context);
         }
@@ -128,11 +140,14 @@ namespace PocketShooter
 
         /// <summary>
         /// The MetaGameUI scene brings up its UI context; scenes are not shipped, so this stands in for it.
+        /// The menu runs at normal speed, whatever the end screen of a level left the time scale at.
         /// </summary>
         void OnLevelWasLoaded(int level)
         {
-            if (Application.loadedLevelName == Scenes.Metagame)
-                UICanvasController.Init(new MetaContext());
+            if (Application.loadedLevelName != Scenes.Metagame)
+                return;
+            Time.timeScale = 1f;
+            UICanvasController.Init(new MetaContext());
         }
 
         void Update()
@@ -151,6 +166,14 @@ namespace PocketShooter
         void OnApplicationQuit()
         {
             PSDebug.Log("GameController: quit");
+        }
+
+        /// <summary>
+        /// The services are cleared when this object goes, which the engine does after the scene's
+        /// other objects, since those may still reach the services as they are destroyed.
+        /// </summary>
+        void OnDestroy()
+        {
             ServiceLocator.Clear();
         }
 

@@ -349,7 +349,7 @@ namespace PocketShooter
             get { return Definitions.XPs.GetByID(PERK_XP_CURVE); }
         }
 
-        static int XpForPerkLevel(int level)
+        internal static int XpForPerkLevel(int level)
         {
             return PerkCurve.GetXpForLevel(level + 1);
         }

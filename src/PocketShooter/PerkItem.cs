@@ -1,3 +1,5 @@
+using System;
+
 namespace PocketShooter
 {
     public class PerkItem : LevelableItem
@@ -19,12 +21,14 @@ namespace PocketShooter
         }
 
         /// <summary>
-        /// Raises the perk to the level; a perk already at or above it stays as it is.
+        /// Raises the perk to the level, with at least the XP of that level, since the saved
+        /// inventory tells a loose perk's level by its XP; a perk already at or above it stays as it is.
         /// </summary>
         public void LevelUpTo(int level)
         {
             if (level > Level)
                 Level = level;
+            XP = Math.Max(XP, GearService.XpForPerkLevel(Level));
         }
     }
 }

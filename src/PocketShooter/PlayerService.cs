@@ -29,28 +29,36 @@ namespace PocketShooter
         public void Charge(Currency value)
         {
             PSAssert.Validate(CanAfford(value), "player: can not afford {0}", value);
-            PlaceCurrency(Currency.FromType(value.Type, -value.Amount));
+            Place(value.Type, -value.Amount);
         }
 
         public void PlaceCurrency(Currency value)
         {
+            Place(value.Type, value.Amount);
+        }
+
+        /// <summary>
+        /// Adds the amount to the balance of its type, or takes it off when negative (a charge).
+        /// </summary>
+        void Place(CurrencyType type, int amount)
+        {
             PEPlayer player = Persistency.PePlayer;
-            switch (value.Type)
+            switch (type)
             {
                 case CurrencyType.Coins:
-                    player.Coins += value.Amount;
+                    player.Coins += amount;
                     break;
                 case CurrencyType.Money:
-                    player.Money += value.Amount;
+                    player.Money += amount;
                     break;
                 case CurrencyType.Tokens:
-                    player.Tokens += value.Amount;
+                    player.Tokens += amount;
                     break;
                 case CurrencyType.Energy:
-                    if (value.Amount >= 0)
-                        ServiceLocator.Get<EnergyService>().PlaceEnergy(value.Amount);
+                    if (amount >= 0)
+                        ServiceLocator.Get<EnergyService>().PlaceEnergy(amount);
                     else
-                        ServiceLocator.Get<EnergyService>().UseEnergy(-value.Amount);
+                        ServiceLocator.Get<EnergyService>().UseEnergy(-amount);
                     break;
             }
             PlayerChanged();

@@ -159,7 +159,8 @@ namespace UnityEngine
 
         internal static void Clear()
         {
-            foreach (GameObject go in Objects.Where(o => o.transform.m_Parent == null).ToList()) DestroyNow(go);
+            // The loaded level's objects go first, then those kept across loads.
+            foreach (GameObject go in Objects.Where(o => o.transform.m_Parent == null).OrderBy(o => o.m_KeepOnLoad).ToList()) DestroyNow(go);
             Objects.Clear();
             s_PendingDestroy.Clear();
             s_PendingLevel = null;

@@ -133,10 +133,18 @@ namespace Game.Tests
         public void ErrorStatusesMapToTheirExceptions()
         {
             Assert.IsType<ServerUnavailableRemoteException>(Run(new BackendUpdateTask("not a state", false)));
+        }
 
+        [Fact]
+        public void ASavedLoginTheServerDoesNotKnowIsDroppedAndANewUserMade()
+        {
             new BackendAuth { UserID = "nobody", Password = "secret" }.Save();
-            var notFound = Assert.IsType<UserNotFoundException>(Run(new BackendSetupTask(), new BackendConnection("http://127.0.0.1:" + _server.Port)));
-            Assert.Equal("nobody", notFound.UserId);
+            Restart();
+            WaitUntilStarted();
+
+            Assert.NotEqual("nobody", BackendAuth.CurrentUserID);
+            Assert.NotNull(_server.GetState(BackendAuth.CurrentUserID));
+            Assert.False(File.Exists(SavedState));
         }
 
         [Fact]

@@ -80,6 +80,13 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void AChargeTakesTheAmountOffWithoutAFailedAssertion()
+        {
+            Assert.Equal("", ErrorsDuring(() => Shop.BuySoftCurrencyForGems(Currency.Coins(100), Currency.Money(2))));
+            Assert.Equal(18, Persistency.PePlayer.Money);
+        }
+
+        [Fact]
         public void GemsBuyCoinsEnergyAndPerkPacksThatOpenIntoPerks()
         {
             Assert.Equal(Shop.BuyAndEquipResult.CantAfford, Shop.BuySoftCurrencyForGems(Currency.Coins(100), Currency.Money(21)));

@@ -50,6 +50,17 @@ namespace Game.Tests
             }
         }
 
+        /// <summary>What the action logs as errors and exceptions.</summary>
+        protected static string ErrorsDuring(Action action)
+        {
+            TextWriter console = Console.Error;
+            var errors = new StringWriter();
+            Console.SetError(errors);
+            try { action(); }
+            finally { Console.SetError(console); }
+            return errors.ToString();
+        }
+
         public virtual void Dispose()
         {
             EngineLoop.Shutdown();

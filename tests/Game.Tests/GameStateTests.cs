@@ -115,5 +115,16 @@ namespace Game.Tests
             inventory.Add(new FakePerkPackItem(2));
             Assert.Equal(3, inventory.PerkPackCount);
         }
+
+        [Fact]
+        public void LoosePerksOfOneIdComeBackAtTheirLevelsAfterARestart()
+        {
+            AddPerk("armor_health_01", 1);
+            AddPerk("armor_health_01", 2);
+            Func<IEnumerable<int>> levels = () => Persistency.Inventory.Perks.Where(p => p.Id == "armor_health_01").Select(p => p.Level).OrderBy(l => l).ToList();
+            IEnumerable<int> before = levels();
+            Restart();
+            Assert.Equal(before, levels());
+        }
     }
 }

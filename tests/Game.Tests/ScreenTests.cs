@@ -313,18 +313,33 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void TheEndGameDisplayShowsTheScoreAndMedalsOfTheFinishedLevel()
+        public void ThePerkPackOpenScreenOpensAPackIntoItsVeiledPerks()
+        {
+            var open = Root(Scenes.ShopPerkPackOpen);
+            open.AddComponent<UIPerkPackOpenRoot>();
+            var thumbs = Many(() => Widget<UIPerkThumb>(Widget<UIVeiledPerk>(open.transform)), 3);
+            thumbs.ForEach(t => Widget<UIPerkFuseThumbnailBlocker>(t.transform.parent));
+            int owned = Persistency.Inventory.Perks.Count;
+            Show(open, UIElement.ShopPerkPackOpen);
+            Assert.Equal(0, ServiceLocator.Get<IPerkPackService>().PerkPacksOwned);
+            Assert.Equal(Persistency.Inventory.Perks.Skip(owned).Select(p => p.Id), thumbs.Select(t => t.BasePerkId));
+        }
+
+        [Fact]
+        public void TheEndGameScreenShowsTheScoreAndMedalsOfTheFinishedLevel()
         {
             var mission = Definitions.Missions.GetByID("north_america_a0_s1");
             Play(mission, 3, RoundEndState.Won);
             var score = ServiceLocator.Get<ScoreService>();
+            ScreenManager.ShowEndGame(mission);
+            Frames(1);
 
             var root = Root(Scenes.EndGame);
-            var display = Widget<UIEndGameScoreDisplay>(root.transform);
+            var display = Widget<UIEndGameScoreDisplay>(root.AddComponent<UIEndGameRoot>());
             root.SetActive(true);
-            display.Setup(mission, true);
-            display.ScoreDisplayed = display.MaxScore;
-            Assert.Equal(new[] { score.ScoreKill, score.ScoreHealth, score.ScoreTotal }.Select(v => v.ToString()), new[] { display.KillScore.text, display.AdditionalBonus.text, display.TotalScore.text });
+            Frames(1);
+            Assert.Equal(new[] { score.ScoreKill, score.ScoreHealth, score.ScoreTotal, score.ScoreTotal }.Select(v => v.ToString()),
+                new[] { display.KillScore.text, display.AdditionalBonus.text, display.TotalScore.text, display.ProgressBar.Score.text });
             Assert.InRange(score.CurrentRoundMedalScore, 1, 3);
             Assert.Equal(score.CurrentRoundMedalScore, display.Medals.Count(m => m.activeSelf));
             Assert.Equal(score.CurrentRoundMedalScore, display.ProgressBar.MedalMarks.Count(m => m.activeSelf));

@@ -24,11 +24,17 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void QuittingClearsTheServices()
+        public void QuittingClearsTheServicesAfterTheObjectsThatUseThemAreGone()
         {
             new GameObject("GameController").AddComponent<GameController>();
+            // A badge of the menu, which unsubscribes from its service as it is destroyed.
+            var badge = new GameObject("badge");
+            var marker = new GameObject("count").AddComponent<UIQuantityMarker>();
+            marker.Quantity = marker.gameObject.AddComponent<UnityEngine.UI.Text>();
+            marker.transform.SetParent(badge.transform);
+            badge.AddComponent<UIAvailableUnopenedPerkPack>();
 
-            EngineLoop.Shutdown();
+            Assert.Equal("", ErrorsDuring(EngineLoop.Shutdown));
 
             Assert.Null(ServiceLocator.TryGet<IScheduler>());
         }

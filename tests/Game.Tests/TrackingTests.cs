@@ -5,6 +5,7 @@ using System.Net;
 using System.Net.Sockets;
 using System.Reflection;
 using Alsanor.Tracking;
+using BackendStubs;
 using PocketShooter;
 using TrackingStubs;
 using UnityEngine;
@@ -15,7 +16,7 @@ namespace Game.Tests
     public class TrackingTests : EngineTest
     {
         [Fact]
-        public void AGenericEventReachesTheCollectorWithItsNameAndParameters()
+        public void TheSignInsWakeupAndAGenericEventReachTheCollectorWithTheirNamesAndParameters()
         {
             string oldHost = Environment.GetEnvironmentVariable("TRACKING_HOST");
             string oldData = Environment.GetEnvironmentVariable("PERSISTENT_DATA_PATH");
@@ -25,15 +26,17 @@ namespace Game.Tests
             try
             {
                 using (var collector = new TrackingCollector(port))
+                using (var backend = new BackendServer(0))
                 {
                     Environment.SetEnvironmentVariable("TRACKING_HOST", "http://127.0.0.1:" + port + "/w");
                     Environment.SetEnvironmentVariable("PERSISTENT_DATA_PATH", dataPath);
+                    Environment.SetEnvironmentVariable("BACKEND_HOST", "http://127.0.0.1:" + backend.Port);
 
-                    ServiceLocator.Register(new TrackingService());
-                    ServiceLocator.Start();
+                    new GameObject("GameController").AddComponent<GameController>();
+                    WaitUntil(() => ServiceLocator.Has<GameStateService>());
                     TrackingService.TrackGenericEvent(new GenericTrackingParam(GenericTrackedEventType.settings, "music", "", 1, 0));
 
-                    WaitUntil(() => collector.Requests.Any(r => r.Contains("name=settings")) && collector.Requests.Any(r => r.StartsWith("/w/pgr?")));
+                    WaitUntil(() => new[] { "name=wakeup", "name=settings" }.All(name => collector.Requests.Any(r => r.Contains(name))) && collector.Requests.Any(r => r.StartsWith("/w/pgr?")));
 
                     var call = collector.Requests.First(r => r.Contains("name=settings"));
                     Assert.StartsWith("/w/event?", call);
@@ -42,7 +45,6 @@ namespace Game.Tests
                     Assert.Contains("language=en", call);
 
                     // Quitting (GameController clears the services) stops the sender's thread and saves its queue.
-                    ServiceLocator.Clear();
                     EngineLoop.Shutdown();
                     Assert.True(File.Exists(Path.Combine(dataPath, "trk", RequestQueue.PERSISTENT_DATA_FILENAME)));
                 }
@@ -51,6 +53,7 @@ namespace Game.Tests
             {
                 Environment.SetEnvironmentVariable("TRACKING_HOST", oldHost);
                 Environment.SetEnvironmentVariable("PERSISTENT_DATA_PATH", oldData);
+                Environment.SetEnvironmentVariable("BACKEND_HOST", null);
                 ResetTrackingLibrary();
                 if (Directory.Exists(dataPath)) Directory.Delete(dataPath, true);
             }
