@@ -113,7 +113,8 @@ namespace PocketShooter
         }
 
         /// <summary>
-        /// The player's model is the equipped armor's; it carries the equipped weapons.
+        /// The player's model is the equipped armor's; it carries the equipped weapons and moves
+        /// between the player's waypoints as its definition says.
         /// </summary>
         private static void SpawnPlayer()
         {
@@ -128,6 +129,7 @@ namespace PocketShooter
             InventoryData.Create(player, new[] { (IWeaponDefinition)gearService.GetEquippedPrimaryWeapon().Stats,
                                                  (IWeaponDefinition)gearService.GetEquippedSecondaryWeapon().Stats }, null);
             playerObject.AddComponent<Weapon>().Init(new List<GameObject>());
+            MovementData.Create(player, Layers.WAYPOINT_PLAYER, Persistency.PePlayer.PlayerDefinition);
 
             GameplaySingletons.Get<FriendlyUnitTracker>().Player = player;
             EventMessenger.Dispatch(new FriendlySpawnedEvent(player));

@@ -11,7 +11,24 @@ namespace PocketShooter
             get { return GetComponent<AnimatorController>(); }
         }
 
-        public PlayerState CurrentState { get; set; }
+        private PlayerState _currentState;
+
+        /// <summary>
+        /// A PlayerMoveState set here sends the player to its target.
+        /// </summary>
+        public PlayerState CurrentState
+        {
+            get { return _currentState; }
+            set
+            {
+                _currentState = value;
+                var moveState = value as PlayerMoveState;
+                if (moveState != null)
+                {
+                    GetComponent<MovementData>().SetTarget(moveState.Target);
+                }
+            }
+        }
 
         private void Start()
         {

@@ -1,8 +1,9 @@
 // Stand-in for the Unity engine's rendering, physics, camera, light, animator, particle and device-plugin classes.
 // There is no renderer or device: these hold the values set on them. Physics is the plain part the game relies on:
 // bodies move by their velocity and gravity each frame and report OnCollisionEnter when they sweep into a collider
-// (colliders are taken as their bounds); Physics.OverlapSphere finds the colliders of the scene by distance and
-// layer; a ray hits nothing.
+// (colliders are taken as their bounds); a trigger and a collider report OnTriggerEnter when they come to overlap,
+// however either moved, and OnTriggerExit when they part; Physics.OverlapSphere finds the colliders of the scene by
+// distance and layer; a ray hits nothing.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -123,6 +124,7 @@ namespace UnityEngine
     public class Collider : Component
     {
         public bool enabled { get; set; } = true;
+        public bool isTrigger { get; set; }
 
         public virtual Bounds bounds { get { return new Bounds(transform.position, Vector3.zero); } }
 
@@ -164,6 +166,7 @@ namespace UnityEngine
     {
         static readonly Vector3 s_Gravity = new Vector3(0f, -9.81f, 0f);
         static readonly HashSet<KeyValuePair<Collider, Collider>> s_Contacts = new HashSet<KeyValuePair<Collider, Collider>>();
+        static readonly HashSet<KeyValuePair<Collider, Collider>> s_Triggers = new HashSet<KeyValuePair<Collider, Collider>>();
 
         public static Collider[] OverlapSphere(Vector3 position, float radius, int layerMask)
         {
@@ -185,10 +188,12 @@ namespace UnityEngine
 
         // One physics step (run by the frame loop after FixedUpdate): each non-kinematic body moves by its velocity,
         // and when its collider sweeps into another enabled collider both objects get OnCollisionEnter, once per
-        // contact.
+        // contact; a trigger is passed through. Then a trigger and a collider that overlap, however either was moved
+        // (by its body or its transform), both get OnTriggerEnter, once, and OnTriggerExit when they part.
         internal static void Simulate(float deltaTime)
         {
             s_Contacts.RemoveWhere(p => !p.Key || !p.Key.enabled || !p.Key.gameObject.activeInHierarchy);
+            s_Triggers.RemoveWhere(p => !Live(p.Key) || !Live(p.Value));
             List<Collider> colliders = Object.FindObjectsOfType(typeof(Collider)).Cast<Collider>().ToList();
             foreach (Rigidbody body in Object.FindObjectsOfType(typeof(Rigidbody)).Cast<Rigidbody>().ToList())
             {
@@ -200,7 +205,7 @@ namespace UnityEngine
                 body.transform.position += move;
                 foreach (Collider other in colliders)
                 {
-                    if (own == null || !own.enabled || !other || !other.enabled || other.gameObject == body.gameObject) continue;
+                    if (own == null || !own.enabled || !other || !other.enabled || own.isTrigger || other.isTrigger || other.gameObject == body.gameObject) continue;
                     var pair = new KeyValuePair<Collider, Collider>(own, other);
                     float t;
                     if (!Sweep(start, move, other.bounds, out t)) { s_Contacts.Remove(pair); continue; }
@@ -210,7 +215,24 @@ namespace UnityEngine
                     other.gameObject.SendMessage("OnCollisionEnter", new Collision { collider = own, contacts = contact });
                 }
             }
+            for (int i = 0; i < colliders.Count; i++)
+            {
+                for (int j = i + 1; j < colliders.Count; j++)
+                {
+                    Collider a = colliders[i], b = colliders[j];
+                    if (!Live(a) || !Live(b) || !a.isTrigger && !b.isTrigger || a.gameObject == b.gameObject) continue;
+                    float t;
+                    bool inside = Sweep(a.bounds, Vector3.zero, b.bounds, out t);
+                    var pair = new KeyValuePair<Collider, Collider>(a, b);
+                    if (inside ? !s_Triggers.Add(pair) : !s_Triggers.Remove(pair)) continue;
+                    string message = inside ? "OnTriggerEnter" : "OnTriggerExit";
+                    a.gameObject.SendMessage(message, b);
+                    b.gameObject.SendMessage(message, a);
+                }
+            }
         }
+
+        static bool Live(Collider c) { return c && c.enabled && c.gameObject.activeInHierarchy; }
 
         // The first fraction of the move at which box a touches box b (b grown by a's extents, slab by slab).
         static bool Sweep(Bounds a, Vector3 move, Bounds b, out float t)

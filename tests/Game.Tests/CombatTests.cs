@@ -269,6 +269,7 @@ namespace Game.Tests
                 weapons = new[] { (IWeaponDefinition)gear.GetEquippedPrimaryWeapon().Stats, (IWeaponDefinition)gear.GetEquippedSecondaryWeapon().Stats };
             InventoryData.Create(player, weapons, null);
             go.AddComponent<Weapon>().Init(new List<GameObject>(), "player");
+            MovementData.Create(player, Layers.WAYPOINT_PLAYER, Persistency.PePlayer.PlayerDefinition);
             new GameObject("Level").AddComponent<FriendlyUnitTracker>().Player = player;
             return player;
         }

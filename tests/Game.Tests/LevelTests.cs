@@ -43,8 +43,8 @@ namespace Game.Tests
             foreach (Type part in new[] { typeof(FriendlyUnitTracker), typeof(DropPackSpawner), typeof(PlayerXpMonitor) }) scene.AddComponent(part);
             new GameObject(LevelStarter.PLAYER_START);
             var exit = new GameObject("Exit") { transform = { position = new Vector3(0f, 0f, 30f) } };
-            exit.AddComponent<SphereCollider>();
-            exit.AddComponent<ExitPoint>().Waypoint = new GameObject("exit waypoint");
+            exit.AddComponent<SphereCollider>().isTrigger = true;
+            exit.AddComponent<ExitPoint>().Waypoint = new GameObject("exit waypoint") { transform = { position = exit.transform.position } };
             foreach (var spawner in spawners) Spawner(spawner.id, new Vector3(0f, 0f, spawner.z));
             EngineLoop.Step();
             EngineLoop.Step(); // the player's first frame
@@ -57,19 +57,17 @@ namespace Game.Tests
             return go.AddComponent<EnemySpawner>();
         }
 
-        /// <summary>Kills the enemies the level spawned, and the player walks into the open exit (the trigger message the
-        /// physics sends); then the frames run until the next scene comes in.</summary>
+        /// <summary>Kills the enemies the level spawned, and the cheat panel's move-to-exit walks the player into the open
+        /// exit; then the frames run until the next scene comes in.</summary>
         static void WinLevel(int enemies)
         {
             RunFor(1.5f);
             Assert.Equal(enemies, Enemies.Count);
             foreach (Enemy enemy in Enemies) enemy.HealthData.Die(ShotInfo.GetDefault());
             Assert.True(Objectives.IsCompleted);
-            var exit = UnityEngine.Object.FindObjectOfType<ExitPoint>();
-            Assert.True(exit.collider.enabled);
-            exit.SendMessage("OnTriggerEnter", Player.GetComponent<Collider>());
+            CheatPanel().OnTryMoveToLevelExit();
             string level = Application.loadedLevelName;
-            for (int i = 0; i < 60 && Application.loadedLevelName == level; i++) EngineLoop.Step();
+            for (int i = 0; i < 300 && Application.loadedLevelName == level; i++) EngineLoop.Step(); // 30 m at 5 m/s
         }
 
         static void StartLevelModel()
@@ -91,6 +89,7 @@ namespace Game.Tests
         {
             var go = new GameObject("Player");
             go.AddComponent<HealthData>();
+            go.AddComponent<MovementData>();
             return new GameObject("Level").AddComponent<FriendlyUnitTracker>().Player = go.AddComponent<Player>();
         }
 
@@ -140,13 +139,7 @@ namespace Game.Tests
             tournament.CurrentMatch = new SMMatch { MissionID = arena.id, EnemyLevel = 3, OpponentTime = TimeSpan.FromSeconds(60) };
             ScreenManager.LoadMissionLevelAsync(arena);
             EnterLevel(arena.level);
-            var panel = new GameObject("IngameCheat");
-            panel.SetActive(false);
-            var cheat = panel.AddComponent<UIIngameCheat>(); // the cheat panel as its scene holds it
-            cheat.Info = new GameObject("info").AddComponent<Text>();
-            cheat.BGMToggle = new GameObject("bgm").AddComponent<Toggle>();
-            cheat.SFXToggle = new GameObject("sfx").AddComponent<Toggle>();
-            panel.SetActive(true);
+            UIIngameCheat cheat = CheatPanel();
             Assert.StartsWith("mission: north_america_a1_t1", cheat.Info.text);
 
             cheat.OnDie();
@@ -179,7 +172,7 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void ATimerMissionsClockTicksOnceASecondThroughARevive_AndRunningOutLosesTheLevel()
+        public void ATimerMissionsClockTicksOnceASecondThroughARevive_AndRunningOutLosesTheLevel_ThenTheMenuRunsAtNormalSpeed()
         {
             // Frames of 1/32 s add up exactly, so each tick of the level's clock finds a whole second passed.
             Action<float> seconds = s => { for (int i = 0; i < s * 32; i++) EngineLoop.Step(1f / 32); };
@@ -194,8 +187,11 @@ namespace Game.Tests
 
             seconds(10.5f);
             Assert.Equal(Enumerable.Range(80, 10).Reverse(), ticks);
+            var waypoint = new GameObject("waypoint") { layer = LayerMask.NameToLayer(Layers.WAYPOINT_PLAYER) };
+            waypoint.AddComponent<Waypoint>();
             Player.HealthData.Die(ShotInfo.GetDefault());
             Player.HealthData.Revive();
+            Assert.Same(waypoint.transform, Player.GetComponent<MovementData>().Target); // taken to its nearest waypoint
             seconds(10.25f);
             Assert.Equal(70, ticks.Last());
 
@@ -207,6 +203,10 @@ namespace Game.Tests
             Assert.Equal(RoundEndState.Lost, Level.RoundEndState);
             Assert.Equal(Scenes.EndGame, Application.loadedLevelName);
             Assert.False(Missions.IsMissionComplete(timed));
+
+            ScreenManager.LoadScene(Scenes.Metagame); // back in the menu, the game's clock goes on
+            Frames(2);
+            Assert.Equal(1f, Time.timeScale);
         }
 
         [Fact]
@@ -307,6 +307,19 @@ namespace Game.Tests
             Assert.Equal(650, Persistency.PePlayer.Coins); // the wooden chest's 150 coins
             Assert.Equal("150", notices.CoinsNotice.Amount.text); // shown after the tapped enemy's notice, and gone
             Assert.False(notices.CoinsNotice.gameObject.activeSelf || notices.TextNotice.gameObject.activeSelf);
+        }
+
+        /// <summary>The cheat panel as its scene holds it.</summary>
+        static UIIngameCheat CheatPanel()
+        {
+            var panel = new GameObject("IngameCheat");
+            panel.SetActive(false);
+            var cheat = panel.AddComponent<UIIngameCheat>();
+            cheat.Info = new GameObject("info").AddComponent<Text>();
+            cheat.BGMToggle = new GameObject("bgm").AddComponent<Toggle>();
+            cheat.SFXToggle = new GameObject("sfx").AddComponent<Toggle>();
+            panel.SetActive(true);
+            return cheat;
         }
 
         /// <summary>The HUD's notices as its scene holds them, joined to the level's events.</summary>
