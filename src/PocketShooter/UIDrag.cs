@@ -72,14 +72,13 @@ public class UIDrag : MonoBehaviour, IPointerDownHandler, IPointerUpHandler, IDr
             Vector3 pos;
             if (RectTransformUtility.ScreenPointToWorldPointInRectangle(_draggingPlane, eventData.position, eventData.pressEventCamera, out pos))
             {
-                // The start point is kept in world space, while later samples are in screen space.
-                // The first velocity sample mixes these two spaces.
+                // The start point is kept in world space; the velocity samples are in screen space.
                 _startingPosition = new Vector2(pos.x, pos.y);
             }
             IsDragging = true;
             DraggingCopy.gameObject.SetActive(true);
             _velocity = Vector3.zero;
-            _previousPosition = new Vector2(_startingPosition.x, _startingPosition.y);
+            _previousPosition = eventData.position;
             // Data is replaced with the copy when a drag starts, overwriting any caller value.
             Data = DraggingCopy;
             DragStart();

@@ -189,6 +189,8 @@ namespace PocketShooter
 
       // Passes false to report a selection that has not yet been confirmed; OnConfirm passes true.
       Selected(SelectedItem.Gear, false);
+      // A snap still turning the wheel stops, so only this one adds its steps to the angle.
+      StopAllCoroutines();
       if(animated)
       {
         StartCoroutine(Fade(finalAngle));

@@ -71,7 +71,7 @@ namespace PocketShooter
       else
       {
         SetMaxOffset(_compare, 0.0f, _compare.offsetMax.y);
-        SetMinOffset(_compare, _currentPercentage - _referenceBar.rect.width * widthPercent, _compare.offsetMin.y);
+        SetMinOffset(_compare, -_referenceBar.rect.width * widthPercent, _compare.offsetMin.y);
         _compare.gameObject.GetComponent<Image>().color = COLOR_WORSE;
       }
     }

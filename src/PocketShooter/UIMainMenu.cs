@@ -53,6 +53,7 @@ namespace PocketShooter
         }
 
         private Toggle _currentToggleButton;
+        private bool _followingShownElement;
 
         void Awake()
         {
@@ -107,6 +108,13 @@ namespace PocketShooter
             }
 
             var newToggle = ToggleGroup.Active();
+
+            // A tab turned on for a screen shown elsewhere only becomes current; its screen stays.
+            if(_followingShownElement)
+            {
+                _currentToggleButton = newToggle;
+                return;
+            }
 
             //play click sound for re-selecting an active item
             if(newToggle == _currentToggleButton)
@@ -192,7 +200,8 @@ namespace PocketShooter
         {
             // Maps each screen, including sub-screens such as perk install or shop gear type, back
             // to the tab that owns it. Setting isOn raises OnToggleStateChanged only when the
-            // value actually changes.
+            // value actually changes, and then only makes that tab current.
+            _followingShownElement = true;
             switch(uiElement)
             {
                 case UIElement.MissionSelection:
@@ -219,6 +228,7 @@ namespace PocketShooter
                 default:
                     break;
             }
+            _followingShownElement = false;
         }
 
         /// <summary>

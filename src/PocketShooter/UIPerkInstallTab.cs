@@ -8,6 +8,7 @@ namespace PocketShooter
     public class UIPerkInstallTab : MonoBehaviour
     {
         private Toggle _toggle;
+        private bool _settingIsOn;
         public Toggle Toggle
         {
             // The Toggle on the same GameObject is cached the first time it is read.
@@ -18,11 +19,13 @@ namespace PocketShooter
         {
             get { return Toggle.isOn; }
             // A disabled Toggle would not take the new value, so it is enabled for the moment of
-            // the change and then put back as it was.
+            // the change and then put back as it was. A tab set this way keeps the selected gear.
             set {
                 var wasEnabled = Toggle.enabled; // preserve the enabled if we are disabled
                 Toggle.enabled = true;
+                _settingIsOn = true;
                 Toggle.isOn = value;
+                _settingIsOn = false;
                 Toggle.enabled = wasEnabled;
             }
         }
@@ -62,9 +65,9 @@ namespace PocketShooter
 
         private void OnValueChanged(bool value)
         {
-            // Only the tab that turns on changes the selected gear; the tabs that turn off are
-            // ignored.
-            if (value)
+            // Only the tab that the player turns on changes the selected gear; the tabs that turn
+            // off, or are set through IsOn, are ignored.
+            if (value && !_settingIsOn)
             {
                 var gearService = ServiceLocator.Get<IGearService>();
                 gearService.SelectionContext.Gear = gearService.GetEquippedGear(Equipment);

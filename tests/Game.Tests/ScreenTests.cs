@@ -48,7 +48,7 @@ namespace Game.Tests
             return widget;
         }
 
-        class PerkInstall { public UIPerkInstallRoot Root; public UIPerkInstallPages Pages; public UIPerkInstallDropAreas Areas; public UIRemoveAllPerks Remove; public UIPerkThumb Slot; public List<UIPerkThumb> Thumbs; }
+        class PerkInstall { public UIPerkInstallRoot Root; public UIPerkInstallPages Pages; public UIPerkInstallDropAreas Areas; public UIRemoveAllPerks Remove; public UIPerkThumb Slot; public List<UIPerkThumb> Thumbs; public UIPerkInstallTabs Tabs; }
 
         static PerkInstall ShowPerkInstall(SMGear gear)
         {
@@ -61,6 +61,10 @@ namespace Game.Tests
             s.Areas = Widget<UIPerkInstallDropAreas>(root.transform);
             s.Remove = Widget<UIRemoveAllPerks>(root.transform);
             s.Slot = Widget<UIPerkThumb>(root.transform); // a slot of the gear, holding an installed perk
+            s.Tabs = Widget<UIPerkInstallTabs>(root.transform);
+            s.Tabs.Secondary.Equipment = EquipmentType.Secondary;
+            s.Tabs.Armor.Equipment = EquipmentType.Armor;
+            foreach (var tab in new[] { s.Tabs.Primary, s.Tabs.Secondary, s.Tabs.Armor }) tab.gameObject.AddComponent<Toggle>();
             Show(root, UIElement.PerkInstall);
             return s;
         }
@@ -120,6 +124,16 @@ namespace Game.Tests
             Assert.Equal(new[] { "smg_dmg_general_01:0x1" }, Shown(screen.Thumbs));
             Assert.Equal("2 of 2", screen.Pages.PagesText.text);
             Assert.False(screen.Pages.NextArrow.gameObject.activeSelf);
+        }
+
+        [Fact]
+        public void PerkInstallTurnsOnTheSelectedGearsTabAndKeepsThatGear()
+        {
+            var spare = new SMWeapon(new GearItem("submachine2"));
+            State.Write(() => Gear.AddGear(spare));
+            var screen = ShowPerkInstall(spare);
+            Assert.True(screen.Tabs.Primary.IsOn);
+            Assert.Equal("submachine2", Gear.SelectionContext.Gear.ID);
         }
 
         [Fact]

@@ -118,9 +118,26 @@ namespace Game.Tests
             Frames(2);
             UICanvasController.ShowElement(UIElement.Crafting);
             Frames(2);
-
-            Assert.Equal(new[] { "-MissionSelection", "+GearScreen", "-GearScreen", "+ShopEntrance", "-ShopEntrance", "+Crafting" }, _events);
             Assert.Equal(new[] { menu.CraftingToggleButton }, menu.ToggleGroup.ActiveToggles());
+            // A sub-screen turns its tab on and stays.
+            UICanvasController.ShowElement(UIElement.PerkInstall);
+            Frames(2);
+
+            Assert.Equal(new[] { "-MissionSelection", "+GearScreen", "-GearScreen", "+ShopEntrance", "-ShopEntrance", "+Crafting", "-Crafting", "+PerkInstall" }, _events);
+            Assert.Equal(new[] { menu.GearToggleButton }, menu.ToggleGroup.ActiveToggles());
+        }
+
+        [Fact]
+        public void TheEnergyTimerHidesWhileEnergyIsFull_AndComesBackWhenEnergyIsUsed()
+        {
+            var go = new GameObject("timer", typeof(RectTransform));
+            go.SetActive(false);
+            var label = go.AddComponent<UIEnergyTimer>().TimerLabel = go.AddComponent<Text>();
+            go.SetActive(true);
+            Assert.False(go.activeSelf);
+            State.Write(() => ServiceLocator.Get<EnergyService>().UseEnergy(5));
+            Assert.True(go.activeSelf);
+            Assert.NotEmpty(label.text);
         }
 
         [Fact]
