@@ -49,7 +49,7 @@ namespace PocketShooter
 			}
 
 			// Add special scheduled events
-			for(var line = ReadLine(); !IsDelimiter(line); line = ReadLine())
+			for(var line = ReadLine(); !IsEOF(line) && !IsDelimiter(line); line = ReadLine())
 			{
 				for(int j = 1; j < line.Length; j++)
 				{
@@ -107,8 +107,9 @@ namespace PocketShooter
 					if(string.IsNullOrEmpty(value))
 						continue;
 					// Each non-empty cell becomes a predicate for the schedule in that column.
-					// float.Parse uses the current culture and throws on malformed text.
-					var p = new Predicate(_schedules[j].id, float.Parse(value));
+					// float.Parse reads a dot as the decimal point on any locale and throws on
+					// malformed text.
+					var p = new Predicate(_schedules[j].id, float.Parse(value, System.Globalization.CultureInfo.InvariantCulture));
 					c.Predicates.Add(p);
 				}
 				var condition = ConditionFactory.Create(c);

@@ -33,10 +33,11 @@ namespace PocketShooter {
 
         public MissionDefinition GetFirstStoryMission()
         {
-            // An empty list is logged, but the indexing below still throws.
+            // An empty list is logged and gives null.
             if (StoryMissions.Count == 0)
             {
                 UnityEngine.Debug.LogError("No Story Missions exist for area: "+ID()+". Please check configs.");
+                return null;
             }
             return StoryMissions[0];
         }

@@ -5,6 +5,7 @@ using System.Reflection;
 using System.Collections.Generic;
 using System.Text.RegularExpressions;
 using System.ComponentModel;
+using System.Globalization;
 using UnityEngine;
 
 namespace PocketShooter
@@ -140,17 +141,17 @@ namespace PocketShooter
                     object value;
                     try
                     {
-                        value = TypeDescriptor.GetConverter(field.FieldType).ConvertFromString(parts[colIndex]);
+                        value = TypeDescriptor.GetConverter(field.FieldType).ConvertFromInvariantString(parts[colIndex]);
                     }
                     catch (Exception e)
                     {
                         // An int cell such as "12.0" is kept as 12 by cutting at the first
-                        // dot. The row is still flagged. A text like "abc" throws again here
-                        // and stops the parse.
-                        if (field.FieldType == typeof(int))
+                        // dot. The row is still flagged. A text like "abc" is flagged below and
+                        // keeps the default.
+                        int dottedInt;
+                        if (field.FieldType == typeof(int) && int.TryParse(parts[colIndex].Split(new char[] { '.' })[0], NumberStyles.Integer, CultureInfo.InvariantCulture, out dottedInt))
                         {
-                            string dottedInt = parts[colIndex].Split(new char[] { '.' })[0];
-                            value = TypeDescriptor.GetConverter(field.FieldType).ConvertFromString(dottedInt);
+                            value = dottedInt;
                             PSDebug.LogError("There is a decimal point somewhere it doesn't belong, for more info use Data Validator. {0}", e.Message);
                             _errorLog += colName + "value should be an integer not a decimal.";
                         }
@@ -182,7 +183,7 @@ namespace PocketShooter
             for (var i = 0; i < length; i++)
             {
                 // If the numbering in the header has a gap (e.g. "_0" and "_2"), this returns -1
-                // and the indexing below throws.
+                // and the element keeps its default.
                 var colIndex = FindColumnIndex(field.Name + "_" + i);
                 var elementType = field.FieldType.GetElementType();
 
@@ -194,20 +195,20 @@ namespace PocketShooter
                 {
                     var converter = TypeDescriptor.GetConverter(elementType);
                     // A row with fewer cells than the header throws here.
-                    var value = parts[colIndex];
+                    var value = colIndex > -1 ? parts[colIndex] : null;
                     if (string.IsNullOrEmpty(value)) continue;
 
                     object convertedValue;
                     try
                     {
-                        convertedValue = converter.ConvertFromString(value);
+                        convertedValue = converter.ConvertFromInvariantString(value);
                     }
                     catch (Exception e)
                     {
-                        if (elementType == typeof(int))
+                        int dottedInt;
+                        if (elementType == typeof(int) && int.TryParse(value.Split(new char[] { '.' })[0], NumberStyles.Integer, CultureInfo.InvariantCulture, out dottedInt))
                         {
-                            string dottedInt = value.Split(new char[] { '.' })[0];
-                            convertedValue = converter.ConvertFromString(dottedInt);
+                            convertedValue = dottedInt;
                             Debug.LogError("There is a decimal point somewhere it doesn't belong, for more info use Data Validator. " + e.Message);
                             errorLog += field.Name + "_" + i + "value should be an integer not a decimal.";
                         }

@@ -42,7 +42,7 @@ namespace PocketShooter
             var converter = TypeDescriptor.GetConverter(fieldInfo.FieldType);
             return delegate (object instance, FieldInfo field, string val)
             {
-                field.SetValue(instance, converter.ConvertFromString(val));
+                field.SetValue(instance, converter.ConvertFromInvariantString(val));
             };
         }
 
@@ -61,7 +61,7 @@ namespace PocketShooter
             var converter = TypeDescriptor.GetConverter(elementType);
             return delegate(Array instance, string val, int index)
             {
-                instance.SetValue(converter.ConvertFromString(val), index);
+                instance.SetValue(converter.ConvertFromInvariantString(val), index);
             };
         }
 

@@ -46,7 +46,7 @@ namespace PocketShooter
 		{
 			if (string.IsNullOrEmpty(id))
 			{
-				PSDebug.LogError("Attempting to look up an empty id. FeatureDefinition[{1}]", id);
+				PSDebug.LogError("Attempting to look up an empty id. FeatureDefinition[{0}]", id);
 				return null;
 			}
 			// Searches All directly because the string dictionary is left empty here.

@@ -31,7 +31,7 @@ namespace PocketShooter
 
             Dictionary<string, object> rawDict = TextLoader.LoadTextFromResourceAsJson("initial_game_state");
 
-            if (!rawDict.ContainsKey(gameState))
+            if (gameState != null && !rawDict.ContainsKey(gameState))
             {
                 sb.Append("could not find initial game state: " + gameState + "\n");
             }
@@ -105,7 +105,7 @@ namespace PocketShooter
 
             if (!uuidsOfPerksInPerks.SequenceEqual(uuidsOfPerksInGears))
             {
-                sb.Append("UUIDS of perks installed in gears does not match UUIDS in perks");
+                sb.Append("UUIDS of perks installed in gears does not match UUIDS in perks\n");
             }
             return sb.ToString();
         }

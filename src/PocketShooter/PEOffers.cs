@@ -81,7 +81,7 @@ namespace PocketShooter
 		void SetOfferState(string offerID, PEOfferState state)
 		{
 			PEOffer offer = _offers.FirstOrDefault(o => o.ID == offerID);
-			PSAssert.IsNotNull("Could not find offer {0}", offerID);
+			PSAssert.IsNotNull(offer, "Could not find offer {0}", offerID);
 
 			if (offer != null)
 			{

@@ -73,6 +73,7 @@ namespace PocketShooter
         {
             _matchesPlayed = new BitArray(0);
             LastMatchEnemyLevel = 0;
+            Collected = false;
         }
 
         public void StartNewMatch(int enemyLevel)

@@ -133,8 +133,11 @@ namespace PocketShooter
 
 		private void HandleTimeLimitedOfferDismissed(UIElement uiElement)
 		{
-			// Unhooks itself so later dismissals of other canvas elements do not advance the queue
-			// again.
+			// Only the offer's own dismissal advances the queue; it then unhooks itself so later
+			// dismissals of other canvas elements do not advance the queue again.
+			if (uiElement != UIElement.TimeLimitedOffer) {
+				return;
+			}
 			UICanvasController.Instance.OnElementDismissed -= this.HandleTimeLimitedOfferDismissed;
 			ShowNextElementInQueue ();
 		}
@@ -145,6 +148,10 @@ namespace PocketShooter
 		}
 
 		private void UIElementHandleDismissed(UIElement uiElement){
+			// Only the storytelling's own dismissal advances the queue.
+			if (uiElement != UIElement.Storytelling) {
+				return;
+			}
 			UICanvasController.Instance.OnElementDismissed -= UIElementHandleDismissed;
 			ShowNextElementInQueue ();
 		}

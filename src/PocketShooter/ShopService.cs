@@ -205,9 +205,13 @@ namespace PocketShooter
             List<EquipmentType> equipmentTypes = EquipmentTypeForCategory(category);
 
             foreach (var type in equipmentTypes) {
-                // Requires a blueprint of every requested type, since a per-type list exists only
-                // once one is added.
-                result.AddRange(_blueprints[type].FindAll(shopItem => (category == GearCategory.all || shopItem.Gear.Category == category) && IsBlueprintForSale(shopItem.BlueprintHeld)));
+                // A per-type list exists only once a blueprint of that type is added, so a type
+                // without blueprints adds nothing.
+                List<ShopItem> blueprints;
+                if (!_blueprints.TryGetValue(type, out blueprints)) {
+                    continue;
+                }
+                result.AddRange(blueprints.FindAll(shopItem => (category == GearCategory.all || shopItem.Gear.Category == category) && IsBlueprintForSale(shopItem.BlueprintHeld)));
             }
 
             return result;

@@ -80,6 +80,20 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void AShopWithoutBlueprintsOfAnEquipmentTypeListsNoneOfIt()
+        {
+            List<BlueprintDefinition> all = Definitions.Items.Blueprints.All, armor = all.FindAll(b => b.Type == BlueprintDefinition.BlueprintType.armor);
+            all.RemoveAll(armor.Contains);
+            try
+            {
+                var shop = new ShopService();
+                Assert.Empty(shop.GetBlueprintListForCategory(GearCategory.armor));
+                Assert.Equal(2, shop.GetBlueprintListForCategory(GearCategory.all).Count);
+            }
+            finally { all.AddRange(armor); }
+        }
+
+        [Fact]
         public void AChargeTakesTheAmountOffWithoutAFailedAssertion()
         {
             Assert.Equal("", ErrorsDuring(() => Shop.BuySoftCurrencyForGems(Currency.Coins(100), Currency.Money(2))));

@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Globalization;
 using PocketShooter;
 using Xunit;
 
@@ -67,6 +68,24 @@ namespace Game.Tests
             Assert.Equal(0f, rows[0].ratio);
             Assert.Equal(2, rows[0].count);
             Assert.Contains("lots", rows[0].ParseErrorLog());
+        }
+
+        [Fact]
+        public void AnIntCellOfTextIsLoggedOnTheRowAndTheParseGoesOn()
+        {
+            var rows = Parse("id\tcount\na\tabc\nb\t2\n");
+
+            Assert.Equal(new[] { 0, 2 }, new[] { rows[0].count, rows[1].count });
+            Assert.Contains("abc", rows[0].ParseErrorLog());
+        }
+
+        [Fact]
+        public void DecimalsReadTheSameOnADeviceWithACommaLocale()
+        {
+            CultureInfo culture = CultureInfo.CurrentCulture;
+            CultureInfo.CurrentCulture = new CultureInfo("de-DE");
+            try { Assert.Equal(0.5f, Parse("id\tratio\na\t0.5\n")[0].ratio); }
+            finally { CultureInfo.CurrentCulture = culture; }
         }
     }
 }

@@ -190,6 +190,24 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void AQueuedStoryAdvancesTheQueueOnlyWhenItIsDismissed()
+        {
+            Frames(4);
+            UICanvasController.HideElement(UIElement.Storytelling);
+            var queue = ServiceLocator.Get<PopupPriorityQueueService>();
+            queue.Insert(new StorytellingElement(0, false));
+            queue.Insert(new UnlockFeatureCelebrationElement(UnlockId.shop_enabled, 1));
+            Frames(1);
+            UICanvasController.ShowElement(UIElement.Settings, true);
+            Frames(2);
+            UICanvasController.HideElement(UIElement.Settings);
+            Assert.False(UIPopupController.IsPopupVisible);
+
+            UICanvasController.HideElement(UIElement.Storytelling);
+            Assert.Equal("shop_enabled", Popup().Definition.Title);
+        }
+
+        [Fact]
         public void TheBackKeyRunsOnlyTheTopHandler()
         {
             var ran = new List<string>();
