@@ -1,7 +1,7 @@
 using UnityEngine;
 
 /// <summary>
-/// Survives scene loads; target is switched on once, when this object wakes.
+/// Survives scene loads; target is switched on once, when this object wakes, on Android only.
 /// </summary>
 public class EnableOnAndroidOnly : MonoBehaviour {
 
@@ -11,6 +11,7 @@ public class EnableOnAndroidOnly : MonoBehaviour {
     void Awake () {
         DontDestroyOnLoad(gameObject);
 
-        target.SetActive(true);
+        if (Application.platform == RuntimePlatform.Android)
+            target.SetActive(true);
     }
 }

@@ -39,13 +39,13 @@ public class MoodStorm : MonoBehaviour {
 	void Update(){
         
         // Cycle progress from 0 to 1; a new random span starts at 0.99, e.g. 14.85 s into a 15 s
-        // span.
-        float degree = Mathf.Repeat((Time.time - storedtime) / timespanStretch, 1);
+        // span, or at once when a long frame went past the span's end.
+        float degree = Mathf.Min((Time.time - storedtime) / timespanStretch, 1);
         if(degree >= 0.99f){
             EvaluateNewRandomTimespan();
         }
 
-        // Uses the unwrapped ratio, which can briefly exceed 1 after a long frame.
+        // Uses the ratio since the cycle's start, which restarts at 0 when a new span begins.
         buildupState = atmosphereBuildupCurve.Evaluate((Time.time - storedtime) / timespanStretch);
 
         float flickering = Mathf.Lerp(0, Mathf.PerlinNoise(Time.time * flashFlickerTime, 0), flashFlickerAmount);

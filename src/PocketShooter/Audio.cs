@@ -263,6 +263,10 @@ namespace PocketShooter {
 				{
 					au.audioItem.Loop = AudioItem.LoopMode.LoopSequence;
 				}
+				else
+				{
+					au.audioItem.Loop = AudioItem.LoopMode.DoNotLoop;
+				}
 			}
 			// Recorded even if playback returned null, so NewMusicRequested will not retry the
 			// same id.

@@ -6,10 +6,10 @@ namespace PocketShooter
     [Serializable]
     public class DisableComputers : AbstractObjectiveCondition
     {
-        [SerializeField]
+        [field: SerializeField]
         public int ComputersRequired { get; private set; }
 
-        [SerializeField]
+        [field: SerializeField]
         public int ComputersDisabled { get; private set; }
 
         public override ObjectiveFailure ObjectiveFailure { get { return ObjectiveFailure.DisableComputers; } }

@@ -1,6 +1,7 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Linq;
 using MiniJSON;
 using UnityEngine;
@@ -244,10 +245,10 @@ namespace PocketShooter {
 			// Missing rotation keys throw KeyNotFoundException; the catch keeps the prefab's
 			// current rotation.
 			try {
-				float x = float.Parse((string) rawData[KEY_ROTATION_X]);
-				float y = float.Parse((string) rawData[KEY_ROTATION_Y]);
-				float z = float.Parse((string) rawData[KEY_ROTATION_Z]);
-				float w = float.Parse((string) rawData[KEY_ROTATION_W]);
+				float x = float.Parse((string) rawData[KEY_ROTATION_X], CultureInfo.InvariantCulture);
+				float y = float.Parse((string) rawData[KEY_ROTATION_Y], CultureInfo.InvariantCulture);
+				float z = float.Parse((string) rawData[KEY_ROTATION_Z], CultureInfo.InvariantCulture);
+				float w = float.Parse((string) rawData[KEY_ROTATION_W], CultureInfo.InvariantCulture);
 				transform.rotation = new Quaternion(x, y, z, w);
 			}
 			catch (Exception ex) {

@@ -64,9 +64,8 @@ namespace PocketShooter
 
 		private Transform GetTargetTransform()
 		{
-			// Only a null strategy uses the index; an empty string still goes to
-			// WaypointsContext.Choose.
-			return _strategy == null ? AI.TargetWaypoints[_targetWaypointIndex].transform : WaypointsContext.Choose(AI, _strategy);
+			// A null or empty strategy uses the index, as IsValid accepts.
+			return string.IsNullOrEmpty(_strategy) ? AI.TargetWaypoints[_targetWaypointIndex].transform : WaypointsContext.Choose(AI, _strategy);
 		}
 
 	    public override void Sleep()

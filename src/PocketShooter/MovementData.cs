@@ -94,10 +94,19 @@ namespace PocketShooter
             OnTargetChanged(_target, shouldLookWhereGoing);
         }
 
+        void OnEnable()
+        {
+            // Takes back the place on the waypoint it kept while disabled.
+            if (Waypoint != null && !Waypoint.Occupants.Contains(transform))
+            {
+                Waypoint.Occupants.Add(transform);
+            }
+        }
+
         void OnDisable()
         {
-            // The unit leaves the waypoint's occupants on disable, but _waypoint stays set, so a
-            // later assignment of the same waypoint will not add it back.
+            // The unit leaves the waypoint's occupants on disable; _waypoint stays set, and
+            // OnEnable adds it back.
             if (Waypoint != null)
             {
                 Waypoint.Occupants.Remove(transform);

@@ -50,10 +50,11 @@ namespace PocketShooter
 			PSAssert.Validate(interpolate >= 0.0f && interpolate <= 1.0f, "invalid interpolation param");
 
 			// Only the first call captures the rest rotation, so repeated calls keep the pose to
-			// restore later.
+			// restore later; it is also the pose held until a target is aimed at.
 			if(!_doLookAtInUpdate)
 			{
 				_origSpineRotation = spine.rotation;
+				_lastSpineRotation = spine.rotation;
 			}
 
 			_doLookAtInUpdate = true;

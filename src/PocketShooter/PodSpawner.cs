@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Globalization;
 using UnityEngine;
 using MiniJSON;
 
@@ -92,8 +93,12 @@ namespace PocketShooter
                                                               transform.position,
                                                               transform.rotation);
 
-                // The pod is parented before the null check, so a failed resource load would fail
-                // here before false is returned.
+                // A failed resource load leaves no pod to parent, and false is returned.
+                if (pod == null)
+                {
+                    return false;
+                }
+
                 pod.transform.parent = transform;
                 _podObject = pod;
 
@@ -147,10 +152,10 @@ namespace PocketShooter
         {
             // Each component is stored as a JSON-serialized string by Serialize, so it is cast to
             // string and parsed back; a non-string value fails the cast.
-            var x = float.Parse((string)rawData[KEY_ROTATION_X]);
-            var y = float.Parse((string)rawData[KEY_ROTATION_Y]);
-            var z = float.Parse((string)rawData[KEY_ROTATION_Z]);
-            var w = float.Parse((string)rawData[KEY_ROTATION_W]);
+            var x = float.Parse((string)rawData[KEY_ROTATION_X], CultureInfo.InvariantCulture);
+            var y = float.Parse((string)rawData[KEY_ROTATION_Y], CultureInfo.InvariantCulture);
+            var z = float.Parse((string)rawData[KEY_ROTATION_Z], CultureInfo.InvariantCulture);
+            var w = float.Parse((string)rawData[KEY_ROTATION_W], CultureInfo.InvariantCulture);
             return new Quaternion(x, y, z, w);
         }
 
@@ -162,7 +167,7 @@ namespace PocketShooter
         private static float DeserializeCaptureTime(Dictionary<string, object> rawData)
         {
             // A missing capture time loads as zero.
-            return rawData.ContainsKey(KEY_CAPTURE_TIME) ? float.Parse((string)rawData[KEY_CAPTURE_TIME]) : 0.0f;
+            return rawData.ContainsKey(KEY_CAPTURE_TIME) ? float.Parse((string)rawData[KEY_CAPTURE_TIME], CultureInfo.InvariantCulture) : 0.0f;
         }
 
         #endregion

@@ -139,6 +139,10 @@ namespace PocketShooter {
                 state = State.Outgoing;
                 resetTimer = 0;
 
+                // A flash still on is turned off, as fog-out does not flash.
+                light.enabled = false;
+                RenderSettings.fogColor = fogColour;
+
                 // Particles stop at the start of fog-out, not at its end.
                 foreach(ParticleSystem particle in particles)
                 {

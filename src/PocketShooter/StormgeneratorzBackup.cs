@@ -105,6 +105,10 @@ public class StormgeneratorzBackup : MonoBehaviour
         {
             state = State.Chilltime;
             resetTimer = 0;
+
+            // A flash still on when the fog-in ends is turned off, as no later state flashes.
+            light.enabled = false;
+            RenderSettings.fogColor = fogColours;
         }
 
     }

@@ -96,7 +96,7 @@ namespace PocketShooter
 
             while (true) 
             {
-                _transform.position += _velocity * Time.smoothDeltaTime;
+                _transform.position += _velocity * Time.fixedDeltaTime;
 
                 // Stops on overshoot measured from the start point, then snaps exactly onto the
                 // target.

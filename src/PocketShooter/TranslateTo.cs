@@ -85,12 +85,12 @@ namespace PocketShooter
 
             _cachedTransform.position = source + (distanceNormalized * lerpFactor);
 
-            // The callback fires before the component disables itself, so a handler may call
+            // The component disables itself before the callback fires, so a handler may call
             // Launch again and re-enable it.
             if ((_cachedTransform.position - target).sqrMagnitude < distanceTresholdSquared)
             {
-                OnReachTarget();
                 enabled = false;
+                OnReachTarget();
             }
         }
     }

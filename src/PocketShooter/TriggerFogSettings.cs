@@ -28,6 +28,7 @@ namespace PocketShooter {
         float initialFogPreBlend;
 
         bool triggered;
+        bool triggeredOnce;
         float fogState;
 
         void Start() {
@@ -48,9 +49,9 @@ namespace PocketShooter {
                 RenderSettings.fogStartDistance = Mathf.Lerp(initialFogStartEndDistances.x, fogStartEndDistances.x, fogState);
                 RenderSettings.fogEndDistance = Mathf.Lerp(initialFogStartEndDistances.y, fogStartEndDistances.y, fogState);
 
-                if (triggerSkyboxFogBlend)
+                if (triggerSkyboxFogBlend && RenderSettings.skybox != null)
                     RenderSettings.skybox.SetFloat("_fogBlend", Mathf.Lerp(initialFogBlendAmount, skyboxFogBlendAmount, fogState));
-                if (triggerSkyboxFogGradientOffset)
+                if (triggerSkyboxFogGradientOffset && RenderSettings.skybox != null)
                     RenderSettings.skybox.SetFloat("_fogBlendOffset", Mathf.Lerp(initialFogGradientOffset, skyboxFogGradientOffset, fogState));
 
                 if (triggerCustomFogShader && customFogShaderMaterial != null) {
@@ -63,12 +64,13 @@ namespace PocketShooter {
 
         /// <summary>
         /// Any collider carrying a Player component in its children starts the blend; other
-        /// colliders are ignored.
+        /// colliders are ignored. A zone that is not retriggerable starts it on the first entry only.
         /// </summary>
         void OnTriggerEnter(Collider other) {
             Player playerCheck = other.gameObject.GetComponentInChildren<Player>();
-            if (playerCheck != null && retriggerable) {
+            if (playerCheck != null && (retriggerable || !triggeredOnce)) {
                 triggered = true;
+                triggeredOnce = true;
                 // Starting values are re-read on entry so the blend begins from whatever fog
                 // another zone left behind.
                 GetInitialValues();

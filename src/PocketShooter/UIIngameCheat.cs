@@ -223,7 +223,9 @@ namespace PocketShooter
     [UsedImplicitly]
     public void OnDie()
     {
-      GameplaySingletons.Get<FriendlyUnitTracker>().Player.HealthData.Die(ShotInfo.GetDefault());
+      Player player = GameplaySingletons.Get<FriendlyUnitTracker>().Player;
+      if (player != null)
+        player.HealthData.Die(ShotInfo.GetDefault());
       UICanvasController.HideElement(UIElement.IngameCheat);
     }
 

@@ -97,10 +97,11 @@ namespace PocketShooter {
         }
         
         /// <summary>
-        /// Edge pixels count as out of frame.
+        /// Edge pixels count as out of frame, and so does a target behind the camera.
         /// </summary>
         bool TargetInFrame (Vector3 screenPosition){
-            return screenPosition.x > 0 && 
+            return screenPosition.z > 0 &&
+                 screenPosition.x > 0 && 
                  screenPosition.x < Screen.width &&
                  screenPosition.y > 0 &&
                  screenPosition.y < Screen.height;

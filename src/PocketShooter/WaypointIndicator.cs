@@ -46,6 +46,10 @@ namespace PocketShooter
         {
             _targetable.RemoveOnDetectedDelegate(OnDetect);
             _targetable.RemoveOnNotDetectedDelegate(OnNotDetect);
+            if (_movementData != null)
+            {
+                _movementData.OnTargetChanged -= OnTargetChanged;
+            }
         }
 
         void OnDetect(TargetTracker source)
@@ -60,8 +64,8 @@ namespace PocketShooter
 
             if (_movementData != null)
             {
-                // Subscribed on every detection and removed once per loss, so repeated detections
-                // without a loss add duplicate handlers.
+                // Removed first, so repeated detections without a loss keep a single handler.
+                _movementData.OnTargetChanged -= OnTargetChanged;
                 _movementData.OnTargetChanged += OnTargetChanged;
             }
             Render();

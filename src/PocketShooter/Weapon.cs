@@ -68,7 +68,7 @@ namespace PocketShooter
 
         /// <summary>
         /// Also re-run after every weapon switch. The inventory subscription happens only once,
-        /// because _inventoryData stays set after the first call.
+        /// because _inventoryData stays set after the first call until Sleep clears it.
         /// </summary>
         public void Init(List<GameObject> targetAims, string attackerID = "")
         {
@@ -152,6 +152,7 @@ namespace PocketShooter
             {
                 _inventoryData.OnSwitchWeapon -= OnSwitch;
                 _inventoryData.OnReloadWeapon -= OnReload;
+                _inventoryData = null;
             }
 
             if (_aimAnimation != null)
@@ -202,13 +203,13 @@ namespace PocketShooter
             State = States.None;
         }
 
-        private void Start()
+        private void OnEnable()
         {
             EventMessenger.AddListener<PlayerDied>(ReloadOnDeath);
         }
 
         /// <summary>
-        /// Paired with Start, so the death listener survives a disable/enable only if Start runs
+        /// Paired with OnEnable, so the death listener comes back when the component is enabled
         /// again.
         /// </summary>
         private void OnDisable()
@@ -323,10 +324,10 @@ namespace PocketShooter
             for (int shotIndex = 0; shotIndex < Definition.ShotsPerBurst; shotIndex++)
             {
                 // Checked before every shot and every bullet, so disabling the component ends the
-                // burst mid-way. The burst then ends without FinishFire, and _firingBurst stays
-                // true.
+                // burst mid-way, through FinishFire like any other end of a burst.
                 if (!enabled)
                 {
+                    FinishFire();
                     yield break;
                 }
 
@@ -352,6 +353,7 @@ namespace PocketShooter
                 {
                     if (!enabled)
                     {
+                        FinishFire();
                         yield break;
                     }
 
@@ -456,9 +458,8 @@ namespace PocketShooter
                 _unsheateAnimation.OnOutro -= OnSwitchOutro;
             }
             OnUnsheateFinish();
-            // The attacker ID is not passed again, so it resets to the default empty string after
-            // a switch.
-            Init(TargetAims);
+            // The attacker ID is passed again, so bullets of the new weapon keep their attacker.
+            Init(TargetAims, _attackerID);
         }
 
         private void OnReload(WeaponData weaponData)

@@ -22,7 +22,7 @@ namespace PocketShooter
             Aim = aimDefinition;
         }
 
-        [SerializeField]
+        [field: SerializeField]
         public WeaponDefinition Definition { get; private set; }
         public IAimDefinition Aim { get; private set; }
 

@@ -344,7 +344,7 @@ namespace UnityEngine
         public RequireComponent(Type requiredComponent) { m_Type0 = requiredComponent; }
     }
 
-    public sealed class SerializeField : Attribute { }
+    [AttributeUsage(AttributeTargets.Field)] public sealed class SerializeField : Attribute { }
     [AttributeUsage(AttributeTargets.Field)] public sealed class HideInInspector : Attribute { }
     [AttributeUsage(AttributeTargets.Class)] public sealed class ExecuteInEditMode : Attribute { }
 }

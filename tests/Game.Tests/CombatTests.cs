@@ -110,6 +110,24 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void AWeaponSleptAndInitAgainStillSwitches_AndTheNewWeaponKeepsItsAttacker()
+        {
+            Player player = SpawnPlayer();
+            Enemy target = SpawnGrunt(new Vector3(0f, 0f, 10f));
+            var weapon = player.GetComponent<Weapon>();
+            weapon.Sleep();
+            weapon.Init(new List<GameObject>(), "player");
+
+            player.GetComponent<InventoryData>().NextWeapon();
+            RunFor(0.1f);
+            Assert.Equal("rocket1", weapon.Definition.ID());
+            target.HealthData.CurrentHealth = 1f;
+            weapon.Fire(target.transform);
+            RunFor(1f);
+            Assert.Equal("player", target.HealthData.KillInfo.AttackerID);
+        }
+
+        [Fact]
         public void ASplashHitDamagesTheUnitsWithinItsBlastByTheirDistance()
         {
             Player player = SpawnPlayer();

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Linq;
 using PocketShooter;
 using UnityEngine;
@@ -128,6 +129,25 @@ namespace Game.Tests
             // 3 kills × 100 points, and 10 a percent of the player's health left, all of it.
             Assert.Equal("2:1300", Persistency.PeStoryMissions.GetScore(First).AsString());
             Assert.Equal(Scenes.EndGame, Application.loadedLevelName);
+        }
+
+        [Fact]
+        public void APodSpawnerLoadsItsSavedRotationAndCaptureTimeOnADeviceWithACommaDecimalSeparator()
+        {
+            StartLevelModel();
+            var pod = new GameObject("pod") { transform = { rotation = Quaternion.Euler(0f, 90f, 0f) } };
+            pod.AddComponent<UniqueIdentifier>().Id = "pod";
+            var spawner = pod.AddComponent<PodSpawner>();
+            spawner.PodPrefab = "ComputerNPC";
+            spawner.CaptureTime = 2.5f;
+            Dictionary<string, object> row = spawner.Serialize();
+
+            CultureInfo culture = CultureInfo.CurrentCulture;
+            CultureInfo.CurrentCulture = new CultureInfo("de-DE");
+            try { Assert.True(spawner.Init(row)); }
+            finally { CultureInfo.CurrentCulture = culture; }
+            Assert.Equal(2.5f, spawner.CaptureTime);
+            Assert.Equal(0f, Quaternion.Angle(Quaternion.Euler(0f, 90f, 0f), pod.transform.rotation), 1);
         }
 
         [Fact]

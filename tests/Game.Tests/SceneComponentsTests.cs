@@ -67,5 +67,72 @@ namespace Game.Tests
             Assert.Equal(new Vector3(0f, 5f, 0f), prefab.transform.position);
             Assert.Equal(new Vector3(-10f, 5f, 0f), prefab.transform.localPosition);
         }
+
+        [Fact]
+        public void TranslateToRunsTheMoveThatItsReachHandlerLaunches()
+        {
+            var mover = new GameObject("mover").AddComponent<TranslateTo>();
+            int reached = 0;
+            mover.OnReachTarget = () => { if (reached++ == 0) mover.Launch(new Vector3(0f, 0f, 2f), 4f, Ease.Linear, 0.01f); };
+            mover.Launch(new Vector3(2f, 0f, 0f), 4f, Ease.Linear, 0.01f);
+
+            RunFor(1.5f);
+
+            Assert.Equal(2, reached);
+            Assert.True(Vector3.Distance(new Vector3(0f, 0f, 2f), mover.transform.position) < 0.01f);
+        }
+
+        [Fact]
+        public void TheOneShotStormTurnsAFlashStillOnOffWhenTheFogIsIn()
+        {
+            var storm = new GameObject("storm");
+            var light = storm.AddComponent<Light>();
+            var generator = storm.AddComponent<StormgeneratorzBackup>();
+            generator.fogInTime = 1f;
+            generator.fogColours = Color.black;
+            generator.lightningMinOffTime = generator.lightningMaxOffTime = 0f;
+            generator.lightningMinOnTime = generator.lightningMaxOnTime = 10f; // a flash outlasts the fog-in
+
+            RunFor(1.2f);
+
+            Assert.Equal(StormgeneratorzBackup.State.Chilltime, generator.state);
+            Assert.False(light.enabled);
+            Assert.Equal(Color.black, RenderSettings.fogColor);
+        }
+
+        [Fact]
+        public void AFogZoneThatIsNotRetriggerableBlendsTheFogOnThePlayersFirstEntry()
+        {
+            RenderSettings.fogEndDistance = 100f;
+            var zone = new GameObject("zone");
+            zone.AddComponent<SphereCollider>().isTrigger = true;
+            zone.AddComponent<TriggerFogSettings>().retriggerable = false;
+            var player = new GameObject("Player") { transform = { position = new Vector3(0f, 0f, 10f) } };
+            player.AddComponent<HealthData>();
+            player.AddComponent<MovementData>();
+            player.AddComponent<Player>();
+            player.AddComponent<SphereCollider>();
+            EngineLoop.Step();
+
+            player.transform.position = Vector3.zero;
+            RunFor(1.5f);
+
+            Assert.Equal(64f, RenderSettings.fogEndDistance, 0);
+        }
+
+        [Fact]
+        public void TheScientistIndicatorShowsForAScientistBehindTheCamera()
+        {
+            new GameObject("Main Camera").AddComponent<Camera>();
+            var indicator = new GameObject("indicator").AddComponent<UIIngameScientistIndicator>();
+            indicator.Container = new GameObject("container").AddComponent<RectTransform>();
+            indicator.Indicator = new GameObject("marker").AddComponent<RectTransform>();
+            indicator.Flash = indicator.gameObject.AddComponent<UIIngameScientistIndicatorFlashControl>();
+            indicator.Init(new GameObject("scientist") { transform = { position = new Vector3(0f, 0f, -10f) } }.transform);
+
+            EngineLoop.Step();
+
+            Assert.True(indicator.Indicator.gameObject.activeSelf);
+        }
     }
 }
