@@ -38,8 +38,7 @@ namespace API
                     int afterFusionXp = basePerk.XP;
 
                     // The key joins ID and level, so copies of one perk at different levels land
-                    // in separate lists. The sorted order makes the lower level win below:
-                    // "a_level_1" sorts before "a_level_2" for single-digit levels.
+                    // in separate lists.
                     SortedDictionary<string, List<SMPerk>> perksByIdAndInstallPoints =
                         new SortedDictionary<string, List<SMPerk>>();
                     foreach (SMPerk consumedPerk in consumedPerks)
@@ -56,18 +55,15 @@ namespace API
                         perksList.Add(consumedPerk);
                     }
 
-                    // Re-keyed by ID alone. Only the first level group seen for an ID is kept; for
-                    // example, two "a" at level 1 and one "a" at level 2 give a single entry with
-                    // level 1 and count 2.
+                    // One entry per level group; for example, two "a" at level 1 and one "a" at
+                    // level 2 give an entry with level 1 and count 2 and one with level 2 and count 1.
                     Dictionary<string, TrackFusionPerkInfoVO> groupedConsumedPerks =
                         new Dictionary<string, TrackFusionPerkInfoVO>();
                     foreach (List<SMPerk> perksList in perksByIdAndInstallPoints.Values)
                     {
                         SMPerk consumedPerk = perksList[0];
-                        string consumedPerkId = consumedPerk.ID;
+                        string consumedPerkId = string.Format("{0}_level_{1}", consumedPerk.ID, consumedPerk.Level);
                         TrackFusionPerkInfoVO existingTrackedPerk;
-                        // An ID already present is skipped, not merged, so counts for its other
-                        // levels are left out.
                         if (!groupedConsumedPerks.TryGetValue(consumedPerkId, out existingTrackedPerk))
                         {
                             groupedConsumedPerks.Add(consumedPerkId, new TrackFusionPerkInfoVO(

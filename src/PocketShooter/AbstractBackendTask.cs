@@ -95,7 +95,7 @@ namespace PocketShooter
 
         private void HandleException( BackendConnection connection )
         {
-            if( CloseOnError == true )
+            if( CloseOnError == true && connection != null )
             {
                 // Connection may be null in offline mode.
                 connection.Dispose();

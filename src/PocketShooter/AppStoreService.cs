@@ -204,9 +204,8 @@ namespace PocketShooter
 			var dummy = !Enabled || _store is StubStore;
 
 			string priceText = dummy ? bundle.DummyPriceTag() + " €" : product.priceText;
-			// Convert.ToSingle uses the current culture, so the tag must parse in that culture or
-			// this throws.
-			float price = dummy ? Convert.ToSingle(bundle.DummyPriceTag()) : product.priceAmount;
+			// The tag is read with a dot as the decimal separator, whatever the current culture.
+			float price = dummy ? Convert.ToSingle(bundle.DummyPriceTag(), System.Globalization.CultureInfo.InvariantCulture) : product.priceAmount;
 
 			SMAppStoreBundle appStoreBundle = new SMAppStoreBundle();
 			appStoreBundle.AppStoreID = product.productId;
@@ -437,7 +436,7 @@ namespace PocketShooter
 
 				PSAssert.IsNotNull(bundle, "Could not find bundle for {0}", transaction.productId);
 
-				TrackingService.TrackPaymentAction(TrackPaymentActionVOFactory.ServerValidationStarted(transaction.transactionId, bundle.ShortBundleID));
+				TrackingService.TrackPaymentAction(TrackPaymentActionVOFactory.ServerValidationStarted(transaction.transactionId, bundle != null ? bundle.ShortBundleID : null));
 
 				if (bundle != null)
 				{
@@ -511,7 +510,7 @@ namespace PocketShooter
 		{
 			IAppStoreBundle bundle = BundleForAppStoreID(productId);
 			PSAssert.IsNotNull(bundle, "Could not find bundle for {0}", productId);
-			TrackingService.TrackPaymentAction(TrackPaymentActionVOFactory.ProductBuyCancelled(null, bundle.ShortBundleID));
+			TrackingService.TrackPaymentAction(TrackPaymentActionVOFactory.ProductBuyCancelled(null, bundle != null ? bundle.ShortBundleID : null));
 			PSDebug.Log("OnTransactionCancelled {0}", productId);
 			var callback = _currentTransactionCallback;
 			if (callback != null)
@@ -539,13 +538,13 @@ namespace PocketShooter
 				case TransactionErrorCode.ProductNotAvailable:
 				case TransactionErrorCode.PaymentNotAllowed:
 					{
-						TrackingService.TrackPaymentAction(TrackPaymentActionVOFactory.ProductBuyCancelled(errorCode.ToString(), bundle.ShortBundleID));
+						TrackingService.TrackPaymentAction(TrackPaymentActionVOFactory.ProductBuyCancelled(errorCode.ToString(), bundle != null ? bundle.ShortBundleID : null));
 						break;
 					}
 				case TransactionErrorCode.ValidationError:
 				case TransactionErrorCode.Unknown:
 					{
-						TrackingService.TrackPaymentAction(TrackPaymentActionVOFactory.ServerValidationFailed(errorCode.ToString(), productId, bundle.ShortBundleID));
+						TrackingService.TrackPaymentAction(TrackPaymentActionVOFactory.ServerValidationFailed(errorCode.ToString(), productId, bundle != null ? bundle.ShortBundleID : null));
 						break;
 					}
 			}

@@ -175,7 +175,7 @@ namespace PocketShooter
 				wwwForm.AddField (item.Key, item.Value);
 			}
 
-			Dictionary<string, string> headers = CreateRequestHeaders (path, null, formData) ?? new Dictionary<string, string> ();
+			Dictionary<string, string> headers = CreateRequestHeaders (path, null, formData.Where (item => !string.IsNullOrEmpty (item.Value)).ToDictionary (item => item.Key, item => item.Value)) ?? new Dictionary<string, string> ();
 			foreach (DictionaryEntry header in wwwForm.headers) {
 				headers [header.Key.ToString ()] = header.Value.ToString ();
 			}

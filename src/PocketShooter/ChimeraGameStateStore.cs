@@ -44,11 +44,11 @@ namespace PocketShooter
 				long remoteGeneration = GameState.GetGeneration( _remoteGameState );
 				PSDebug.Log( "Local game state is newer that server state: {0} ({1} > {2})",
 					localGeneration > remoteGeneration, localGeneration, remoteGeneration );
-				// A negative remote generation marks a placeholder state, and the remote state is
-				// then used even though the local one may be newer.
+				// A negative remote generation marks a placeholder state, and the local state is
+				// then used.
 				bool remoteIsDummy = remoteGeneration < 0;
 
-				return new GameState( ( !remoteIsDummy && ( localGeneration > remoteGeneration ) )
+				return new GameState( ( remoteIsDummy || ( localGeneration > remoteGeneration ) )
 					? localGameState : _remoteGameState );
 			}
 			else
@@ -73,13 +73,15 @@ namespace PocketShooter
 		{
 			if( _serializedState != null )
 			{
+				string sentState = _serializedState;
 				_connection.Execute( new BackendUpdateTask( _serializedState, false ),
 					(context) =>
 					{
 						PSDebug.Log( "Saved game state to server" );
 						// Cleared only on success, so a failed send keeps the state for the next
-						// Flush while the request is retried.
-						_serializedState = null;
+						// Flush while the request is retried; a newer save is kept as well.
+						if( _serializedState == sentState )
+							_serializedState = null;
 					},
 					(exception) =>
 					{

@@ -152,6 +152,9 @@ namespace PocketShooter
 				? Directory.GetFiles( path ).Select( p => Path.GetFileName( p ) ).ToList()
 				: new List<string>();
 
+			// Marked as running until the listing returns, so a second request meanwhile fails too.
+			_currentSync = new SyncTrampoline();
+
 			// Local names are taken before the remote listing, so files created meanwhile are not
 			// part of this pass.
 			ListFiles( path, names =>
@@ -174,7 +177,10 @@ namespace PocketShooter
 					_currentSync.Start();
 				}
 				else
+				{
+					StopSyncing();
 					Call( successAction, false );
+				}
 
 			} );
 		}
@@ -223,7 +229,17 @@ namespace PocketShooter
 
 			_boxitClient.GetMetaData( ROOT.sandbox, path,
 				( id, data ) => callback( data.Contents.Select( d => NormalizePath( d.Path ) ) ),
-				( id, error ) => { PSDebug.LogError( "DropBox Error: {0}", error ); callback( null ); } );
+				( id, error ) =>
+				{
+					// A folder missing remotely lists no files, so its local files are uploaded.
+					if( error.Contains( "404 Not Found" ) )
+						callback( new string[ 0 ] );
+					else
+					{
+						PSDebug.LogError( "DropBox Error: {0}", error );
+						callback( null );
+					}
+				} );
 		}
 
 		private void StopSyncing()
@@ -337,10 +353,11 @@ namespace PocketShooter
 
 			private void Stop( bool success )
 			{
+				// Stopped before the callback, so the callback may start another sync.
+				Service.StopSyncing();
+
 				if( SuccessAction != null )
 					SuccessAction( success );
-
-				Service.StopSyncing();
 			}
 		}
 	}

@@ -182,10 +182,10 @@ namespace PocketShooter
                 return false;
             }
             PSDebug.Log("game state: saving changed");
-            // Remembered before the store is called, so if SaveGameState throws, the same text is
-            // not tried again until the state changes.
-            _lastSerializedState = serializedState;
+            // Remembered after the store is called, so if SaveGameState throws, the same text is
+            // tried again by the next Write.
             _gameStateStore.SaveGameState(AddGeneration(serializedState, generation));
+            _lastSerializedState = serializedState;
             return true;
         }
 
@@ -279,8 +279,8 @@ namespace PocketShooter
         public void ExportGameState(string path)
         {
             PSDebug.Log("game state: exporting {0}", path);
-            // Exported without the "gen" field, and without taking the lock.
-            File.WriteAllText(path, MiniJSON.Json.Serialize(GameState.AsJson()));
+            // Exported without the "gen" field, read under the lock.
+            File.WriteAllText(path, Read(gameState => MiniJSON.Json.Serialize(gameState.AsJson())));
         }
 
         public void SaveSnapshot(string snapShotName)

@@ -44,14 +44,17 @@ namespace PocketShooter
         public void Flush()
         {
             if (_serializedState != null) {
+                string sentState = _serializedState;
                 _connection.Execute(
                     new BackendUpdateTask(_serializedState, true),
                     context => {
                         PSDebug.Log("Saved game state to server");
                         // Cleared only when the server reports success, so a failed upload is sent
                         // again on the next Flush. A save that comes in while the request is still
-                        // running is cleared too, when that request completes.
-                        _serializedState = null;
+                        // running is kept for the next Flush.
+                        if (_serializedState == sentState) {
+                            _serializedState = null;
+                        }
                     },
                     null
                 );

@@ -89,6 +89,18 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void AStateSavedWhileAnUploadRunsIsUploadedByTheNextFlush()
+        {
+            State.Write(() => Persistency.PePlayer.Coins = 1);
+            State.Flush();
+            State.Write(() => Persistency.PePlayer.Coins = 2);
+            Assert.Null(Run(new QueuedTask()));
+
+            Flush();
+            Assert.Contains("\"coins\":2", _server.GetState(BackendAuth.CurrentUserID));
+        }
+
+        [Fact]
         public void ASignInThatFailsStartsTheGameOnTheLocalStore()
         {
             _server.Dispose();

@@ -1,3 +1,4 @@
+using Alsanor.InAppPurchase;
 using PocketShooter;
 using UnityEngine;
 using Xunit;
@@ -42,6 +43,17 @@ namespace Game.Tests
 
             Assert.Equal("loyalty_offer", Trigger(IAPOfferTriggerType.MissionCompleted, LoyaltyMission).OfferID);
             Assert.Null(Trigger(IAPOfferTriggerType.MissionCompleted, LoyaltyMission));
+        }
+
+        [Fact]
+        public void AStoreTransactionForAProductTheGameDoesNotKnowIsFinishedAndGrantsNothing()
+        {
+            var store = (StubStore)Store.GetStore();
+            store.PaysNextPurchase = true;
+            store.Purchase("no_such_product");
+            store.Purchase("no_such_product");
+
+            Assert.False(Persistency.PeTransactions.HasTransactions());
         }
 
         [Fact]

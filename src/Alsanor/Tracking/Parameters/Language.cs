@@ -60,9 +60,9 @@ namespace Alsanor.Tracking.Parameters
                 case SystemLanguage.Italian:
                     return "it";
                 case SystemLanguage.Japanese:
-                    return "jp";
+                    return "ja";
                 case SystemLanguage.Korean:
-                    return "kr";
+                    return "ko";
                 case SystemLanguage.Latvian:
                     return "lv";
                 case SystemLanguage.Lithuanian:
