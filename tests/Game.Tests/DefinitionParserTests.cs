@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using System.Globalization;
 using PocketShooter;
 using Xunit;
 
@@ -82,10 +81,7 @@ namespace Game.Tests
         [Fact]
         public void DecimalsReadTheSameOnADeviceWithACommaLocale()
         {
-            CultureInfo culture = CultureInfo.CurrentCulture;
-            CultureInfo.CurrentCulture = new CultureInfo("de-DE");
-            try { Assert.Equal(0.5f, Parse("id\tratio\na\t0.5\n")[0].ratio); }
-            finally { CultureInfo.CurrentCulture = culture; }
+            EngineTest.OnACommaLocale(() => Assert.Equal(0.5f, Parse("id\tratio\na\t0.5\n")[0].ratio));
         }
     }
 }

@@ -61,6 +61,15 @@ namespace Game.Tests
             return errors.ToString();
         }
 
+        /// <summary>Runs the action on a device whose locale writes decimals with a comma.</summary>
+        internal static void OnACommaLocale(Action action)
+        {
+            System.Globalization.CultureInfo culture = System.Globalization.CultureInfo.CurrentCulture;
+            System.Globalization.CultureInfo.CurrentCulture = new System.Globalization.CultureInfo("de-DE");
+            try { action(); }
+            finally { System.Globalization.CultureInfo.CurrentCulture = culture; }
+        }
+
         public virtual void Dispose()
         {
             EngineLoop.Shutdown();

@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.Globalization;
 using System.Linq;
 using PocketShooter;
 using UnityEngine;
@@ -142,10 +141,7 @@ namespace Game.Tests
             spawner.CaptureTime = 2.5f;
             Dictionary<string, object> row = spawner.Serialize();
 
-            CultureInfo culture = CultureInfo.CurrentCulture;
-            CultureInfo.CurrentCulture = new CultureInfo("de-DE");
-            try { Assert.True(spawner.Init(row)); }
-            finally { CultureInfo.CurrentCulture = culture; }
+            OnACommaLocale(() => Assert.True(spawner.Init(row)));
             Assert.Equal(2.5f, spawner.CaptureTime);
             Assert.Equal(0f, Quaternion.Angle(Quaternion.Euler(0f, 90f, 0f), pod.transform.rotation), 1);
         }
