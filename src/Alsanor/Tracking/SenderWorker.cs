@@ -127,8 +127,7 @@ namespace Alsanor.Tracking
         private static void SetNetworkStatus(bool success)
         {
             // Online on success and Offline on failure. The last result wins.
-            int status = success ? (int)NetworkStatus.NetworkStatusId.Online : (int)NetworkStatus.NetworkStatusId.Offline;
-            NetworkStatus.status = (NetworkStatus.NetworkStatusId) status;
+            NetworkStatus.status = success ? NetworkStatus.NetworkStatusId.Online : NetworkStatus.NetworkStatusId.Offline;
         }
 
         protected virtual void Sleep(int timeSeconds, Func<bool> shouldWakeUp)
