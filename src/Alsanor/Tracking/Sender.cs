@@ -26,7 +26,7 @@ namespace Alsanor.Tracking
         /// <summary>
         /// A deadline beyond any epoch time, so no health check runs before Init sets a real one.
         /// </summary>
-        protected double _timeToNextCheckThreadHealth = 3.4028234663852886E+38;
+        protected double _timeToNextCheckThreadHealth = float.MaxValue;
 
         public void Init(IRequestQueue requestQueue)
         {
