@@ -39,7 +39,7 @@ namespace API
 
                     // The key joins ID and level, so copies of one perk at different levels land
                     // in separate lists.
-                    SortedDictionary<string, List<SMPerk>> perksByIdAndInstallPoints =
+                    SortedDictionary<string, List<SMPerk>> perksByIdAndLevel =
                         new SortedDictionary<string, List<SMPerk>>();
                     foreach (SMPerk consumedPerk in consumedPerks)
                     {
@@ -47,9 +47,9 @@ namespace API
                         // consumed perk has at that point.
                         string perkDescription = string.Format("{0}_level_{1}", consumedPerk.ID, consumedPerk.Level);
                         List<SMPerk> perksList;
-                        if (!perksByIdAndInstallPoints.TryGetValue(perkDescription, out perksList))
+                        if (!perksByIdAndLevel.TryGetValue(perkDescription, out perksList))
                         {
-                            perksByIdAndInstallPoints.Add(perkDescription, perksList = new List<SMPerk>());
+                            perksByIdAndLevel.Add(perkDescription, perksList = new List<SMPerk>());
                         }
 
                         perksList.Add(consumedPerk);
@@ -59,7 +59,7 @@ namespace API
                     // level 2 give an entry with level 1 and count 2 and one with level 2 and count 1.
                     Dictionary<string, TrackFusionPerkInfoVO> groupedConsumedPerks =
                         new Dictionary<string, TrackFusionPerkInfoVO>();
-                    foreach (List<SMPerk> perksList in perksByIdAndInstallPoints.Values)
+                    foreach (List<SMPerk> perksList in perksByIdAndLevel.Values)
                     {
                         SMPerk consumedPerk = perksList[0];
                         string consumedPerkId = string.Format("{0}_level_{1}", consumedPerk.ID, consumedPerk.Level);
@@ -506,10 +506,10 @@ namespace API
                     }
 
                     Persistency.Inventory.PerkPackCount--;
-                    List<Tuple<PerkDefinition, int>> definitionAndLevel =
+                    List<Tuple<PerkDefinition, int>> definitionsAndLevel =
                         ServiceLocator.Get<IPerkPackService>().OpenPerkPack(null);
                     List<PerkItem> perkItems = new List<PerkItem>();
-                    foreach (Tuple<PerkDefinition, int> tuple in definitionAndLevel)
+                    foreach (Tuple<PerkDefinition, int> tuple in definitionsAndLevel)
                     {
                         perkItems.Add(CreateAndSavePerkItem(tuple));
                     }
