@@ -35,16 +35,16 @@ namespace PocketShooter
 		public string IsValid()
 		{
 			StringBuilder stringBuilder = new StringBuilder();
-			int num = 0;
+			int previousMax = 0;
 			foreach (LootBundleSelectorDefinition lootBundleSelectorDefinition in this.All)
 			{
 				// Assumes All is ordered by ascending range; a minimum equal to the previous
 				// maximum counts as overlap, and so does a first minimum of zero or below.
-				if (lootBundleSelectorDefinition.enemy_min <= num)
+				if (lootBundleSelectorDefinition.enemy_min <= previousMax)
 				{
 					stringBuilder.AppendFormat("overlap in lootBundleSelector {0} enemy_min\n", lootBundleSelectorDefinition.id);
 				}
-				num = lootBundleSelectorDefinition.enemy_max;
+				previousMax = lootBundleSelectorDefinition.enemy_max;
 			}
 			return stringBuilder.ToString();
 		}

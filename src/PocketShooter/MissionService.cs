@@ -158,26 +158,26 @@ namespace PocketShooter
 
 			// Sorted by MissionID descending so the highest unlocked raid of each type is picked
 			// first.
-			var raidReptileAreaDefinition = Definitions.Missions.All
+			var raidReptileMissions = Definitions.Missions.All
 				.Where(m => m.Type == MissionDefinitionBase.MissionType.raid_reptile)
 				.OrderByDescending(m => m.MissionID)
 				.ToList();
 
-			raidAreas.Add(FirstUnlockedAndEnabledOrLast(raidReptileAreaDefinition));
+			raidAreas.Add(FirstUnlockedAndEnabledOrLast(raidReptileMissions));
 
-			var raidBionicAreaDefinition = Definitions.Missions.All
+			var raidBionicMissions = Definitions.Missions.All
 				.Where(m => m.Type == MissionDefinitionBase.MissionType.raid_bionic)
 				.OrderByDescending(m => m.MissionID)
 				.ToList();
 
-			raidAreas.Add(FirstUnlockedAndEnabledOrLast(raidBionicAreaDefinition));
+			raidAreas.Add(FirstUnlockedAndEnabledOrLast(raidBionicMissions));
 
-			var raidDroidAreaDefinition = Definitions.Missions.All
+			var raidDroidMissions = Definitions.Missions.All
 				.Where(m => m.Type == MissionDefinitionBase.MissionType.raid_droid)
 				.OrderByDescending(m => m.MissionID)
 				.ToList();
 
-			raidAreas.Add(FirstUnlockedAndEnabledOrLast(raidDroidAreaDefinition));
+			raidAreas.Add(FirstUnlockedAndEnabledOrLast(raidDroidMissions));
 
 			return raidAreas;
 		}
@@ -286,18 +286,18 @@ namespace PocketShooter
 			{
 				CompletedStoryMissions.Add(missionId);
 
-				PEStoryMissions mission = Persistency.PeStoryMissions;
+				PEStoryMissions storyMissions = Persistency.PeStoryMissions;
 
 				// When the area becomes complete, persistence collapses to LastCompletedArea and
 				// the per-mission list is cleared, matching how CompletedStoryMissions rebuilds.
 				if (AreaIsCompleted(Definitions.Areas.GetByID(missionDefinition.AreaID)))
 				{
-					mission.LastCompletedArea = missionDefinition.AreaID;
-					mission.CompletedStoryMissions.Clear();
+					storyMissions.LastCompletedArea = missionDefinition.AreaID;
+					storyMissions.CompletedStoryMissions.Clear();
 				}
 				else
 				{
-					mission.CompletedStoryMissions.Add(missionDefinition.MissionID);
+					storyMissions.CompletedStoryMissions.Add(missionDefinition.MissionID);
 				}
 
 				CompletedStoryMission();

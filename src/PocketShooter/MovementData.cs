@@ -56,8 +56,8 @@ namespace PocketShooter
 
         public static MovementData Create(Unit unit, string[] layers, IMovableDefinition movableDefinition)
         {
-            var MovementData = unit.AddComponent<MovementData>();
-            MovementData.MovableDefinition = movableDefinition;
+            var movementData = unit.AddComponent<MovementData>();
+            movementData.MovableDefinition = movableDefinition;
 
             var layerMask = new LayerMask();
 
@@ -69,14 +69,14 @@ namespace PocketShooter
                 layerMask |= (1 << (LayerMask.NameToLayer(layer)));
             }
 
-            MovementData.WaypointsLayer = layerMask;
+            movementData.WaypointsLayer = layerMask;
 
             // MoveToWaypoint is added after WaypointsLayer is set, and Init subscribes to
             // OnTargetChanged on this component.
             var movement = unit.AddComponent<MoveToWaypoint>();
             movement.Init(movableDefinition);
 
-            return MovementData;
+            return movementData;
         }
 
         public void SetTarget(Transform target, bool shouldLookWhereGoing = true)
