@@ -16,12 +16,12 @@ namespace PocketShooter
             MissionDefinition def = obj as MissionDefinition;
             if( def == null )
             {
-                var def2 = obj as MaterialsPerRaidDefinition;
-                if( def2 == null )
+                var materialsDefinition = obj as MaterialsPerRaidDefinition;
+                if( materialsDefinition == null )
                 {
                     return false;
                 }
-                return IdHelper.IDExistsIn( def2.areaid, IdType.Area );
+                return IdHelper.IDExistsIn( materialsDefinition.areaid, IdType.Area );
             }
 
             return IdHelper.IDExistsIn( def.continent + "_" + def.area, IdType.Area );

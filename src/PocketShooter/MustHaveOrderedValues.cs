@@ -25,7 +25,7 @@ namespace PocketShooter
             }
             // Thresholds must not decrease from red to orange to yellow; equal values pass, so 10,
             // 10, 20 is valid.
-            bool priorityValid = (definition.primary_score_red <= definition.primary_score_orange) &&
+            bool primaryValid = (definition.primary_score_red <= definition.primary_score_orange) &&
                                  (definition.primary_score_orange <= definition.primary_score_yellow);
             bool secondaryValid = (definition.secondary_score_red <= definition.secondary_score_orange) &&
                                   (definition.secondary_score_orange <= definition.secondary_score_yellow);
@@ -33,11 +33,11 @@ namespace PocketShooter
                               (definition.armor_score_orange <= definition.armor_score_yellow);
 
             // Every failing group is listed, not just the first, so one message reports all three.
-            if (!priorityValid || !secondaryValid || !armorValid)
+            if (!primaryValid || !secondaryValid || !armorValid)
             {
                 StringBuilder builder = new StringBuilder();
                 builder.Append("recommendation values out of order for: ");
-                if (!priorityValid) {
+                if (!primaryValid) {
                     builder.Append("primary weapon; ");
                 }
                 if (!secondaryValid) {
