@@ -15,8 +15,7 @@ namespace PocketShooter
 		/// </summary>
 		public MedalSystemDefinition GetByMedalSystemEnum(MedalSystemEnum medalSystemEnum)
 		{
-			string @enum = EnumCache<MedalSystemEnum>.ToString(medalSystemEnum);
-			return Definitions.MedalSystem.GetByID(@enum);
+			return Definitions.MedalSystem.GetByID(EnumCache<MedalSystemEnum>.ToString(medalSystemEnum));
 		}
 	}
 }

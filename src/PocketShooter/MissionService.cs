@@ -237,8 +237,7 @@ namespace PocketShooter
 			// Mission lists stay empty for areas that are locked either by progress or by medals.
 			if (isUnlocked && isUnlockedByMedals)
 			{
-				var allValidMissions = areaDefinition.AllValidMissions;
-				foreach (MissionDefinition missionDef in allValidMissions)
+				foreach (MissionDefinition missionDef in areaDefinition.AllValidMissions)
 				{
 					string missionDefId = missionDef.ID();
 					if (IsMissionComplete(missionDefId))
@@ -467,8 +466,7 @@ namespace PocketShooter
 
 		public MissionDefinitionBase GetSelectedMission()
 		{
-			Option<MissionDefinitionBase> mission = CurrentArea.SelectedMission;
-			return mission.Value;
+			return CurrentArea.SelectedMission.Value;
 		}
 
 		public void SetSelectedMission(MissionDefinitionBase mission)

@@ -265,8 +265,7 @@ namespace PocketShooter
             // Killing the bosses wins straight away, whatever other goals are left, so all enemies
             // and spawners are shut down first.
             EventMessenger.Dispatch(new DespawnAllEnemies());
-            var spawners = GameObjectHelper.FindObjectsOfType<EnemySpawner>();
-            foreach (var spawner in spawners)
+            foreach (var spawner in GameObjectHelper.FindObjectsOfType<EnemySpawner>())
             {
                 spawner.Deactivate();
             }
