@@ -51,8 +51,7 @@ namespace PocketShooter
 
         public Option<TimeSpan> GetTime(string missionID, int enemyLevel)
         {
-            var key = CreateKey(missionID, enemyLevel);
-            return GetTime(key);
+            return GetTime(CreateKey(missionID, enemyLevel));
         }
 
         public List<string> ToJSON()

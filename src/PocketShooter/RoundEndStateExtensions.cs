@@ -4,8 +4,7 @@ namespace PocketShooter
     {
         public static bool RoundWon(this RoundEndState state)
         {
-            var _switch = state;
-            if (_switch != RoundEndState.Won)
+            if (state != RoundEndState.Won)
             {
                 return false;
             }
