@@ -56,8 +56,8 @@ namespace PocketShooter
         {
             // Clamps the gain so Xp never exceeds MaxXP; zero or negative gains leave Xp
             // unchanged.
-            var maxXP = PlayerDefinition.XPDefinition.MaxXP - Xp;
-            xp = Mathf.Min(xp, maxXP);
+            var remainingXp = PlayerDefinition.XPDefinition.MaxXP - Xp;
+            xp = Mathf.Min(xp, remainingXp);
             if (xp > 0)
             {
                 Xp += xp;

@@ -30,8 +30,8 @@ namespace PocketShooter
                 var encoded = json.Get<string>("stories");
                 if (!string.IsNullOrEmpty(encoded))
                 {
-                    var e = Convert.FromBase64String(encoded);
-                    _seenStories = new BitArray(e);
+                    var bytes = Convert.FromBase64String(encoded);
+                    _seenStories = new BitArray(bytes);
                 }
             }
 

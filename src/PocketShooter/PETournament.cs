@@ -78,16 +78,16 @@ namespace PocketShooter
 
         public void StartNewMatch(int enemyLevel)
         {
-            var l = _matchesPlayed.Length;
+            var playedCount = _matchesPlayed.Length;
 
             // Starting a match past a full round begins a new round: history resets to one entry
             // and Collected is cleared.
-            if (l < LOOT_AFTER_MATCHES_PLAYED)
+            if (playedCount < LOOT_AFTER_MATCHES_PLAYED)
             {
                 LastMatchEnemyLevel = enemyLevel;
-                _matchesPlayed.Length = l + 1;
+                _matchesPlayed.Length = playedCount + 1;
                 // A new match counts as lost until SaveMatch records its outcome.
-                _matchesPlayed.Set(l, false);
+                _matchesPlayed.Set(playedCount, false);
             }
             else
             {

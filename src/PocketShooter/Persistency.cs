@@ -80,8 +80,8 @@ namespace PocketShooter
         /// </summary>
         public static string ExportAsJson()
         {
-            var ps = ServiceLocator.Get<GameStateService>().GameState;
-            return Json.Serialize(ps.AsJson());
+            var gameState = ServiceLocator.Get<GameStateService>().GameState;
+            return Json.Serialize(gameState.AsJson());
         }
 
         /// <summary>
