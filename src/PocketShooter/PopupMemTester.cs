@@ -11,7 +11,7 @@ namespace PocketShooter
     public class PopupMemTester : UnityEngine.MonoBehaviour
     {
         private const int NUM_POPUPS_EACH = 1000;
-        private const int FRAME_FREQUENCY1 = 60;
+        private const int FRAME_FREQUENCY = 60;
 
         private int _popupsCreated;
 
@@ -28,12 +28,12 @@ namespace PocketShooter
             UICanvasController.Init(new NullContext());
             // With frame rate capped at 60 and a spawn every 60th frame, one popup is spawned
             // about each second, so all 1000 take roughly 1000 seconds.
-            Application.targetFrameRate = FRAME_FREQUENCY1;
+            Application.targetFrameRate = FRAME_FREQUENCY;
         }
 
         private void Update()
         {
-            if (Time.frameCount % FRAME_FREQUENCY1 == 0 && _popupsCreated < NUM_POPUPS_EACH && DoCreate)
+            if (Time.frameCount % FRAME_FREQUENCY == 0 && _popupsCreated < NUM_POPUPS_EACH && DoCreate)
             {
                 _popupsCreated += 1;
                 OneButtonPopup popup;

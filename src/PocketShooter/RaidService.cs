@@ -89,20 +89,20 @@ namespace PocketShooter
 			IEnumerable<SMArea> raidsSMAreas = ServiceLocator.Get<IMissionService>().GetOneRaidMissionPerType();
 
 			// Prefers a raid mission currently selected in an area over the first listed raid.
-			foreach (SMArea raidSMAreaPair in raidsSMAreas) {
-				MissionDefinition md = (MissionDefinition)raidSMAreaPair.SelectedMission.Value;
+			foreach (SMArea raidSMArea in raidsSMAreas) {
+				MissionDefinition md = (MissionDefinition)raidSMArea.SelectedMission.Value;
 				if (raidsForMaterial.Contains (md.id)) {
 					return md;
 				}
 			}
 
 			// Falls back to the first listed raid, not a random one.
-			MissionDefinition randomMissionDef = Definitions.Missions.GetByID( raidsForMaterial[ 0 ] );
-			if (randomMissionDef == null) {
+			MissionDefinition firstMissionDef = Definitions.Missions.GetByID( raidsForMaterial[ 0 ] );
+			if (firstMissionDef == null) {
 				PSDebug.LogError( "Couldn't load mission with raid id {0}", raidsForMaterial[ 0 ] );
 				return Option.None;
 			}
-			return randomMissionDef;
+			return firstMissionDef;
 		}
 
     }
