@@ -515,13 +515,13 @@ namespace PocketShooter
 
         public string GetReferencePrice(string currencyCode)
         {
-            string v;
+            string price;
             // A currency with no price of its own falls back to the "USD" entry. If "USD" is also
             // absent, the indexer throws KeyNotFoundException, and a null reference_prices throws
             // before the lookup.
-            if (!reference_prices.TryGetValue(currencyCode, out v))
+            if (!reference_prices.TryGetValue(currencyCode, out price))
                 return reference_prices["USD"];
-            return v;
+            return price;
         }
 
         public override string ToString()

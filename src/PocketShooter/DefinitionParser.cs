@@ -247,8 +247,8 @@ namespace PocketShooter
 
             for (int i = 0; i < _columns.Length; i++)
             {
-                string wsp = @"\b" + fieldName + @"_(\d*)\b";
-                if (Regex.IsMatch(_columns[i], wsp))
+                string pattern = @"\b" + fieldName + @"_(\d*)\b";
+                if (Regex.IsMatch(_columns[i], pattern))
                 {
                     size++;
                 }

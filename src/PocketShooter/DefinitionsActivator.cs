@@ -170,8 +170,8 @@ namespace PocketShooter
             {
                 // The field name goes into the pattern unescaped, so any regex characters in it
                 // would act as pattern syntax.
-                string wsp = @"\b"+fieldName+@"_(\d*)\b";
-                if (Regex.IsMatch(columns[i], wsp))
+                string pattern = @"\b"+fieldName+@"_(\d*)\b";
+                if (Regex.IsMatch(columns[i], pattern))
                 { size++; }
             }
 

@@ -91,9 +91,9 @@ namespace PocketShooter
 		public bool HasName(string name)
 		{
 			// Linear scan over All, unlike HasID which uses the dictionary.
-			foreach (var T in All)
+			foreach (var definition in All)
 			{
-				if (T.name == name) return true;
+				if (definition.name == name) return true;
 			}
 			return false;
 		}

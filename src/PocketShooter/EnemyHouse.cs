@@ -115,9 +115,9 @@ namespace PocketShooter {
 			if (!string.IsNullOrEmpty(_enemyHouseDefinition.activated_ondeath)) {
 				// The on-death weapon is always looked up at level 1, not the house level.
 				WeaponDefinition weaponDefinition = Definitions.EnemiesWeapons.Get(_enemyHouseDefinition.activated_ondeath, 1);
-				Collider[] list = Physics.OverlapSphere(transform.position, weaponDefinition.AOERange, LayerMaskUtil.PLAYER_ENEMY);
+				Collider[] colliders = Physics.OverlapSphere(transform.position, weaponDefinition.AOERange, LayerMaskUtil.PLAYER_ENEMY);
 			
-				foreach (Collider col in list) {
+				foreach (Collider col in colliders) {
 					HealthData healthData = col.transform.GetComponent<HealthData>();
 					
 					if (healthData != null) {

@@ -124,17 +124,17 @@ namespace PocketShooter
 				IScheduler scheduler = ServiceLocator.Get<IScheduler>();
 
 				PEPlayer player = gameState.PePlayer;
-				int energenGenerated = 0;
+				int energyGenerated = 0;
 				if( player.Energy < _maxEnergy )
 				{
 					long energyRefillTimeInSeconds = (long)_refillTime.TotalSeconds;
 					// Whole elapsed intervals since LastRefill, capped at the missing amount.
 					// Example: 125 s elapsed with 60 s intervals gives 2 units.
-					energenGenerated = (int)Math.Min( _maxEnergy - player.Energy, ( scheduler.UtcTimeStamp - player.LastRefill ) / energyRefillTimeInSeconds );
-					player.Energy += energenGenerated;
+					energyGenerated = (int)Math.Min( _maxEnergy - player.Energy, ( scheduler.UtcTimeStamp - player.LastRefill ) / energyRefillTimeInSeconds );
+					player.Energy += energyGenerated;
 					// LastRefill advances by whole intervals only, so the partial 5 s carries over
 					// to the next refill.
-					player.LastRefill += energenGenerated * energyRefillTimeInSeconds;
+					player.LastRefill += energyGenerated * energyRefillTimeInSeconds;
 
 					if( player.Energy < _maxEnergy )
 					{
@@ -143,7 +143,7 @@ namespace PocketShooter
 					}
 				}
 
-				return energenGenerated > 0;
+				return energyGenerated > 0;
 			} );
 
 			if( energyChanged )
