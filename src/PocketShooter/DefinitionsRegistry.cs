@@ -75,10 +75,9 @@ namespace PocketShooter
 				return null;
 			}
 			
-			var items = AllDictionary;
 			// Returns the cached instance, which callers share; use GetCloneByID to get a copy
 			// that can be changed.
-			var result = items.Get(id);
+			var result = AllDictionary.Get(id);
 			
 			if (result == null)
 			{
