@@ -2,10 +2,6 @@ using UnityEngine;
 
 namespace PocketShooter
 {
-    public class HeatingCooldownFinishEvent : GameEvent
-    {
-    }
-
     /// <summary>
     /// ElapsedToTotalRatio is the fraction of cooldown already elapsed, 0 to 1.
     /// </summary>
@@ -18,18 +14,6 @@ namespace PocketShooter
         {
             SecondsToCooldown = secondsToCooldown;
             ElapsedToTotalRatio = elapsedToTotalRatio;
-        }
-    }
-
-    public class PlayerWeaponHeatChangeEvent : GameEvent
-    {
-        public float CurrentHeat;
-        public float MaxHeat;
-
-        public PlayerWeaponHeatChangeEvent(float currentHeat, float maxHeat)
-        {
-            MaxHeat = maxHeat;
-            CurrentHeat = currentHeat;
         }
     }
 }

@@ -1,0 +1,8 @@
+using UnityEngine;
+
+namespace PocketShooter
+{
+    public class HeatingCooldownFinishEvent : GameEvent
+    {
+    }
+}
