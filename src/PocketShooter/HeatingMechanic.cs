@@ -71,9 +71,9 @@ namespace PocketShooter
 					new HeatingCooldownStartEvent( _definition.UnheatSeconds, 1f ) );
 
 				// Primary weapons report as Primary and all others as Secondary.
-				int index = _isPrimaryWeapon ? (int)EquipmentType.Primary : (int)EquipmentType.Secondary;
+				EquipmentType equipmentType = _isPrimaryWeapon ? EquipmentType.Primary : EquipmentType.Secondary;
 				EventMessenger.Dispatch<WeaponOverheatEvent>(
-					new WeaponOverheatEvent( (EquipmentType)index ) );
+					new WeaponOverheatEvent( equipmentType ) );
 
 				_unheatCounter = _definition.UnheatSeconds;
 			}
