@@ -79,9 +79,9 @@ namespace PocketShooter
             }
             // The uuid cross-check needs both lists; if either is missing, only the errors above
             // are reported.
-            var gears2 = gameState.ContainsKey("gears") ? gameState["gears"] as List<object> : null;
-            var perks2 = gameState.ContainsKey("perks") ? gameState["perks"] as List<object> : null;
-            if (gears2 == null || perks2 == null)
+            var gearList = gameState.ContainsKey("gears") ? gameState["gears"] as List<object> : null;
+            var perkList = gameState.ContainsKey("perks") ? gameState["perks"] as List<object> : null;
+            if (gearList == null || perkList == null)
             {
                 return sb.ToString();
             }
@@ -89,14 +89,14 @@ namespace PocketShooter
             // Both sides are sorted so the comparison ignores order, but counts still matter.
             // Perks [a, b] match gears holding [b] and [a]; a uuid installed in two gears but
             // listed once does not match.
-            var uuidsOfPerksInPerks = perks2
+            var uuidsOfPerksInPerks = perkList
                 .Cast<Dictionary<string, object>>()
                 .Where(x => x.ContainsKey("uuid"))
                 .Select(x => x["uuid"])
                 .OrderBy(x => x)
                 .Cast<string>();
 
-            var uuidsOfPerksInGears = gears2
+            var uuidsOfPerksInGears = gearList
                 .Cast<Dictionary<string, object>>()
                 .Where(x => x.ContainsKey("perks"))
                 .SelectMany(x => x["perks"] as List<object>)
@@ -138,10 +138,10 @@ namespace PocketShooter
             var sb = new StringBuilder();
 
             // Each entry must be a dictionary with a string "id", or the casts throw.
-            foreach (Dictionary<string, object> pair in rawList)
+            foreach (Dictionary<string, object> entry in rawList)
             {
-                string cross = (string)pair["id"];
-                sb.Append(CheckCrossLinkedID(cross, IdType.ItemGear, "gear", name));
+                string id = (string)entry["id"];
+                sb.Append(CheckCrossLinkedID(id, IdType.ItemGear, "gear", name));
             }
             return sb.ToString();
         }
@@ -159,10 +159,10 @@ namespace PocketShooter
         {
             var sb = new StringBuilder();
 
-            foreach (Dictionary<string, object> pair in rawList)
+            foreach (Dictionary<string, object> entry in rawList)
             {
-                string cross = (string)pair["id"];
-                sb.Append(CheckCrossLinkedID(cross, type, category, key));
+                string id = (string)entry["id"];
+                sb.Append(CheckCrossLinkedID(id, type, category, key));
             }
             return sb.ToString();
         }

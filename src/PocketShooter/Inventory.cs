@@ -313,11 +313,11 @@ namespace PocketShooter
         {
             var result = new Dictionary<string, object>();
             result.Add("perks", SerializePerks());
-            result.Add("gears", Gears.Select(Item =>
+            result.Add("gears", Gears.Select(gear =>
                 {
-                    var savedItem = Item.AsJson();
+                    var savedItem = gear.AsJson();
                     // FromJson treats the mere presence of this key as equipped.
-                    if (IsEquipped(Item.UUID)) { savedItem.Add("equipped", true); }
+                    if (IsEquipped(gear.UUID)) { savedItem.Add("equipped", true); }
                     return savedItem;
                 }).ToList());
             // Zero-amount materials are left out; blueprints are written regardless of amount.
@@ -434,14 +434,14 @@ namespace PocketShooter
                         // counts as 1.
                         var amount = (long)rawItem.Get("amount", 1L);
                         if (amount > 1) {
-                            var materializedItem = new T[amount];
+                            var materializedItems = new T[amount];
                             // Fills the array from the last index down. Example: amount 3 creates
                             // indices 2, 1, 0, each parsed separately from the same raw entry.
                             for (--amount; amount >= 0; --amount) {
-                                materializedItem[amount] = CreateItem(rawItem, postProcess);
+                                materializedItems[amount] = CreateItem(rawItem, postProcess);
                             }
 
-                            return materializedItem;
+                            return materializedItems;
                         }
                     } 
 

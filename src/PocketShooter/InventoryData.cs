@@ -132,10 +132,10 @@ namespace PocketShooter
 			return weaponData;
 		}
 
-		private WeaponData GetWeapon( string weaponName )
+		private WeaponData GetWeapon( string weaponId )
 		{
 			// Returns null when no weapon has that ID.
-			return _weapons.FirstOrDefault( weaponData => weaponData.Definition.ID() == weaponName );
+			return _weapons.FirstOrDefault( weaponData => weaponData.Definition.ID() == weaponId );
 		}
 	}
 }
