@@ -190,13 +190,13 @@ namespace PocketShooter
         /// False when the base perk is installed in the gear and its fused level would need more
         /// install points than the gear has; exceedingInstallPoints is then the excess, else 0.
         /// </summary>
-        public bool CanFuse(SMGear gear, SMPerk basePerkItem, List<SMPerk> consumedPerks, out int exceedingInstallPoints)
+        public bool CanFuse(SMGear gear, SMPerk basePerk, List<SMPerk> consumedPerks, out int exceedingInstallPoints)
         {
             exceedingInstallPoints = 0;
-            if (gear.IsAlreadyAdded(basePerkItem))
+            if (gear.IsAlreadyAdded(basePerk))
             {
-                int newLevel = GetFusionInfo(basePerkItem, consumedPerks).NewLevel;
-                int addedInstallPoints = basePerkItem.StatsForLevel(newLevel).InstallPoints - basePerkItem.InstallPoints;
+                int newLevel = GetFusionInfo(basePerk, consumedPerks).NewLevel;
+                int addedInstallPoints = basePerk.StatsForLevel(newLevel).InstallPoints - basePerk.InstallPoints;
                 exceedingInstallPoints = Math.Max(0, addedInstallPoints - gear.AvailableInstallPoints);
             }
             return exceedingInstallPoints == 0;

@@ -43,7 +43,7 @@ namespace PocketShooter
 		/// <summary>
 		/// exceedingInstallPoints is an out value, so it is always set when CanFuse returns.
 		/// </summary>
-		bool CanFuse(SMGear gear, SMPerk basePerkItem, List<SMPerk> consumedPerks, out int exceedingInstallPoints);
+		bool CanFuse(SMGear gear, SMPerk basePerk, List<SMPerk> consumedPerks, out int exceedingInstallPoints);
 		bool CanInstallAnyPerkInGear(SMGear gear);
 		IEnumerable<SMPerk> FindPerksInInventory(GearCategory category, bool skipInstalledPerks = false);
 		/// <summary>

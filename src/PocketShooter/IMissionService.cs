@@ -20,8 +20,8 @@ namespace PocketShooter
         /// <summary>
         /// SelectArea and GetAreaStatus take an AreaDefinition object.
         /// </summary>
-        void SelectArea(AreaDefinition areaId);
-        AreaStatus GetAreaStatus(AreaDefinition areaID);
+        void SelectArea(AreaDefinition areaDefinition);
+        AreaStatus GetAreaStatus(AreaDefinition areaDefinition);
 
         bool IsMissionComplete(string missionId);
 
