@@ -61,8 +61,7 @@ namespace PocketShooter
 			var hashFilePath = HashFilePath(asset);
 			// For hashed archives the marker file decides freshness; for everything else the local
 			// access path only has to exist.
-			var result = hashFilePath == null ? FileHelper.PathExists(LocalAccessPath(asset)) : FileHelper.PathExists(hashFilePath);
-			return result;
+			return hashFilePath == null ? FileHelper.PathExists(LocalAccessPath(asset)) : FileHelper.PathExists(hashFilePath);
 		}
 	}
 

@@ -26,8 +26,7 @@ namespace PocketShooter
 			
 			// Subscribe before Fire so a finish raised during Fire still completes the task.
 			_weapon.OnFireFinish += OnFireFinish;
-			var targetTransform = GetTargetTransform();
-			_weapon.Fire(targetTransform);
+			_weapon.Fire(GetTargetTransform());
 		}
 
 		public override void Sleep()

@@ -137,8 +137,7 @@ namespace PocketShooter
         {
             _lock.AcquireWriterLock(int.MaxValue);
             try {
-                GameState gameState = GameState;
-                writeAction(gameState);
+                writeAction(GameState);
             } finally {
                 _lock.ReleaseWriterLock();
             }
@@ -294,8 +293,7 @@ namespace PocketShooter
 
         public string SnapshotPath(string snapShotName)
         {
-            string dir = SnapShotsDir;
-            return Path.Combine(dir, snapShotName);
+            return Path.Combine(SnapShotsDir, snapShotName);
         }
 
         public void LoadSnapshot(string snapShotName)
