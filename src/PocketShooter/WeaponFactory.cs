@@ -87,10 +87,10 @@ namespace PocketShooter
             PSAssert.Validate(!string.IsNullOrEmpty(resource),
                 "invalid (empty) resource name, can't load that");
 
-            var r = ResourceLoader.GetResource<GameObject>(folder + resource);
+            var prefab = ResourceLoader.GetResource<GameObject>(folder + resource);
 
-            if (r != null || !fallback)
-                return r;
+            if (prefab != null || !fallback)
+                return prefab;
 
             PSDebug.Log("trying to load \"default\" fallback resource for {0}{1}", folder, resource);
             return ResourceLoader.GetResource<GameObject>(folder + TYPE_DEFAULT);
@@ -138,8 +138,8 @@ namespace PocketShooter
 
             // An Aim component is added on every call. Weapon.Init destroys the previous one
             // before calling this.
-            var s = Types.ContainsKey(aimID) ? Types[aimID][0] : Types[TYPE_DEFAULT][0];
-            return (Aim)_weapon.AddComponent(s);
+            var aimType = Types.ContainsKey(aimID) ? Types[aimID][0] : Types[TYPE_DEFAULT][0];
+            return (Aim)_weapon.AddComponent(aimType);
         }
 
         /// <summary>
@@ -162,7 +162,7 @@ namespace PocketShooter
             Audio.PlaySFX(_weapon.Definition.SoundFX, _weapon.Definition.SoundVolume, UnityEngine.Camera.main.transform);
 
             var aimID = _weapon.Definition.Aim;
-            var t = Types.ContainsKey(aimID) ? Types[aimID][1] : Types[TYPE_DEFAULT][1];
+            var projectileType = Types.ContainsKey(aimID) ? Types[aimID][1] : Types[TYPE_DEFAULT][1];
 
             Vector3 pos = _weapon.BulletSpawn.position;
             Quaternion rot = Quaternion.LookRotation(_weapon.HitTarget.position - pos, Vector3.up);
@@ -188,7 +188,7 @@ namespace PocketShooter
             // reused, and only Init runs again.
             if (comp == null)
             {
-                comp = (WeaponProjectile)go.AddComponent(t);
+                comp = (WeaponProjectile)go.AddComponent(projectileType);
             }
 
             comp.Init(_weapon, isCrit, attackerID, burstID);

@@ -31,17 +31,17 @@ namespace PocketShooter
         /// </summary>
         protected static Quaternion CalculateDeviationAngle(WeaponDefinition weaponDefinition)
         {
-            var s = weaponDefinition.SprayMinHor;
-            var n = weaponDefinition.SprayMaxHor;
-            var v = weaponDefinition.SprayMaxVert;
+            var minHorizontal = weaponDefinition.SprayMinHor;
+            var maxHorizontal = weaponDefinition.SprayMaxHor;
+            var maxVertical = weaponDefinition.SprayMaxVert;
 
-            var vec3 = new Vector3(
-                Random.Range(-v, v),
-                Random.Range(0, 2) != 0 ? Random.Range(s, n) : -Random.Range(s, n),
+            var deviation = new Vector3(
+                Random.Range(-maxVertical, maxVertical),
+                Random.Range(0, 2) != 0 ? Random.Range(minHorizontal, maxHorizontal) : -Random.Range(minHorizontal, maxHorizontal),
                 0
             );
 
-            return Quaternion.Euler(vec3);
+            return Quaternion.Euler(deviation);
         }
 
         public virtual void Init(Weapon weapon, bool isCritical, string attackerID = "", int burstID = -1)
