@@ -114,15 +114,15 @@ public class UIDrag : MonoBehaviour, IPointerDownHandler, IPointerUpHandler, IDr
         {
             if (DraggingCopy.DragReference != null)
             {
-                UIPerkFuseThumbnail upft = DraggingCopy.DragReference.GetComponent<UIPerkFuseThumbnail>();
+                UIPerkFuseThumbnail fuseThumbnail = DraggingCopy.DragReference.GetComponent<UIPerkFuseThumbnail>();
 
-                if (upft != null)
+                if (fuseThumbnail != null)
                 {
-                    var perk_list = upft.Perks;
+                    var perks = fuseThumbnail.Perks;
                     // A perk thumbnail with no perks dispatches nothing.
-                    if(perk_list.Count > 0)
+                    if(perks.Count > 0)
                     {                  
-                        EventMessenger.Dispatch(new UIPerkFlickEvent(perk_list[0],                        
+                        EventMessenger.Dispatch(new UIPerkFlickEvent(perks[0],                        
                                 _startingPosition, false, false, _velocity.x < 0, _velocity.x > 0));
                     }
                 }

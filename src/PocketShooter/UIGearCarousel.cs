@@ -34,7 +34,7 @@ namespace PocketShooter
     /// The circle's centre lies RADIUS below the origin, so angle 0 puts an item at the origin, the
     /// top of the wheel.
     /// </summary>
-    readonly Vector3 ZERO = new Vector3(0, -RADIUS, 0);
+    readonly Vector3 CENTRE = new Vector3(0, -RADIUS, 0);
 
     void Awake()
     {
@@ -69,21 +69,21 @@ namespace PocketShooter
       CurrentEquipmentType = type;
       _currentEquipped = currentEquiped;
 
-      var gear = ServiceLocator.Get<IGearService>();
+      var gearService = ServiceLocator.Get<IGearService>();
 
       switch(type)
       {
         case EquipmentType.Primary:
-          _items = gear.GetPrimaries().OfType<SMGear>().ToList();
+          _items = gearService.GetPrimaries().OfType<SMGear>().ToList();
           break;
         case EquipmentType.Secondary:
-          _items = gear.GetSecondaries().OfType<SMGear>().ToList();
+          _items = gearService.GetSecondaries().OfType<SMGear>().ToList();
           break;
         case EquipmentType.Armor:
-          _items = gear.GetArmors().OfType<SMGear>().ToList();
+          _items = gearService.GetArmors().OfType<SMGear>().ToList();
           break;
         case EquipmentType.Boost:
-          _items = gear.GetBoosts().OfType<SMGear>().ToList();
+          _items = gearService.GetBoosts().OfType<SMGear>().ToList();
           break;
         default:
           throw new ArgumentException(type.ToString());
@@ -141,7 +141,7 @@ namespace PocketShooter
         var rectTransform = _children[i].gameObject.transform as RectTransform;
         // Each slot is 0.03 of a turn, about 10.8 degrees, from the one before, offset by the
         // wheel angle.
-        rectTransform.localPosition = GetPositionInCircle(i * 0.03f, ZERO, RADIUS);
+        rectTransform.localPosition = GetPositionInCircle(i * 0.03f, CENTRE, RADIUS);
         if(_children[i] != SelectedItem)
         {
           rectTransform.localScale = Vector3.one;

@@ -94,13 +94,13 @@ namespace PocketShooter
 
     private static void SetAnchorXPosition(RectTransform rectTrans, float relativePosition)
     {
-      var pivot = rectTrans.anchorMin;
-      pivot.x = relativePosition;
-      rectTrans.anchorMin = pivot;
+      var anchor = rectTrans.anchorMin;
+      anchor.x = relativePosition;
+      rectTrans.anchorMin = anchor;
 
-      pivot = rectTrans.anchorMax;
-      pivot.x = relativePosition;
-      rectTrans.anchorMax = pivot;
+      anchor = rectTrans.anchorMax;
+      anchor.x = relativePosition;
+      rectTrans.anchorMax = anchor;
     }
 
     /// <summary>

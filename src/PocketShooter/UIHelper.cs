@@ -47,9 +47,9 @@ namespace PocketShooter
             // Only a leading "production_" is stripped; for example, "production_city" becomes
             // "city".
             string lvl = Regex.Replace(missionDefinition.level, "^production\\_", string.Empty);
-            string m = string.Format("{0}-{1}-{2}-{3}", lvl, missionDefinition.Atlas, missionDefinition.Lightmap, missionDefinition.Mood);
+            string missionSetup = string.Format("{0}-{1}-{2}-{3}", lvl, missionDefinition.Atlas, missionDefinition.Lightmap, missionDefinition.Mood);
             // The average is shown with at most two decimals; for example, 59.456 becomes "59.46".
-            return string.Format("FPS max: {0}, min: {1}, avg: {2:0.##}\nmission: {3}\n{4}\n{5}", FPSCounter.MaxFPS, FPSCounter.MinFPS, FPSCounter.AvgFPS, missionDefinition.ID(), m, additionalText);
+            return string.Format("FPS max: {0}, min: {1}, avg: {2:0.##}\nmission: {3}\n{4}\n{5}", FPSCounter.MaxFPS, FPSCounter.MinFPS, FPSCounter.AvgFPS, missionDefinition.ID(), missionSetup, additionalText);
         }
     }
 }

@@ -151,9 +151,9 @@ namespace PocketShooter
             }
             else if(newToggle == TournamentToggleButton)
             {
-                TournamentService tService = ServiceLocator.Get<TournamentService>();
+                TournamentService tournamentService = ServiceLocator.Get<TournamentService>();
                 // During maintenance no tournament screen is shown, only the popup.
-                if(tService.InMaintenance == true)
+                if(tournamentService.InMaintenance == true)
                 {
                     UIPopupController.ShowOneButtonPopup(UIPopupElementOne.TournamentInMaintenance, false, false);
                 }
@@ -162,7 +162,7 @@ namespace PocketShooter
                     UIGearRoot.SelectedEquipmentType(EquipmentType.Primary);
                     // Players who have not joined get the sign-up screen; joined players get the
                     // division ranking.
-                    if(!tService.IsTournamentUser)
+                    if(!tournamentService.IsTournamentUser)
                     {
                         UICanvasController.ShowElement(UIElement.TournamentSignUp);
                     }
