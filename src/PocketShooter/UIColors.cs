@@ -39,10 +39,10 @@ namespace PocketShooter
         public static Color FromFloat(float r, float g, float b, float a = 255f)
         {
             return new Color(
-                (float)(r) * _oneDiv255,
-                (float)(g) * _oneDiv255,
-                (float)(b) * _oneDiv255,
-                (float)(a) * _oneDiv255);
+                r * _oneDiv255,
+                g * _oneDiv255,
+                b * _oneDiv255,
+                a * _oneDiv255);
         }
 
 
