@@ -127,8 +127,7 @@ namespace PocketShooter
             var perkItems = sourceThumb.PerksBeingDragged;
             PSAssert.IsNotNull(perkItems, "perkItems is null");
 
-            var perkItem = perkItems[0];
-            return perkItem;
+            return perkItems[0];
         }
     }
 }

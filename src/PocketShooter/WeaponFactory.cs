@@ -180,8 +180,7 @@ namespace PocketShooter
             // Bullets go on a side-specific layer, so the physics setup decides what each side's
             // bullets can hit.
             var layerName = _weapon.Definition.IsPlayerWeapon ? "BulletPlayer" : "BulletEnemy";
-            var bulletLayer = UnityEngine.LayerMask.NameToLayer(layerName);
-            go.layer = bulletLayer;
+            go.layer = UnityEngine.LayerMask.NameToLayer(layerName);
 
             var comp = go.GetComponent<WeaponProjectile>();
             // Pooled bullets may already carry a projectile component from an earlier spawn. It is
