@@ -101,10 +101,10 @@ namespace PocketShooter
                     if ( next != null ) {
                         // Searches only from next onward, because every entry before n is due no
                         // later than n.
-                        var nni = TryFindPredecessor( n, next );
-                        if ( nni != null ) {
+                        var predecessor = TryFindPredecessor( n, next );
+                        if ( predecessor != null ) {
                             Remove( n );
-                            MoveBehind( n, nni );
+                            MoveBehind( n, predecessor );
                         }
                     }
                     n = prev;

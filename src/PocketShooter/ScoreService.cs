@@ -206,8 +206,8 @@ namespace PocketShooter
         {
             get
             {
-                var mission = ServiceLocator.Get<ILevelPlayService>().LevelPlayModel;
-                return mission.MissionDefinition.IsTimerMission ? ScoreUpdateReason.exit_point_reached_time_multiplier
+                var level = ServiceLocator.Get<ILevelPlayService>().LevelPlayModel;
+                return level.MissionDefinition.IsTimerMission ? ScoreUpdateReason.exit_point_reached_time_multiplier
                                                                  : ScoreUpdateReason.exit_point_reached;
             }
         }
@@ -229,15 +229,15 @@ namespace PocketShooter
             // With no combo defined for the current kill streak, the multiplier stays at 1. For
             // example, 10 points per kill with a 1.5 combo adds 15.
             var combo = Definitions.Combos.ComboForKill( currentKillStreak );
-            var comboMultiplayer = 1f;
+            var comboMultiplier = 1f;
             ComboDefinition comboDef;
             if ( combo.TryGetValue( out comboDef ) )
-                comboMultiplayer = comboDef.score_multiplier;
+                comboMultiplier = comboDef.score_multiplier;
 
-            _scoreKill += baseScorePerEnemyKill * comboMultiplayer;
+            _scoreKill += baseScorePerEnemyKill * comboMultiplier;
 
             PSDebug.Log(PSDebugCategory.profiler, PSDebugColor.lime, "score: successScorePerEnemy {0}, combo multiplayer {1}", 
-                                                   baseScorePerEnemyKill, comboMultiplayer);
+                                                   baseScorePerEnemyKill, comboMultiplier);
         }
 
         private float GetHealthScore(float currentHealth)

@@ -48,13 +48,13 @@ namespace PocketShooter
 				}
 			}
 
-			float damageReducation = 100.0f - reductionPercentage * 100.0f;
+			float damagePercentage = 100.0f - reductionPercentage * 100.0f;
 
 			// Splash damage never crits.
 			DamageInfo damageInfo = healthData.TakeDamage( weaponDefinition, 
 														   shotInfo, 
 														   0, // chance of critical
-														   damageReducation ); // damage reduction
+														   damagePercentage ); // damage percentage
 
 			return damageInfo;
 		}

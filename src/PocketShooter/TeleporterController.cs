@@ -44,11 +44,11 @@ namespace PocketShooter {
 		{
 			if(EnableBillboard)
 			{
-				Vector3 toCam = _player.position - _transform.position;
+				Vector3 toPlayer = _player.position - _transform.position;
 				// Flattening y keeps the unit upright. If the player stands exactly on the unit,
 				// LookRotation gets a zero vector.
-				toCam.y = 0;
-		        _transform.rotation = Quaternion.LookRotation(toCam);
+				toPlayer.y = 0;
+		        _transform.rotation = Quaternion.LookRotation(toPlayer);
 			}
 		}
 
