@@ -40,10 +40,10 @@ namespace PocketShooter
 			{
 				if( isEnemyWeapon )
 				{
-					float newDistance = distance - 1.0f;
+					float newDistance = distance - MIN_RANGE_FULL_DAMAGE;
 					// Falls off linearly to a 50% cut at the edge; e.g. range 5 at distance 3 cuts
 					// 25%, so 75% damage remains.
-					reductionPercentage = ( newDistance * MAX_REDUCTION_PERCENTAGE ) / ( aoeRange - 1.0f );
+					reductionPercentage = ( newDistance * MAX_REDUCTION_PERCENTAGE ) / ( aoeRange - MIN_RANGE_FULL_DAMAGE );
 					reductionPercentage = Mathf.Min( reductionPercentage, MAX_REDUCTION_PERCENTAGE );
 				}
 			}
