@@ -4,13 +4,6 @@ using UnityEngine;
 
 namespace PocketShooter
 {
-    public enum AppStoreBundleDecoration
-    {
-        BestDeal,
-        MostPopular,
-        None,
-    }
-
     public interface IShopService : IService
     {
         /// <summary>

@@ -1,0 +1,9 @@
+namespace PocketShooter
+{
+    public enum AppStoreBundleDecoration
+    {
+        BestDeal,
+        MostPopular,
+        None,
+    }
+}
