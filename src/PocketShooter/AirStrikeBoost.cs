@@ -103,8 +103,8 @@ namespace PocketShooter
 			initialPosition.y = AIRSTRIKE_ROCKET_INITIAL_HEIGHT;
 			initialPosition.z = target.transform.position.z;
 			
-			Transform inmaPouch = SpawnHelper.Spawn(AIRSTRIKE_ROCKET_PREFAB_NAME, initialPosition, Quaternion.identity, SpawnHelper.PoolType.Default);
-			AirStrikeBullet asb = inmaPouch.GetComponent<AirStrikeBullet>();
+			Transform rocket = SpawnHelper.Spawn(AIRSTRIKE_ROCKET_PREFAB_NAME, initialPosition, Quaternion.identity, SpawnHelper.PoolType.Default);
+			AirStrikeBullet asb = rocket.GetComponent<AirStrikeBullet>();
 			asb.Init(target.transform, indicator, _airstrikeDefinition.damage);
 		}
 	}

@@ -67,7 +67,7 @@ namespace PocketShooter
 				path = EnumUtil.ParseEnum<TutorialPath>(definition.path);
 			}
 
-			int perkIndex, perkIndex2;
+			int installTabIndex, fusionTabIndex;
 			switch (path)
 			{
 				case TutorialPath.veryFirstOne:
@@ -78,40 +78,40 @@ namespace PocketShooter
 					paths.Add("continentMap", new TutorialArrowInfo(5));
 					break;
 				case TutorialPath.perkInstall:
-					perkIndex = 0;
+					installTabIndex = 0;
 					// The armor_ check comes first, so a param holding both armor_ and gl_ picks
 					// the armor tab (index 2); neither picks the primary tab (index 0).
 					if (definition.param.Contains("armor_"))
 					{
-						perkIndex = 2;
+						installTabIndex = 2;
 					}
 					else if (definition.param.Contains("gl_"))
 					{
-						perkIndex = 1;
+						installTabIndex = 1;
 					}
 					paths.Add("gearMenu", new TutorialArrowInfo(1));
-					paths.Add("equip" + _tabs[perkIndex], new TutorialArrowInfo(2));
+					paths.Add("equip" + _tabs[installTabIndex], new TutorialArrowInfo(2));
 					// The prefix and tab lists share one index, e.g. index 1 gives
 					// equipSecondaryTab and "_secondary_active_".
-					paths.Add("managePerksButton", new TutorialArrowInfo(_prefixes[perkIndex] + "active_", 3));
-					paths.Add("install" + _tabs[perkIndex], new TutorialArrowInfo(4));
+					paths.Add("managePerksButton", new TutorialArrowInfo(_prefixes[installTabIndex] + "active_", 3));
+					paths.Add("install" + _tabs[installTabIndex], new TutorialArrowInfo(4));
 					paths.Add("installPerkSlots", new TutorialArrowInfo(definition.param, 5));
 					break;
 				case TutorialPath.perkFusion:
-					perkIndex2 = 0;
+					fusionTabIndex = 0;
 					if (definition.param.Contains("armor_"))
 					{
-						perkIndex2 = 2;
+						fusionTabIndex = 2;
 					}
 					else if (definition.param.Contains("gl_"))
 					{
-						perkIndex2 = 1;
+						fusionTabIndex = 1;
 					}
 
 					paths.Add("gearMenu", new TutorialArrowInfo(1));
-					paths.Add("equip" + _tabs[perkIndex2], new TutorialArrowInfo(2));
+					paths.Add("equip" + _tabs[fusionTabIndex], new TutorialArrowInfo(2));
 					paths.Add("managePerkSlots", new TutorialArrowInfo(definition.param, 3));
-					paths.Add("install" + _tabs[perkIndex2], new TutorialArrowInfo(4));
+					paths.Add("install" + _tabs[fusionTabIndex], new TutorialArrowInfo(4));
 					paths.Add("installPerkSlots", new TutorialArrowInfo(definition.param, 5));
 					paths.Add("bigPerkUpgradeButton", new TutorialArrowInfo(definition.param, 6));
 					paths.Add("fusionFeed", new TutorialArrowInfo(definition.param, 7));

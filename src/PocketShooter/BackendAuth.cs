@@ -29,13 +29,13 @@ namespace PocketShooter
 
         public static BackendAuth FromJSON(Dictionary<string, object> json)
         {
-            var a = new BackendAuth();
+            var auth = new BackendAuth();
 
             // Throws if either key is missing or not a string.
-            a.UserID = (string)json["userID"];
-            a.Password = (string)json["password"];
+            auth.UserID = (string)json["userID"];
+            auth.Password = (string)json["password"];
 
-            return a;
+            return auth;
         }
 
         static string StoragePath

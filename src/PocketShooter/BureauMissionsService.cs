@@ -78,13 +78,13 @@ namespace PocketShooter
             {
                 DateTime start = slots.Select(slot => slot.DateDecryptionWillFinish).Where(time => time > now).DefaultIfEmpty(now).Max();
                 BureauMissionDefinition mission = Definitions.BureauMissions.All.Where(m => m.difficulty == DifficultyModifier.normal).Random();
-                int reward = random.GetRandomInteger(0, mission.reward.Length);
+                int rewardIndex = random.GetRandomInteger(0, mission.reward.Length);
                 slots.Add(new BureauSlot
                 {
                     DateDecryptionWillFinish = start + decryptionTime,
                     BureauMissionDefinitionID = mission.id,
-                    RewardID = mission.reward[reward],
-                    RewardAmount = mission.amount[reward]
+                    RewardID = mission.reward[rewardIndex],
+                    RewardAmount = mission.amount[rewardIndex]
                 });
             }
         }
