@@ -97,7 +97,7 @@ namespace PocketShooter
             TimeSpan remainingDecryptionTime = GetRemainingDecryptionTime();
             foreach (BureauSlot slot in GetSlotsInFuture().ToList())
             {
-                slot.SpeedupEncryption(remainingDecryptionTime);
+                slot.SpeedupDecryption(remainingDecryptionTime);
             }
         }
     }

@@ -34,7 +34,7 @@ namespace PocketShooter
 			return DateDecryptionWillFinish.CompareTo(other.DateDecryptionWillFinish);
 		}
 
-		public void SpeedupEncryption(TimeSpan timeSpan)
+		public void SpeedupDecryption(TimeSpan timeSpan)
 		{
 			// Moves the finish time earlier; the time can end up in the past.
 			DateDecryptionWillFinish = DateDecryptionWillFinish.Subtract(timeSpan);
