@@ -15,7 +15,7 @@ namespace PocketShooter {
 
 		private void Awake()
 		{
-			_particleSystem = ((Component)transform).GetComponentInChildren<ParticleSystem>();
+			_particleSystem = transform.GetComponentInChildren<ParticleSystem>();
 			PSAssert.IsNotNull(_particleSystem);
 		}
 		
