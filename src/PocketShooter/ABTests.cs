@@ -75,9 +75,7 @@ namespace PocketShooter
 		{
 			var testConfigs = JSONDict.Wrap(json).Get<List<ABTestConfig>>("abTests");
 
-			var tests = new ABTests(testConfigs);
-
-			return tests;
+			return new ABTests(testConfigs);
 		}
 
 		public bool UseMedalSystem()

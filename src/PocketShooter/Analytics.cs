@@ -124,10 +124,9 @@ namespace PocketShooter {
       }
       // Every item type other than blueprint is filed under the gear category, including non-gear
       // items.
-      TrackSpendingActionVO vo = new TrackSpendingActionVO(Currency.TypeAsString(item.Cost),
+      return new TrackSpendingActionVO(Currency.TypeAsString(item.Cost),
         item.Type != ShopItemType.blueprint ? TrackSpendingActionVO.CATEGORY_GEAR : TrackSpendingActionVO.CATEGORY_BLUEPRINT,
         item.ID, 1, item.Cost.Amount, hasBlueprint);
-      return vo;
     }
 
     /// <summary>
@@ -136,15 +135,13 @@ namespace PocketShooter {
     /// </summary>
     public static TrackSpendingActionVO BuySoftCurrency(Currency boughtCurrency, Currency priceInHardCurrency) {
       string tracedItemType = Currency.TypeAsString(boughtCurrency);
-      TrackSpendingActionVO vo = new TrackSpendingActionVO(Currency.TypeAsString(priceInHardCurrency),
+      return new TrackSpendingActionVO(Currency.TypeAsString(priceInHardCurrency),
         tracedItemType, tracedItemType, boughtCurrency.Amount, priceInHardCurrency.Amount);
-      return vo;
     }
 
     public static TrackSpendingActionVO BuyPerkPacks(int amount, Currency cost) {
-      TrackSpendingActionVO vo = new TrackSpendingActionVO(Currency.TypeAsString(cost),
+      return new TrackSpendingActionVO(Currency.TypeAsString(cost),
         TrackSpendingActionVO.CATEGORY_PACKS, "pack", amount, cost.Amount);
-      return vo;
     }
 
     /// <summary>
@@ -152,57 +149,50 @@ namespace PocketShooter {
     /// price field holds the number of packs. Three packs yielding 9 perks record 9 and 3.
     /// </summary>
     public static TrackSpendingActionVO OpenPerkPacks(int amount, int amountOfPerks) {
-      TrackSpendingActionVO vo = new TrackSpendingActionVO("perkPacks", TrackSpendingActionVO.CATEGORY_PERKS,
+      return new TrackSpendingActionVO("perkPacks", TrackSpendingActionVO.CATEGORY_PERKS,
         "perks", amountOfPerks, amount);
-      return vo;
     }
     /// <summary>
     /// Crafting always reports the blueprint as owned.
     /// </summary>
     public static TrackSpendingActionVO StartCrafting(string id, Currency cost) {
-      TrackSpendingActionVO vo = new TrackSpendingActionVO(Currency.TypeAsString(cost),
+      return new TrackSpendingActionVO(Currency.TypeAsString(cost),
          TrackSpendingActionVO.CATEGORY_GEAR, id, 1, cost.Amount, true);
-      return vo;
     }
 
     /// <summary>
     /// The purchased-amount field carries the seconds left, not a count.
     /// </summary>
     public static TrackSpendingActionVO SpeedupCrafting(string id, Currency cost, int secondsRemaining) {
-      TrackSpendingActionVO vo = new TrackSpendingActionVO(Currency.TypeAsString(cost),
+      return new TrackSpendingActionVO(Currency.TypeAsString(cost),
          TrackSpendingActionVO.CATEGORY_SPEEDUP, id, secondsRemaining, cost.Amount, true);
-      return vo;
     }
     public static TrackSpendingActionVO SpeedupBureau(Currency cost, int secondsRemaining) {
-      TrackSpendingActionVO vo = new TrackSpendingActionVO(Currency.TypeAsString(cost),
+      return new TrackSpendingActionVO(Currency.TypeAsString(cost),
          TrackSpendingActionVO.CATEGORY_SPEEDUP, "bureau", secondsRemaining, cost.Amount);
-      return vo;
     }
 
     /// <summary>
     /// isRaid wins over isBureau; if both are true the item is "raid_life".
     /// </summary>
     public static TrackSpendingActionVO Revive(bool isRaid, bool isBureau, Currency cost) {
-      TrackSpendingActionVO vo = new TrackSpendingActionVO(Currency.TypeAsString(cost),
+      return new TrackSpendingActionVO(Currency.TypeAsString(cost),
         TrackSpendingActionVO.CATEGORY_LIFE,
         isRaid ? "raid_life" : isBureau ? "bureau_life" : "story_life", 1, cost.Amount);
-      return vo;
     }
 
     public static TrackSpendingActionVO StartRaid(Currency cost, string id) {
-      TrackSpendingActionVO vo = new TrackSpendingActionVO(Currency.TypeAsString(cost),
+      return new TrackSpendingActionVO(Currency.TypeAsString(cost),
         TrackSpendingActionVO.CATEGORY_RAID, id, 1, cost.Amount);
-      return vo;
     }
 
     /// <summary>
     /// The tracked perk ID is sent as its decimal text.
     /// </summary>
     public static TrackSpendingActionVO Fusion(Currency cost, int basePerkTrackedID) {
-      TrackSpendingActionVO vo = new TrackSpendingActionVO(Currency.TypeAsString(cost),
+      return new TrackSpendingActionVO(Currency.TypeAsString(cost),
         TrackSpendingActionVO.CATEGORY_FUSION,
          basePerkTrackedID.ToString(), 1, cost.Amount);
-      return vo;
     }
   }
 
