@@ -11,8 +11,7 @@ namespace PocketShooter {
 
 		public override Dictionary<Enum, Type> AnimationMapping {
 			get {
-				Dictionary<Enum, Type> dictionary = new Dictionary<Enum, Type>();
-				return dictionary;
+				return new Dictionary<Enum, Type>();
 			}
 		}
 	}
