@@ -22,7 +22,7 @@ namespace PocketShooter
             var gear = gearService.SelectionContext.Gear;
             // The gear definition has to implement IEquipable, or this cast throws. Boost gear
             // selects no tab, and any other type throws.
-            switch (((IEquipable)gear._gearItem.GearDefinition).EquipmentType)
+            switch (gear._gearItem.GearDefinition.EquipmentType)
             {
                 case EquipmentType.Primary:
                     Primary.IsOn = true;
